@@ -1,0 +1,7 @@
+public enum AchievementType
+{
+	KillEnemy = 1,
+	EnemyAttack,
+	UseItem,
+	BuyJewel,
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class AddedItemInfo
+{
+    public int ID;
+    public int Level;
+}

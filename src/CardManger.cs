@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CardManger : MonoBehaviour
+{
+    protected int CardID;
+}

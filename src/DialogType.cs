@@ -1,0 +1,8 @@
+public enum DialogType
+{
+	Win,
+	Lose,
+	Revive,
+	Unlock,
+	BuyBomb,
+}

@@ -1,0 +1,5 @@
+public enum EAttackerObjectType
+{
+	Player,
+	Stoper,
+}

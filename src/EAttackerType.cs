@@ -1,0 +1,7 @@
+public enum EAttackerType
+{
+	None,
+	Weapon,
+	Item,
+	Enemy,
+}

@@ -1,0 +1,6 @@
+public enum EAutoScaleType
+{
+	All,
+	Width,
+	Height,
+}

@@ -1,0 +1,7 @@
+public enum EEnemyAttackType
+{
+	None,
+	MeleeAttack,
+	RangeAttack,
+	BoomAttack,
+}

@@ -1,0 +1,8 @@
+public enum EEnemyBufferType
+{
+	None,
+	Burning,
+	Freezing,
+	Stopping,
+	Slowing,
+}

@@ -1,0 +1,7 @@
+public enum EEnemyMoveType
+{
+	None,
+	Land,
+	Fly,
+	Swim,
+}

@@ -1,0 +1,7 @@
+public enum EGameMode : int
+{
+	Normal,
+	Ship,
+	Pvp,
+	FirstPlay
+}

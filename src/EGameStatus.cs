@@ -1,0 +1,8 @@
+public enum EGameStatus : int
+{
+	None,
+	Playing,
+	Lose,
+	Win,
+	Pause
+}

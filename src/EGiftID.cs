@@ -1,0 +1,6 @@
+public enum EGiftID
+{
+	Gold,
+	Gem,
+	HP = 51,
+}

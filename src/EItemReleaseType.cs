@@ -1,0 +1,8 @@
+public enum EItemReleaseType
+{
+	None,
+	Throw,
+	Fall,
+	Other,
+	ThrowDown,
+}

@@ -1,0 +1,10 @@
+public enum EItemStatus
+{
+	Normal,
+	Flying,
+	Falling,
+	Landing,
+	Waiting,
+	Effecting,
+	Dying,
+}

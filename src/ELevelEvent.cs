@@ -1,0 +1,6 @@
+public enum ELevelEvent
+{
+	Use207,
+	Revive,
+	EnterStore
+}

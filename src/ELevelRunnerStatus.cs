@@ -1,0 +1,10 @@
+public enum ELevelRunnerStatus
+{
+	Idle,
+	Playing,
+	Pause,
+	PauseWaitNext,
+	PauseWaitTime,
+	End,
+	PreEnd,
+}

@@ -1,0 +1,7 @@
+public enum ELevelScriptCommand
+{
+	Enemy,
+	Pause,
+	Boss,
+	Tutorial,
+}

@@ -1,0 +1,4 @@
+public enum EOtherEvent : int
+{
+	FUS2WeaponIn07
+}

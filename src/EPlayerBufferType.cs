@@ -1,0 +1,5 @@
+public enum EPlayerBufferType
+{
+	None,
+	Dizing,
+}

@@ -1,0 +1,7 @@
+public enum EPriceType
+{
+	Gold = 1,
+	Jewel,
+	Oil,
+	RMB,
+}

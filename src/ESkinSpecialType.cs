@@ -1,0 +1,5 @@
+public enum ESkinSpecialType
+{
+	MultipleGold = 1,
+	MultipleGift,
+}

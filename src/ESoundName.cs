@@ -1,0 +1,6 @@
+public enum ESoundName
+{
+	ui_Lottery,
+	ui_TitleStart,
+	ui_CommonButton,
+}

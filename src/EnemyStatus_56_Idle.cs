@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class EnemyStatus_56_Idle : EnemyStatus
+{
+    public EnemyStatus_56_Idle()
+    {
+    }
+
+    public override void Start()
+    {
+        mLogic.RefreshTarget();
+        TransformHelper.SetPositionY(mEnemyLogic.transform, Random.Range(450, 550));
+        mLogic.ChangeStatus("Move");
+    }
+
+    public override void Update()
+    {
+    }
+}

@@ -1,0 +1,4 @@
+namespace FlyTcpFramework
+{
+	public delegate void NetEvent(object sender, NetEventArgs e);
+}

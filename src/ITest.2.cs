@@ -1,0 +1,5 @@
+public interface ITest
+{
+	void	Log	();
+	void	Fuck	();
+}

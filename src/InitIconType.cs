@@ -1,0 +1,5 @@
+public enum InitIconType
+{
+	WithSave,
+	WithLaba
+}

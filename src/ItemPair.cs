@@ -1,0 +1,5 @@
+public struct ItemPair
+{
+	public int	ID;
+	public int	Amount;
+}

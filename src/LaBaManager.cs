@@ -1,0 +1,196 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class LaBaManager : MonoBehaviour
+{
+	private int mArea;
+
+	private LaBaGroup[] mLaBaGroup;
+
+	public GameObject mMask;
+
+	public LaBaScrollPanel[] mScrollPanel;
+
+	private int[] mRnd_Target;
+
+	private bool mIsScroll;
+
+	private int mScrollingPanelCount;
+
+	public SpriteAnimationControl mAnimationControl;
+
+	private List<GameObject> mFlyIcons = new List<GameObject>();
+
+	public LaBaManager()
+	{
+	}
+
+	private void AddItemToGroup(OOFormArray array)
+	{
+		string str = string.Concat(this.mArea, "_5");
+		int num = 0;
+		if (array.GetFloat(new object[] { str }) != 0f)
+		{
+			if (GameMainManager.GetIDType(array.GetInt(new object[] { "mItemID" })) == 1)
+			{
+				num = 0;
+			}
+			else
+			{
+				num = 1;
+			}
+			this.mLaBaGroup[num].AddItem(array.GetInt(new object[] { "mItemID" }), array.GetInt(new object[] { "mLevel" }), array.GetFloat(new object[] { str }));
+		}
+	}
+
+	public void Init(int area)
+	{
+		this.mLaBaGroup = new LaBaGroup[] { new LaBaGroup(), new LaBaGroup() };
+		this.mArea = area;
+		OOFormArray oOFormArray = OOFormArray.ReadFromResources("Tables/LaBaAward");
+		for (int i = 1; i < oOFormArray.mRowCount; i++)
+		{
+			oOFormArray.SetCurrentRow(i);
+			if (oOFormArray.GetString(new object[] { 0 }).StartsWith("//"))
+			{
+				continue;
+			}
+			this.AddItemToGroup(oOFormArray);
+		}
+		this.mScrollPanel[0].Init(this.mLaBaGroup[0].mIDList, this);
+		this.mScrollPanel[1].Init(this.mLaBaGroup[0].mIDList, this);
+		this.mScrollPanel[2].Init(this.mLaBaGroup[1].mIDList, this);
+	}
+
+	private void Start()
+	{
+		this.PlayTips();
+		this.RandomTarget();
+		this.AddWeapon();
+		this.AddItem();
+	}
+
+	private void RandomTarget()
+	{
+		this.mRnd_Target = new int[3];
+		this.mRnd_Target[0] = DefensePirateTool.RandomSelect(this.mLaBaGroup[0].mProbability.ToArray());
+		do
+		{
+			this.mRnd_Target[1] = DefensePirateTool.RandomSelect(this.mLaBaGroup[0].mProbability.ToArray());
+		}
+		while (this.mRnd_Target[1] == this.mRnd_Target[0]);
+		this.mRnd_Target[2] = DefensePirateTool.RandomSelect(this.mLaBaGroup[1].mProbability.ToArray());
+	}
+
+	private void Update()
+	{
+		if (Input.GetMouseButtonDown(0) && base.transform.localPosition.y == 0f && this.mScrollingPanelCount == 0 && !this.mIsScroll)
+		{
+			this.mScrollingPanelCount = 3;
+			int num = 0;
+			LaBaScrollPanel[] laBaScrollPanelArray = this.mScrollPanel;
+			for (int i = 0; i < (int)laBaScrollPanelArray.Length; i++)
+			{
+				laBaScrollPanelArray[i].StartScroll(this.mRnd_Target[num++]);
+			}
+			this.PlayMove();
+			this.mIsScroll = true;
+		}
+	}
+
+	private void AddWeapon()
+	{
+		for (int i = 0; i <= 1; i++)
+		{
+			int item = this.mLaBaGroup[0].mIDList[this.mRnd_Target[i]];
+			int item1 = this.mLaBaGroup[0].mLevelList[this.mRnd_Target[i]];
+			GameMainManager.Instance.mPlayerLogic.AddWeapon(item, item1);
+			GameMainManager.Instance.mPlayerLogic.AddWeaponAnimation(item);
+			GameUIWeaponManager.Instance.AddWeapon(1 + i, item, item1, false);
+		}
+		GameUIWeaponManager.Instance.DetermineAllItems();
+	}
+
+	private void AddItem()
+	{
+		int item = this.mLaBaGroup[1].mIDList[this.mRnd_Target[2]];
+		int item1 = this.mLaBaGroup[1].mLevelList[this.mRnd_Target[2]];
+		GameUIItemManager.Instance.AddItem(2, item, item1, false);
+		GameUIItemManager.Instance.DetermineAllItems();
+	}
+
+	public void OnScrollEnd()
+	{
+		this.mScrollingPanelCount--;
+		if (this.mScrollingPanelCount == 0)
+		{
+			this.OnAllScroolEnd();
+		}
+	}
+
+	public void OnAllScroolEnd()
+	{
+		base.StartCoroutine(this.StartMoveOut());
+	}
+
+	private IEnumerator StartMoveOut()
+	{
+		LaBaManager laBaManager = this;
+		yield return new WaitForSeconds(0.3f);
+		laBaManager.CreateFlyIcons(0, laBaManager.mLaBaGroup[0].mIDList[laBaManager.mRnd_Target[0]], 1);
+		yield return new WaitForSeconds(0.1f);
+		laBaManager.CreateFlyIcons(1, laBaManager.mLaBaGroup[0].mIDList[laBaManager.mRnd_Target[1]], 2);
+		yield return new WaitForSeconds(0.1f);
+		laBaManager.CreateFlyIcons(2, laBaManager.mLaBaGroup[1].mIDList[laBaManager.mRnd_Target[2]], 2);
+		yield return new WaitForSeconds(0.1f);
+		laBaManager.FadeMask();
+		yield return new WaitForSeconds(0.2f);
+		TweenPosition.Begin(laBaManager.gameObject, 0.2f, laBaManager.transform.localPosition + new Vector3(0f, 100f, 0f));
+		yield return new WaitForSeconds(0.2f);
+		TweenPosition.Begin(laBaManager.gameObject, 1f, new Vector3(0f, -960f, laBaManager.transform.localPosition.z));
+		laBaManager.MoveAllFlyIcons();
+		yield return new WaitForSeconds(1f);
+		GameMainManager.Instance.StartGame();
+		UnityEngine.Object.Destroy(laBaManager.gameObject);
+	}
+
+	private void MoveAllFlyIcons()
+	{
+		foreach (GameObject mFlyIcon in this.mFlyIcons)
+		{
+			mFlyIcon.GetComponent<LaBaFlyIcon>().MoveToTarget();
+		}
+	}
+
+	private void CreateFlyIcons(int idx, int itemID, int slotID)
+	{
+		Vector3 localPosition = new Vector3(this.transform.localPosition.x + (float)(idx * 130) - 160f, this.transform.localPosition.y - 40f, -1020f);
+		GameObject gameObject = ResourcesLoader.CreateObject("LaBa_FlyIcon");
+		gameObject.transform.parent = this.transform.parent;
+		gameObject.transform.localPosition = localPosition;
+		gameObject.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
+		gameObject.GetComponent<LaBaFlyIcon>().Init(itemID, slotID);
+		TweenScale.Begin(gameObject, 0.1f, global::UnityEngine.Vector3.one);
+		this.mFlyIcons.Add(gameObject);
+		GameMainManager.Instance.CreateEffectAnimation(GameMainManager.Instance.Game_Layer.transform.InverseTransformPoint(gameObject.transform.position) + new Vector3(0f, 0f, -5f), "FX_GoldEnd", 1);
+	}
+
+	public void PlayTips()
+	{
+		this.mAnimationControl.Play("lb_tishi_Clip");
+		this.mAnimationControl.PlayQueue("lb_xunhuan_Clip");
+	}
+
+	public void PlayMove()
+	{
+		this.mAnimationControl.Play("lb_open_Clip");
+		this.mAnimationControl.PlayQueue("lb_idle_Clip");
+	}
+
+	private void FadeMask()
+	{
+		TweenAlpha.Begin(this.mMask, 0.1f, 0f);
+	}
+}

@@ -1,0 +1,10 @@
+public enum NetCommand
+{
+	RegSceneServer = 8001,
+	ClientOn,
+	ClientOff,
+	SelectSceneServer = 8101,
+	GetSceneList,
+	SceneServerOff,
+	RequestID
+}

@@ -1,0 +1,5 @@
+public enum NetRetCode
+{
+	Success,
+	NoSceneServer = 101
+}

@@ -1,0 +1,11 @@
+namespace OOLitJson
+{
+	internal enum Condition
+	{
+		InArray,
+		InObject,
+		NotAProperty,
+		Property,
+		Value
+	}
+}

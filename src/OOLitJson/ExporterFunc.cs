@@ -1,0 +1,4 @@
+namespace OOLitJson
+{
+	internal delegate void ExporterFunc(object obj, JsonWriter writer);
+}

@@ -1,0 +1,4 @@
+namespace OOLitJson
+{
+	public delegate void ExporterFunc<T>(T obj, JsonWriter writer);
+}

@@ -1,0 +1,4 @@
+namespace OOLitJson
+{
+	internal delegate object ImporterFunc(object input);
+}

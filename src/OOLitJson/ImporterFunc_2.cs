@@ -1,0 +1,4 @@
+namespace OOLitJson
+{
+	public delegate TValue ImporterFunc<TJson, TValue>(TJson input);
+}

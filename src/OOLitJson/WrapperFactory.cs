@@ -1,0 +1,4 @@
+namespace OOLitJson
+{
+	public delegate IJsonWrapper WrapperFactory();
+}

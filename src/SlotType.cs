@@ -1,0 +1,5 @@
+public enum SlotType
+{
+	Weapon = 1,
+	Item,
+}

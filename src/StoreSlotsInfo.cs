@@ -1,0 +1,9 @@
+using System;
+
+public class StoreSlotsInfo
+{
+    public int Type;
+    public int Pos;
+    public float Price;
+    public int PriceType;
+}

@@ -1,0 +1,21 @@
+public enum StringDescript
+{
+	PassStage,
+	DecideToBuy,
+	ForceToGet,
+	ClickToEquip,
+	GetByFirstCharge,
+	GetByBenefitPackage3,
+	LackOfGold,
+	LackOfJewel,
+	LackOfOil,
+	LackOfWeaponSlot,
+	WeaponSlotFull,
+	LackOfItemSlot,
+	ItemSlotFull,
+	NewObjectUnlocked,
+	Unlock_Pay_Tip_Head,
+	Receive_Pay_Tip_Head,
+	Buy_Pay_Tip_Head,
+	Pay_Tip_Toil
+}

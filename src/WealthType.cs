@@ -1,0 +1,6 @@
+public enum WealthType
+{
+	Gold = 1,
+	Jewel = 2,
+	Oil = 3,
+}
