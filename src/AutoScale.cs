@@ -26,7 +26,7 @@ public class AutoScale : MonoBehaviour {
 	void ScaleScreen()
 	{
 
-		if(mScaleType == EAutoScaleType.Fill)
+		if(mScaleType == EAutoScaleType.All)
 		{
 			if((float)Screen.width/(float)Screen.height < (float)SCREEN_WIDTH/(float)SCREEN_HEIGHT)
 			{

@@ -64,6 +64,6 @@ public class UniDragonFile
 	/// </summary>
 	public static UniDragonFile GetUniDragonFile( string text )
 	{
-		return OOLitJson.JsonMapper.ToObject<UniDragonFile>( text );
+		return JsonMapper.ToObject<UniDragonFile>( text );
 	}
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MiniJSON;
 
 public class EnemyLogic_6 : EnemyLogic_1_new
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MiniJSON;
 
 public class EnemyStatus_56_Move : EnemyStatus
 {

@@ -198,12 +198,12 @@ public class GameEventManager
     /// </summary>
     private static EPropType GetPayPropType( EPayType payType )
     {
-        if (payType >= EPayType.Gold1 && payType <= EPayType.Gold5) return EPropType.Gold;
-        else if (payType >= EPayType.Jewel1 && payType <= EPayType.Jewel5) return EPropType.Jewel;
-        else if (payType >= EPayType.Oil1 && payType <= EPayType.Oil5) return EPropType.Oil;
-        else if (payType >= EPayType.WeaponSlot_Fire && payType <= EPayType.WeaponSlot_Water) return EPropType.WeaponSlot;
-        else if (payType >= EPayType.ItemSlot_Effect && payType <= EPayType.ItemSlot_Passive) return EPropType.ItemSlot;
-        else if (payType < EPayType.Resurrection && payType >= EPayType.NewbiePackage) return EPropType.Package;
+        if (payType >= EPayType.Pay_Gold_1 && payType <= EPayType.Pay_Gold_5) return EPropType.Gold;
+        else if (payType >= EPayType.Pay_Jewel_1 && payType <= EPayType.Pay_Jewel_5) return EPropType.Jewel;
+        else if (payType >= EPayType.Pay_Oil_1 && payType <= EPayType.Pay_Oil_5) return EPropType.Oil;
+        else if (payType >= EPayType.Slot_Weapon_3 && payType <= EPayType.Slot_Weapon_4) return EPropType.WeaponSlot;
+        else if (payType >= EPayType.Slot_Item_3 && payType <= EPayType.Slot_Item_4) return EPropType.ItemSlot;
+        else if ((payType >= EPayType.Package_Benefit_1 && payType <= EPayType.Package_Benefit_4) || payType == EPayType.Package_NewPlayer || payType == EPayType.Package_TimeLimit) return EPropType.Package;
         else return EPropType.None;
     }
 

@@ -39,7 +39,7 @@ public class GameMainManager : MonoBehaviour
 		get{ return Player.GetComponent<PlayerLogic>(); }
 	}
 	
-	public EGameStatus mGameStatus = EGameStatus.Loading;
+	public EGameStatus mGameStatus = EGameStatus.None;
 	public EGameMode    mGameMode = EGameMode.Normal;
 	
 	public SpriteRenderer Spr_Boat;

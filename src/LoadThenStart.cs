@@ -10,6 +10,7 @@ public class LoadThenStart : MonoBehaviour
 
     IEnumerator Start()
     {
+        Saver.Instance.InitSave();
         yield return new WaitForSeconds(loadTime);
         GameStart();
     }

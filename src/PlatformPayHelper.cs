@@ -49,13 +49,13 @@ public class PlatformPayHelper {
 	}
 	
 	public static EPayType GetSlotPayTypeFrom(int type, int pos) {
-		if (type == (int)SlotType.WeaponSlot) {
+		if (type == (int)SlotType.Weapon) {
 			if (pos == 3) {
 				return EPayType.Slot_Weapon_3;
 			} else if (pos == 4) {
 				return EPayType.Slot_Weapon_4;
 			}			
-		} else if (type == (int)SlotType.ItemSlot) {
+		} else if (type == (int)SlotType.Item) {
 			if (pos == 3) {
 				return EPayType.Slot_Item_3;
 			} else if (pos == 4) {
@@ -156,16 +156,16 @@ public class PlatformPayHelper {
 		Dictionary<int, int> map = new Dictionary<int, int>();
 		switch (msg) {
 		case "Slot_Weapon_3":
-			map.Add((int)SlotType.WeaponSlot, 3);
+			map.Add((int)SlotType.Weapon, 3);
 			break;
 		case "Slot_Weapon_4":
-			map.Add((int)SlotType.WeaponSlot, 4);
+			map.Add((int)SlotType.Weapon, 4);
 			break;
 		case "Slot_Item_3":
-			map.Add((int)SlotType.ItemSlot, 3);
+			map.Add((int)SlotType.Item, 3);
 			break;
 		case "Slot_Item_4":
-			map.Add((int)SlotType.ItemSlot, 4);
+			map.Add((int)SlotType.Item, 4);
 			break;
 		default:
 			Debug.LogError("Unknown Type: " + msg);

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using EasyMotion2D;
+using SpriteRenderer = EasyMotion2D.SpriteRenderer;
 
 public class SpriteAnimationControl : MonoBehaviour
 {

@@ -1,0 +1,70 @@
+// "First Loading", "Story" and "Game Loading", and the prefabs every scene shares.
+using EasyMotion2D;
+using UnityEngine;
+
+static partial class Scenes
+{
+	/// <summary>A clip of LENGTH seconds; each event is (time, stringParameter).</summary>
+	public static SpriteAnimationClip Clip(string name, float length, WrapMode wrap = WrapMode.Once, params object[] events)
+	{
+		SpriteAnimationClip c = new SpriteAnimationClip();
+		c.name = name;
+		c.length = length;
+		c.wrapMode = wrap;
+		for (int i = 0; i + 1 < events.Length; i += 2)
+			c.events.Add(new SpriteAnimationEvent { time = System.Convert.ToSingle(events[i]), stringParameter = (string)events[i + 1] });
+		return c;
+	}
+
+	/// <summary>A SpriteAnimation with its SpriteAnimationControl (wired as a scene would) holding CLIPS.</summary>
+	public static SpriteAnimationControl Animated(Transform parent, string path, params SpriteAnimationClip[] clips)
+	{
+		GameObject go = Build.Obj(parent, path);
+		SpriteAnimation a = Build.Add<SpriteAnimation>(go);
+		a.animations = clips;
+		SpriteAnimationControl ctr = Build.Add<SpriteAnimationControl>(go);
+		ctr.mAnimation = a;
+		ctr.mRender = Build.Add<EasyMotion2D.SpriteRenderer>(go);
+		return ctr;
+	}
+
+	static void FirstLoading()
+	{
+		GameObject root = Build.UiRoot("UI Root");
+		Build.Add<LoadThenStart>(Build.Obj(root.transform, "Loading"));
+		Build.Label(root.transform, "Loading/Label", "Loading...");
+		GameObject persistent = new GameObject("PersistentObject");
+		Build.Add<PersistentObject>(persistent);
+		Build.Add<LoadingManager>(persistent);
+		PaymentRoot();
+	}
+
+	static void Story()
+	{
+		GameObject root = Build.UiRoot("UI Root");
+		SpriteAnimationControl ctr = Animated(root.transform, "Story", Clip("story_manhua_Clip", 10f));
+		Build.Add<StartStoryManager>(root).mAnimationCtr = ctr;
+	}
+
+	static void GameLoading()
+	{
+		GameObject root = Build.UiRoot("UI Root");
+		Build.Add<AsyncLoading>(Build.Obj(root.transform, "Loading"));
+		Build.Add<TipShower>(root).tipsLabel = Build.Label(root.transform, "Loading/Tip_Label");
+	}
+
+	static void SharedAssets()
+	{
+		Build.Prefab("GUI/Prefabs/Loading_Picture/loading_mask", () => new GameObject("loading_mask"));
+		Build.Prefab("Prefabs/GlobalModule", () =>
+		{
+			GameObject go = new GameObject("GlobalModule");
+			GlobalModule g = go.AddComponent<GlobalModule>();
+			g.Texture_Mask = Build.Add<UITexture>(go.transform, "Texture_Mask");
+			g.Texture_Mask.gameObject.SetActive(false);
+			return go;
+		});
+	}
+
+	static partial void PaymentRoot();
+}

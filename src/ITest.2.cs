@@ -1,5 +1,0 @@
-public interface ITest
-{
-	void	Log	();
-	void	Fuck	();
-}
