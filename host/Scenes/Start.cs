@@ -16,6 +16,15 @@ static partial class Scenes
 		return c;
 	}
 
+	/// <summary>An AnimationGroup asset holding CLIPS under their names.</summary>
+	public static AnimationGroup Group(params SpriteAnimationClip[] clips)
+	{
+		AnimationGroup g = ScriptableObject.CreateInstance<AnimationGroup>();
+		foreach (SpriteAnimationClip c in clips)
+			g.mAnimationGroup.Add(new CAnimationGroup { mAnimationName = c.name, mAnimationClip = c, mIsLoop = c.wrapMode == WrapMode.Loop });
+		return g;
+	}
+
 	/// <summary>A SpriteAnimation with its SpriteAnimationControl (wired as a scene would) holding CLIPS.</summary>
 	public static SpriteAnimationControl Animated(Transform parent, string path, params SpriteAnimationClip[] clips)
 	{
@@ -56,6 +65,9 @@ static partial class Scenes
 	static void SharedAssets()
 	{
 		Build.Prefab("GUI/Prefabs/Loading_Picture/loading_mask", () => new GameObject("loading_mask"));
+		Build.Prefab("FX/FX_Tip_New", () => new GameObject("FX_Tip_New"));
+		Build.Prefab("FX/FX_Tip_Info", () => new GameObject("FX_Tip_Info"));
+		Build.Prefab("FX/FX_CD_Anim", () => { GameObject go = new GameObject("FX_CD_Anim"); go.AddComponent<SpriteAnimation>(); return go; });
 		Build.Prefab("Prefabs/GlobalModule", () =>
 		{
 			GameObject go = new GameObject("GlobalModule");
