@@ -25,6 +25,7 @@ static partial class Scenes
 	public static void RegisterAssets()
 	{
 		SharedAssets();
+		AnimationAssets();
 		MenuAssets();
 		MapAssets();
 		StoreAssets();
