@@ -51,11 +51,21 @@ public class HostApp
 				case "key": Input.TapKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Step(1); break;
 				case "gui": GUI.Press(arg); Step(1); break;
 				case "show": Show(arg); break;
+				case "add": AddBehaviour(arg); break;
 				case "quit": Application.Quit(); Step(1); break;
 				default: Print("? unknown command: " + cmd); break;
 			}
 		}
 		catch (Exception e) { Print("? " + e.Message); }
+	}
+
+	/// <summary>What the editor's "add component" does: a new object in the scene with the named behaviour.</summary>
+	void AddBehaviour(string name)
+	{
+		Type t = typeof(Saver).Assembly.GetType(name);
+		if (t == null || !typeof(Component).IsAssignableFrom(t)) { Print("? no behaviour named " + name); return; }
+		new GameObject(name).AddComponent(t);
+		Step(1);
 	}
 
 	GameObject Find(string path)
