@@ -48,7 +48,7 @@ public class HostApp
 				case "touch": Touch(arg, true); break;
 				case "move": Touch(arg, false); break;
 				case "untouch": Input.SetButton(0, false); Step(1); break;
-				case "key": Input.TapKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Step(1); break;
+				case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); break;
 				case "gui": GUI.Press(arg); Step(1); break;
 				case "show": Show(arg); break;
 				case "add": AddBehaviour(arg); break;
@@ -57,6 +57,17 @@ public class HostApp
 			}
 		}
 		catch (Exception e) { Print("? " + e.Message); }
+	}
+
+	/// <summary>A key for one frame; Mouse0..Mouse2 click that mouse button where the pointer is.</summary>
+	void Key(KeyCode key)
+	{
+		int button = key - KeyCode.Mouse0;
+		if (button < 0 || button > 2) { Input.TapKey(key); Step(1); return; }
+		Input.SetButton(button, true);
+		Step(1);
+		Input.SetButton(button, false);
+		Step(1);
 	}
 
 	/// <summary>What the editor's "add component" does: a new object in the scene with the named behaviour.</summary>
