@@ -48,14 +48,35 @@ public class HostApp
 				case "touch": Touch(arg, true); break;
 				case "move": Touch(arg, false); break;
 				case "untouch": Input.SetButton(0, false); Step(1); break;
-				case "key": Input.TapKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Step(1); break;
+				case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); break;
 				case "gui": GUI.Press(arg); Step(1); break;
 				case "show": Show(arg); break;
+				case "add": AddBehaviour(arg); break;
 				case "quit": Application.Quit(); Step(1); break;
 				default: Print("? unknown command: " + cmd); break;
 			}
 		}
 		catch (Exception e) { Print("? " + e.Message); }
+	}
+
+	/// <summary>A key for one frame; Mouse0..Mouse2 click that mouse button where the pointer is.</summary>
+	void Key(KeyCode key)
+	{
+		int button = key - KeyCode.Mouse0;
+		if (button < 0 || button > 2) { Input.TapKey(key); Step(1); return; }
+		Input.SetButton(button, true);
+		Step(1);
+		Input.SetButton(button, false);
+		Step(1);
+	}
+
+	/// <summary>What the editor's "add component" does: a new object in the scene with the named behaviour.</summary>
+	void AddBehaviour(string name)
+	{
+		Type t = typeof(Saver).Assembly.GetType(name);
+		if (t == null || !typeof(Component).IsAssignableFrom(t)) { Print("? no behaviour named " + name); return; }
+		new GameObject(name).AddComponent(t);
+		Step(1);
 	}
 
 	GameObject Find(string path)
