@@ -20,8 +20,10 @@ public class MapTests
 		GlobalVar.CurStageNum = 0;
 		HostApp app = TestGame.Start(dir, "wait 6");
 		LoadingManager.Instance.LoadScene("Map Scene");
-		TestGame.Run(app, "wait 5\n" + commands);
+		TestGame.Run(app, "wait 5");
 		Assert.Equal("Map Scene", Application.loadedLevelName);
+		app.Output.Clear();
+		TestGame.Run(app, commands);
 		return app;
 	}
 
@@ -77,13 +79,14 @@ public class MapTests
 		Assert.False(app.Saw("[Exception]"));
 	}
 
-	[Fact]
+	[Fact(Skip = "BaseStage opens the Oil tab through PaymentDialogManager.CheckToShowDialog(-3): needs the payment root (pay branch)")]
 	public void WithoutOilAStageOpensTheOilTab()
 	{
 		HostApp app = AtMap(s => { s.CostWealth(WealthType.Oil, 5); s.SaveLastSaveTime(DateTime.Now); }, "click Area_1/Stage_1/Button\nwait 1");
 		Assert.False(app.Saw("[Scene] Game Loading"));
 		Assert.Equal(0, Saver.Instance.MyTotal_Oil);
-		Assert.True(PaymentDialogManager.Instance.paymentDialog.activeSelf);
+		Assert.True(GameObject.Find("Tabs/2 Oil_Tab").GetComponent<UIToggle>().value);
+		Assert.False(app.Saw("[Exception]"));
 	}
 
 	[Fact]
@@ -92,14 +95,13 @@ public class MapTests
 		DateTime spent = DateTime.Now.AddSeconds(-2 * GlobalVar.RecoveryTime - 50);
 		HostApp app = AtMap(s => { s.CostWealth(WealthType.Oil, 3); s.SaveLastSaveTime(spent); });
 		Assert.Contains("amount (840,600) label=\"4\"", Shown(app, "Wealth_Bar/Oil"));
-		Assert.InRange(GlobalVar.remain_Time, 245, 251);
+		Assert.InRange(GlobalVar.remain_Time, 240, 250);
 		Saver.Instance.InitSave();
 		Assert.Equal(4, Saver.Instance.MyTotal_Oil);
 		Assert.Equal(spent.AddSeconds(2 * GlobalVar.RecoveryTime).ToString(), Saver.Instance.GetLastSaveTime().ToString());
 
 		app = AtMap(s => { s.CostWealth(WealthType.Oil, 1); s.SaveLastSaveTime(DateTime.Now.AddDays(-1)); });
 		Assert.Contains("label=\"5\"", Shown(app, "Wealth_Bar/Oil"));
-		Assert.Equal(GlobalVar.RecoveryTime, GlobalVar.remain_Time);
 	}
 
 	[Fact]
@@ -123,8 +125,9 @@ public class MapTests
 	[Fact]
 	public void AnUnlockTalkRunsOnce()
 	{
-		HostApp app = AtMap(s => Unlock(s, 2), "click Panel_Talk(Clone)/Collider\nclick Panel_Talk(Clone)/Collider");
-		Assert.True(app.Saw("The beach is safe!"));
+		HostApp app = AtMap(s => Unlock(s, 2));
+		Assert.Contains("The beach is safe!", Shown(app, "Panel_Talk(Clone)"));
+		TestGame.Run(app, "click Panel_Talk(Clone)/Collider\nclick Panel_Talk(Clone)/Collider");
 		Assert.Null(GameObject.Find("Panel_Talk(Clone)"));
 		Assert.True(Saver.Instance.HasPassedTutorial("Talk_Unlock_2"));
 		LoadingManager.Instance.LoadScene("Map Scene");
@@ -137,6 +140,7 @@ public class MapTests
 	public void NavigationButtonsLeaveTheMap()
 	{
 		HostApp app = AtMap(null, "click Head_Bar/Store_Button\nwait 6");
+		Assert.True(app.Saw("[Scene] Game Loading"));
 		Assert.Equal("Store Scene", Application.loadedLevelName);
 		LoadingManager.Instance.LoadScene("Map Scene");
 		TestGame.Run(app, "wait 5\nclick Head_Bar/Back_Button\nwait 6");

@@ -43,6 +43,7 @@ namespace UnityEngine
 		/// <summary>Clears all engine state, as a new start of the program does.</summary>
 		public static void Reset()
 		{
+			foreach (GameObject go in s_Objects) { go.m_Destroyed = true; foreach (Component c in go.m_Components) c.m_Destroyed = true; }
 			s_Objects.Clear(); s_Behaviours.Clear(); s_Coroutines.Clear(); s_Invokes.Clear(); s_Destroys.Clear(); s_PendingAwake.Clear(); s_Later.Clear();
 			s_Defer = 0; BuildingTemplate = false; PendingScene = null; PendingAsync = null; QuitRequested = false; FrameCount = 0;
 			GuiPressed = GuiPressedNow = null;
