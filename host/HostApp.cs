@@ -48,14 +48,35 @@ public class HostApp
 				case "touch": Touch(arg, true); break;
 				case "move": Touch(arg, false); break;
 				case "untouch": Input.SetButton(0, false); Step(1); break;
-				case "key": Input.TapKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Step(1); break;
+				case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); break;
 				case "gui": GUI.Press(arg); Step(1); break;
 				case "show": Show(arg); break;
+				case "add": AddBehaviour(arg); break;
 				case "quit": Application.Quit(); Step(1); break;
 				default: Print("? unknown command: " + cmd); break;
 			}
 		}
 		catch (Exception e) { Print("? " + e.Message); }
+	}
+
+	/// <summary>A key for one frame; Mouse0..Mouse2 click that mouse button where the pointer is.</summary>
+	void Key(KeyCode key)
+	{
+		int button = key - KeyCode.Mouse0;
+		if (button < 0 || button > 2) { Input.TapKey(key); Step(1); return; }
+		Input.SetButton(button, true);
+		Step(1);
+		Input.SetButton(button, false);
+		Step(1);
+	}
+
+	/// <summary>What the editor's "add component" does: a new object in the scene with the named behaviour.</summary>
+	void AddBehaviour(string name)
+	{
+		Type t = typeof(Saver).Assembly.GetType(name);
+		if (t == null || !typeof(Component).IsAssignableFrom(t)) { Print("? no behaviour named " + name); return; }
+		new GameObject(name).AddComponent(t);
+		Step(1);
 	}
 
 	GameObject Find(string path)
@@ -128,6 +149,7 @@ public class HostApp
 		sb.Append(' ', depth * 2).Append(t.name).Append(" (").Append(Math.Round(p.x)).Append(',').Append(Math.Round(p.y)).Append(')');
 		foreach (Component c in t.GetComponents<Component>())
 		{
+			if (c is Behaviour && !((Behaviour)c).enabled) continue;
 			if (c is UILabel) sb.Append(" label=\"").Append(((UILabel)c).text).Append('"');
 			else if (c is UISprite) sb.Append(" sprite=").Append(((UISprite)c).spriteName);
 			else if (c is UIToggle) sb.Append(" toggle=").Append(((UIToggle)c).value ? "on" : "off");
