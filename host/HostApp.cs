@@ -154,7 +154,7 @@ public class HostApp
 			else if (c is UISprite) sb.Append(" sprite=").Append(((UISprite)c).spriteName);
 			else if (c is UIToggle) sb.Append(" toggle=").Append(((UIToggle)c).value ? "on" : "off");
 			else if (c is UIProgressBar) sb.Append(" bar=").Append(((UIProgressBar)c).value.ToString("0.##", CultureInfo.InvariantCulture));
-			else if (c is UIBasicSprite && ((UIBasicSprite)c).type == UIBasicSprite.Type.Filled) sb.Append(" fill=").Append(((UIBasicSprite)c).fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
+			if (c is UIBasicSprite && ((UIBasicSprite)c).type == UIBasicSprite.Type.Filled) sb.Append(" fill=").Append(((UIBasicSprite)c).fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
 		}
 		Print(sb.ToString());
 		foreach (Transform c in t) ShowTree(c, depth + 1);

@@ -64,6 +64,7 @@ public class DuckLogic_Normal : DuckLogicBase {
 			mGiftDuckLogic.StartCoroutine(StartCreateGold(gift.mGiftCount));
 		} else {
 			GameMainManager.Instance.CreateGift (mGiftDuckLogic.transform.localPosition, gift);
+			GameMainManager.Instance.EventAddGift ();
 		}
 	}
 
@@ -71,7 +72,8 @@ public class DuckLogic_Normal : DuckLogicBase {
 	{
 		int count = Random.Range (4, 8);
 		for (int i = 0; i < count; i ++) {
-			GameMainManager.Instance.CreateFlyGold(mGiftDuckLogic.transform.localPosition, count);
+			GameMainManager.Instance.CreateFlyGold(mGiftDuckLogic.transform.localPosition, eachGold);
+			GameMainManager.Instance.EventAddGift ();
 			yield return new WaitForSeconds(0.05f);
 		}
 	}
@@ -87,6 +89,7 @@ public class DuckLogic_Normal : DuckLogicBase {
 	void DestroySelf()
 	{
 		GameMainManager.Instance.HideGiftArrow ();
+		GameMainManager.Instance.EventRemoveGift ();
 
 		GameMainManager.Instance.mLogic.mDuckCount --;
 		mGiftDuckLogic.DestroySelf ();

@@ -1,62 +1,263 @@
-// Tests of the GameMain scene: a stage played from its start, each job through the player's typed commands.
+// The GameMain jobs, played from the map with typed commands, and the battle rules they rest on.
 using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 public class GameMainTests
 {
-	/// <summary>A host started on a save past the first-play battle, then stage STAGE loaded as the map does.</summary>
-	static HostApp Stage(int stage, Action prepare = null)
+	const string Layer = "UI Root/Anchor_BottomLeft/Game/Game_Layer";
+
+	/// <summary>A host started on a save past the story and the first battle with stages 1..STAGE unlocked (PREPARE
+	/// changes it further); at the map the player taps stage STAGE, and COMMANDS run once the stage is loaded.</summary>
+	static HostApp Stage(int stage, Action<Saver> prepare = null, string commands = "")
 	{
 		string dir = TestGame.Fresh();
-		Saver.Instance.InitSave();
-		Saver.Instance.AddNewTutorial("TitleStory");
-		Saver.Instance.AddNewTutorial("HasPlayTutorial");
-		if (prepare != null) prepare();
-		Saver.Instance.Save();
+		Saver s = Saver.Instance;
+		s.InitSave();
+		s.AddNewTutorial("TitleStory");
+		s.AddNewTutorial("HasPlayTutorial");
+		s.AddNewTutorial("Tutorial_106");
+		for (int i = 1; i < stage; i++) s.UnlockNewStage();
+		s.EquipPet(0);
+		if (prepare != null) prepare(s);
+		s.Save();
+		GlobalVar.CurStageNum = 0;
 		HostApp app = TestGame.Start(dir, "wait 6");
-		GlobalVar.CurStageNum = stage;
-		SceneLoader.Load("GameMain", true);
-		TestGame.Run(app, "wait 4");
+		LoadingManager.Instance.LoadScene("Map Scene");
+		TestGame.Run(app, "wait 5\nclick Area_" + GlobalVar.GetAreaNumFromStage(stage) + "/Stage_" + stage + "/Button\nwait 6");
+		Assert.Equal("GameMain", Application.loadedLevelName);
+		TestGame.Run(app, commands);
 		return app;
 	}
 
-	/// <summary>Plays like a player for SECONDS: looks at the field (show) and holds the finger on the nearest enemy.</summary>
-	static void Fight(HostApp app, float seconds)
+	/// <summary>Unlocks ID and puts it into slot POS of its kind (slots are opened as needed).</summary>
+	static void Equip(Saver s, int id, int pos)
+	{
+		s.ReceivePresent(id, 1, true);
+		while ((id < 200 ? s.GetWeaponSlotCount() : s.GetItemSlotCount()) < pos)
+			if (id < 200) s.UnlockNewWeaponSlot(); else s.UnlockNewItemSlot();
+		s.InitSave();
+		if (id < 200) s.EquipWeapon(id, pos); else if (id < 300) s.EquipItem(id, pos); else s.EquipPet(id);
+	}
+
+	static string Shown(HostApp app, string path = "")
+	{
+		int from = app.Output.Count;
+		app.Run("show " + path);
+		string text = string.Join("\n", app.Output.GetRange(from, app.Output.Count - from));
+		app.Output.RemoveRange(from, app.Output.Count - from);
+		return text;
+	}
+
+	/// <summary>The screen point of the first object NAME that show prints under PATH, as "x y".</summary>
+	static string Spot(HostApp app, string name, string path = Layer)
+	{
+		Match m = Regex.Match(Shown(app, path), Regex.Escape(name) + @" \((-?\d+),(-?\d+)\)");
+		Assert.True(m.Success, name + " is not shown");
+		return m.Groups[1].Value + " " + m.Groups[2].Value;
+	}
+
+	/// <summary>The text the label at PATH shows.</summary>
+	static string Label(HostApp app, string path) { return Regex.Match(Shown(app, path), "label=\"([^\"]*)\"").Groups[1].Value; }
+
+	static int Gold(HostApp app) { return int.Parse(Label(app, "Cur_Gold/gold_amount")); }
+
+	/// <summary>Plays like a player until DONE (or for SECONDS): looks at the field and holds the finger on the
+	/// nearest enemy, at the middle of its body (between its feet and its HP bar). Answers how often it saw one.</summary>
+	static int Fight(HostApp app, float seconds, Func<bool> done = null)
 	{
 		bool down = false;
-		for (float t = 0; t < seconds; t += 0.2f)
+		int seen = 0;
+		for (float t = 0; t < seconds && (done == null || !done()); t += 0.2f)
 		{
-			int from = app.Output.Count;
-			app.Run("show UI Root/Anchor_BottomLeft/Game/Game_Layer");
-			float bx = float.MaxValue, by = 0;
-			foreach (string line in app.Output.GetRange(from, app.Output.Count - from))
+			float bx = float.MaxValue, by = 0, x = 0, y = 0;
+			foreach (Match m in Regex.Matches(Shown(app, Layer), @"\n(  Enemy\(Clone\)|    Group_HP) \((-?\d+),(-?\d+)\)"))
 			{
-				Match m = Regex.Match(line, @"^  Enemy\(Clone\) \((-?\d+),(-?\d+)\)");
-				if (!m.Success) continue;
-				float x = float.Parse(m.Groups[1].Value), y = float.Parse(m.Groups[2].Value);
-				if (x < bx && x < 1280) { bx = x; by = y; }
+				float px = float.Parse(m.Groups[2].Value), py = float.Parse(m.Groups[3].Value);
+				if (m.Groups[1].Value.Contains("Enemy")) { x = px; y = py; }
+				else if (x < bx && x < 1280) { bx = x; by = py > y ? (y + py) / 2 : y + 50; }
 			}
-			app.Output.RemoveRange(from, app.Output.Count - from);
 			if (down) app.Run("untouch");
 			down = bx < float.MaxValue;
-			if (down) app.Run("touch " + bx + " " + (by + 50));
+			if (down) seen++;
+			if (down) app.Run("touch " + bx + " " + by);
 			app.Run("wait 0.2");
-			if (Environment.GetEnvironmentVariable("GM_TRACE") != null && GameMainManager.Instance != null) { var pl = GameMainManager.Instance.mPlayerLogic; var w = (WeaponLogic)typeof(PlayerLogic).GetField("mCurrentWeapon", System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Instance).GetValue(pl);
-		string l = "t=" + Time.time + " aim=" + bx + "," + (by+50) + " hp=" + pl.mHP + " ammo=" + w.mBulletCount + " anim=" + pl.mAnimationCtr.mPlayingAnimation + " st=" + GameMainManager.Instance.mGameStatus;
-		foreach (EnemyLogic e in GameMainManager.Instance.mEnemyList) l += " | " + e.mEnemyID + " " + e.transform.localPosition + " hp=" + e.mLogic.mHP + " " + e.mStatus; app.Output.Add(l); }
 		}
 		if (down) app.Run("untouch");
+		return seen;
 	}
 
 	[Fact]
-	public void Dev()
+	public void FightAStageFromTheMapToVictory()
 	{
-		HostApp app = Stage(5);
-		Fight(app, 45);
-		TestGame.Run(app, File.ReadAllText("/tmp/gm/cmds.txt"));
-		File.WriteAllLines("/tmp/gm/out.txt", app.Output);
+		HostApp app = Stage(5, null, "wait 2\ntouch 900 300\nwait 0.5\nuntouch");
+		Assert.Contains("bullet_amount (80,70) label=\"8\"", Shown(app, "Weapon_Pos_1"));
+		Assert.True(Fight(app, 90, () => app.Saw("UnlockChecker")) > 0);
+		app.Run("wait 2");
+		string hud = Shown(app, "GameUI");
+		Assert.Contains("Game_ProcessBar (940,600) bar=1", hud);
+		Assert.DoesNotContain("hp_label (170,590) label=\"100/100\"", hud);
+		int gold = Gold(app);
+		Assert.True(gold > 0);
+		Assert.Matches("Label_Kill .* label=\"\\d+[ks]\"", Shown(app, "Label_Kill"));
+
+		TestGame.Run(app, "touch " + Spot(app, "Duck(Clone)") + "\nuntouch\nwait 1");
+		Assert.Contains("NewUnlockDialog (640,320)", Shown(app, "GameUI"));
+		TestGame.Run(app, "click NewUnlockDialog/btn_ok\nwait 5");
+		string result = Shown(app, "GameOverDialog");
+		Assert.Contains("amount (760,382) label=\"" + gold + "\"", result);
+		Assert.Contains("amount (810,274) label=\"45\"", result);
+		Assert.Contains("btn_next", result);
+		Assert.Contains("btn_map", result);
+		Assert.Contains("btn_store", result);
+
+		Saver.Instance.InitSave();
+		Assert.Equal(500 + gold + 45, Saver.Instance.MyTotal_Gold);
+		Assert.Equal(6, Saver.Instance.UnlockedStageAmount);
+		Assert.True(Saver.Instance.GetWeaponSave(103).IsUnlocked);
+		TestGame.Run(app, "click GameOverDialog/Buttons/btn_next\nwait 6");
+		Assert.Equal("Map Scene", Application.loadedLevelName);
+		Assert.Equal(6, GlobalVar.CurStageNum);
+		Assert.False(app.Saw("[Exception]"));
+	}
+
+	[Fact]
+	public void ShootTheGiftDuckForCoins()
+	{
+		HostApp app = Stage(5, null, "wait 20");
+		Assert.Contains("Animation_Arrow", Shown(app, Layer));
+		TestGame.Run(app, "touch " + Spot(app, "Duck(Clone)") + "\nuntouch\nwait 3");
+		Assert.InRange(Gold(app), 8, 14);
+		string field = Shown(app, Layer);
+		Assert.DoesNotContain("Duck(Clone)", field);
+		Assert.DoesNotContain("Animation_Arrow", field);
+		Assert.False(app.Saw("[Exception]"));
+	}
+
+	[Fact]
+	public void SwitchWeaponsFromTheSlots()
+	{
+		HostApp app = Stage(5, s => Equip(s, 103, 2), "wait 1");
+		string before = Shown(app, "GameUI");
+		Assert.Contains("bullet_amount (190,70) label=\"30\"", before);
+		Assert.DoesNotContain("type_2", before);
+		TestGame.Run(app, "press Weapon_Pos_2\nrelease Weapon_Pos_2\ntouch 900 300\nwait 0.5\nuntouch");
+		string after = Shown(app, "GameUI");
+		Assert.Contains("group_amount (170,520) label=\"24/30\"", after);
+		Assert.Contains("bullet_amount (190,70) label=\"24\"", after);
+		Assert.Contains("bullet_amount (80,70) label=\"12\"", after);
+		TestGame.Run(app, "press Weapon_Pos_1\nrelease Weapon_Pos_1");
+		Assert.DoesNotContain("type_2", Shown(app, "Bullet_Group"));
+		Assert.False(app.Saw("[Exception]"));
+	}
+
+	const string Drag = "press {0}\nmove 700 300\nwait 0.1\nuntouch\nwait 0.5\n";
+
+	[Fact]
+	public void DragItemsOntoTheFieldAndBuyBombs()
+	{
+		HostApp app = Stage(5, s => { Equip(s, 201, 2); s.CostWealth(WealthType.Jewel, 6); }, "wait 1\npress Item_Pos_2\nmove 700 300");
+		Assert.Contains("IconSprite (700,300) sprite=icon_item_201", Shown(app, "GameUI"));
+		TestGame.Run(app, "untouch\nwait 0.2");
+		Assert.Contains("Item(Clone)", Shown(app, Layer));
+		Assert.Matches("cd_mask \\(950,70\\) sprite= fill=0\\.9", Shown(app, "Item_Pos_2"));
+		TestGame.Run(app, "wait 8");
+		Assert.Contains("cd_mask (950,70) sprite= fill=0\n", Shown(app, "Item_Pos_2"));
+
+		TestGame.Run(app, string.Format(Drag + Drag, "Item_Pos_1"));
+		Assert.Equal("1", Label(app, "Item_Pos_1/item_amount"));
+		TestGame.Run(app, string.Format(Drag, "Item_Pos_1"));
+		Assert.Equal("3", Label(app, "Item_Pos_1/item_amount"));
+		Assert.Equal(0, Saver.Instance.GetItemSave(207).Amount);
+		TestGame.Run(app, string.Format(Drag, "Item_Pos_1"));
+		Assert.Equal("3", Label(app, "FX_BombPrice(Clone)/price"));
+		Assert.Equal(1, Saver.Instance.MyTotal_Jewel);
+
+		TestGame.Run(app, "press Item_Pos_1\nrelease Item_Pos_1");
+		Assert.Contains("BuyBombDialog", Shown(app, "GameUI"));
+		Assert.Equal(0f, Time.timeScale);
+		TestGame.Run(app, "click BuyBombDialog/btn_cancel");
+		Assert.DoesNotContain("BuyBombDialog", Shown(app, "GameUI"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(app.Saw("[Exception]"));
+	}
+
+	[Fact]
+	public void ReleaseTheShipSkillWhenCharged()
+	{
+		HostApp app = Stage(9);
+		Fight(app, 10);
+		TestGame.Run(app, "click HP_Panel/sprite_bg\nwait 1.2");
+		Assert.DoesNotContain("Item(Clone)", Shown(app, Layer));
+		Fight(app, 21);
+		Assert.Equal("2000/2000", Label(app, "Energy_Progress/energy_label"));
+		Assert.Contains("FX_Full_Tip(Clone)", Shown(app, "HP_Panel"));
+		TestGame.Run(app, "click HP_Panel/sprite_bg\nwait 1.2");
+		Assert.InRange(int.Parse(Label(app, "Energy_Progress/energy_label").Split('/')[0]), 0, 100);
+		Assert.DoesNotContain("FX_Full_Tip(Clone)", Shown(app, "HP_Panel"));
+		Assert.Contains("Item(Clone)", Shown(app, Layer));
+		Assert.False(app.Saw("[Exception]"));
+	}
+
+	[Fact]
+	public void ThePetFightsBesideThePlayer()
+	{
+		HostApp app = Stage(5, s => Equip(s, 401, 1), "wait 1");
+		Assert.Contains("Pet(Clone) (130,410)", Shown(app, Layer));
+		TestGame.Run(app, "wait 6");
+		Saver.Instance.EquipPet(0);
+		Assert.Contains("bar=0.", Shown(app, Layer));
+		Assert.False(app.Saw("[Exception]"));
+	}
+
+	[Fact]
+	public void PauseResumeAndLeaveToTheMap()
+	{
+		HostApp app = Stage(5, null, "wait 2\nclick Pasue Button");
+		string bar = Shown(app, "Game_ProcessBar");
+		TestGame.Run(app, "wait 3");
+		Assert.Contains("PauseDialog", Shown(app, "GameUI"));
+		Assert.Equal(bar, Shown(app, "Game_ProcessBar"));
+		TestGame.Run(app, "click PauseDialog/btn_resume\nwait 1");
+		Assert.DoesNotContain("PauseDialog", Shown(app, "GameUI"));
+		Assert.Equal(1f, Time.timeScale);
+		TestGame.Run(app, "click Pasue Button\nclick PauseDialog/btn_map\nwait 6");
+		Assert.Equal("Map Scene", Application.loadedLevelName);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(app.Saw("[Exception]"));
+	}
+
+	[Fact]
+	public void ATalkPlaysLineByLineBeforeTheStage()
+	{
+		HostApp app = Stage(10, null, "wait 3");
+		Assert.Equal("You got past my deckhands? Then I'll sink you myself!", Label(app, "Panel_Talk(Clone)/Label_Right"));
+		Assert.Contains("bar=0\n", Shown(app, "Game_ProcessBar") + "\n");
+		TestGame.Run(app, "click Panel_Talk(Clone)/Collider");
+		Assert.Equal("Come and try it, old man.", Label(app, "Panel_Talk(Clone)/Label_Left"));
+		Assert.Equal("", Label(app, "Panel_Talk(Clone)/Label_Right"));
+		TestGame.Run(app, "click Panel_Talk(Clone)/Collider\nwait 3");
+		Assert.Null(GameObject.Find("Panel_Talk(Clone)"));
+		Assert.Contains("Enemy(Clone)", Shown(app, Layer));
+		Assert.True(Saver.Instance.HasPassedTutorial("Talk_10"));
+		Assert.False(app.Saw("[Exception]"));
+	}
+
+	[Fact]
+	public void ItemsAndHitsShowTheirScreenEffects()
+	{
+		HostApp app = Stage(5, s => { Equip(s, 202, 2); Equip(s, 205, 3); Equip(s, 206, 4); }, "wait 8");
+		Assert.Contains("Level_1_3(Clone)", Shown(app, "Game"));
+		TestGame.Run(app, string.Format(Drag, "Item_Pos_2") + "wait 0.5");
+		Assert.Contains("Spr_Ice", Shown(app, "Screen"));
+		Assert.Contains("IceBlock_1(Clone)", Shown(app, Layer));
+		TestGame.Run(app, "wait 5\n" + string.Format(Drag, "Item_Pos_3"));
+		Assert.Contains("Rain_Screen", Shown(app, "Screen"));
+		Assert.Contains("Rain_Smoke", Shown(app, "Screen"));
+		Assert.Contains("Animation_RainCloud(Clone)", Shown(app, "Anchor_Top"));
+		TestGame.Run(app, string.Format(Drag, "Item_Pos_4") + "wait 1");
+		Assert.Contains("Screen_Posion", Shown(app, "Screen"));
+		Assert.False(app.Saw("[Exception]"));
 	}
 }

@@ -14,6 +14,8 @@ static class TestGame
 		string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
 		Engine.Reset();
+		// A new start of the program: a talk's end event left by the last run's stage is gone too.
+		typeof(PanelTalkManager).GetField("mEndEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		Engine.Log = s => { };
 		Application.persistentDataPath = dir;
 		return dir;
