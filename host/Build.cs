@@ -14,7 +14,7 @@ static class Build
 			if (found == null)
 			{
 				go = new GameObject(part);
-				if (parent != null) { go.transform.parent = parent; go.layer = parent.gameObject.layer; }
+				if (parent != null) { go.transform.SetParent(parent, false); go.layer = parent.gameObject.layer; }
 				found = go.transform;
 			}
 			parent = found;

@@ -128,6 +128,7 @@ public class HostApp
 		sb.Append(' ', depth * 2).Append(t.name).Append(" (").Append(Math.Round(p.x)).Append(',').Append(Math.Round(p.y)).Append(')');
 		foreach (Component c in t.GetComponents<Component>())
 		{
+			if (c is Behaviour && !((Behaviour)c).enabled) continue;
 			if (c is UILabel) sb.Append(" label=\"").Append(((UILabel)c).text).Append('"');
 			else if (c is UISprite) sb.Append(" sprite=").Append(((UISprite)c).spriteName);
 			else if (c is UIToggle) sb.Append(" toggle=").Append(((UIToggle)c).value ? "on" : "off");

@@ -11,6 +11,7 @@ public class LoadThenStart : MonoBehaviour
     IEnumerator Start()
     {
         Saver.Instance.InitSave();
+        CheckTime.CheckNewDay();
         yield return new WaitForSeconds(loadTime);
         GameStart();
     }

@@ -120,7 +120,7 @@ public class LotteryDataManager
     public void RefreshOnlyLotteryItems()
     {
         // A reroll keeps the current free-spin count rather than restoring the table's full count.
-        int remainTimes = _remain_free_times;
+        int remainTimes = Saver.Instance.GetLotterySave(1).Remain_Free_Times;
 
         int specialItem;
         List<StoreLotteryData> items = RefreshLotteryItems(out specialItem);

@@ -25,7 +25,7 @@ public class SoundPlayManager {
 				path = path + sps[i] + "/";
 			}
 		}
-		OOAudioPlayer.Instance.PlaySound(path, volume);
+		OOAudioPlayer.Instance.PlaySound(path, volume * OOAudioPlayer.Instance.SoundVolume);
 	}
 	
 	public static void PlayGameBGM () {

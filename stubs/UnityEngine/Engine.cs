@@ -214,7 +214,10 @@ namespace UnityEngine
 		internal static void ActivationChanged(GameObject go, bool nowActive)
 		{
 			if (go.m_Template || s_Defer > 0) return;
-			foreach (GameObject g in Hierarchy(go, false))
+			// The object itself (now inactive when it was switched off) and its children that are active themselves.
+			List<GameObject> gos = new List<GameObject> { go };
+			foreach (Transform c in go.transform.m_Children.ToArray()) AddHierarchy(c, false, gos);
+			foreach (GameObject g in gos)
 				foreach (Component c in g.m_Components.ToArray())
 				{
 					MonoBehaviour b = c as MonoBehaviour;
