@@ -14,8 +14,6 @@ public class MenuTests
 	static string Device()
 	{
 		string dir = TestGame.Fresh();
-		typeof(Saver).GetField("instance", Hidden).SetValue(null, Activator.CreateInstance(typeof(Saver), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { OOFormSaver.Instance }, null));
-		typeof(LotteryDataManager).GetField("_instance", Hidden).SetValue(null, null);
 		Saver.Instance.InitSave();
 		Saver.Instance.AddNewTutorial("TitleStory");
 		return dir;

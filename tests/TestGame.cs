@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -14,9 +15,18 @@ static class TestGame
 		string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
 		Engine.Reset();
+		ResetGameStatics();
 		Engine.Log = s => { };
 		Application.persistentDataPath = dir;
 		return dir;
+	}
+
+	/// <summary>The game's save and lottery singletons start empty, as in a new process.</summary>
+	static void ResetGameStatics()
+	{
+		const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Static;
+		typeof(Saver).GetField("instance", hidden).SetValue(null, Activator.CreateInstance(typeof(Saver), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { OOFormSaver.Instance }, null));
+		typeof(LotteryDataManager).GetField("_instance", hidden).SetValue(null, null);
 	}
 
 	/// <summary>Starts the host on DIR (a new folder when null) and runs COMMANDS, one per line.</summary>
