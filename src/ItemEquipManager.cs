@@ -10,7 +10,10 @@ public class ItemEquipManager : BaseEquipper
 		{
 			if(_instance == null)
 			{
-				_instance = GameObject.Find("Item_Icons").GetComponent<ItemEquipManager>();
+				GameObject gObj = GameObject.Find("Item_Icons");
+				if (gObj != null) {
+					_instance = gObj.GetComponent<ItemEquipManager>();
+				}
 			}
 			return _instance;
 		}

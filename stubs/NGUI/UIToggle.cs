@@ -29,11 +29,12 @@ public class UIToggle : MonoBehaviour
 
 	void OnDisable() { list.Remove(this); }
 
+	// The starting state goes through Set, so onChange reports it (toggled panels and sprites follow it).
 	void Start()
 	{
 		mStarted = true;
-		mIsActive = startsActive;
-		if (mIsActive) TurnOffGroup();
+		mIsActive = !startsActive;
+		Set(startsActive);
 	}
 
 	void OnClick()

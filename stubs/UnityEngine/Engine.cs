@@ -99,7 +99,7 @@ namespace UnityEngine
 			{
 				if (e.owner.m_Destroyed || Time.time < e.time || !s_Invokes.Contains(e)) continue;
 				if (e.repeat >= 0f) e.time += Math.Max(e.repeat, 0.0001f); else s_Invokes.Remove(e);
-				if (e.owner.m_GameObject.activeInHierarchy) Call(e.owner, e.method);
+				Call(e.owner, e.method); // like Unity, an invoke still runs after its object is deactivated
 			}
 			foreach (MonoBehaviour b in s_Behaviours.ToArray())
 				if (Runs(b) && b.m_Started) Call(b, "LateUpdate");
