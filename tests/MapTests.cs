@@ -9,14 +9,7 @@ public class MapTests
 	/// reaches the menu and goes to the map as the menu's Play button does, then runs COMMANDS.</summary>
 	static HostApp AtMap(Action<Saver> prepare = null, string commands = "", bool tutorialPassed = true)
 	{
-		string dir = TestGame.Fresh();
-		Saver s = Saver.Instance;
-		s.InitSave();
-		s.AddNewTutorial("TitleStory");
-		s.AddNewTutorial("HasPlayTutorial");
-		if (tutorialPassed) s.AddNewTutorial("Tutorial_106");
-		if (prepare != null) prepare(s);
-		s.Save();
+		string dir = TestGame.Device(() => { if (prepare != null) prepare(Saver.Instance); }, tutorialPassed ? new[] { "TitleStory", "HasPlayTutorial", "Tutorial_106" } : new[] { "TitleStory", "HasPlayTutorial" });
 		GlobalVar.CurStageNum = 0;
 		HostApp app = TestGame.Start(dir, "wait 6");
 		LoadingManager.Instance.LoadScene("Map Scene");
@@ -79,7 +72,7 @@ public class MapTests
 		Assert.False(app.Saw("[Exception]"));
 	}
 
-	[Fact(Skip = "BaseStage opens the Oil tab through PaymentDialogManager.CheckToShowDialog(-3): needs the payment root (pay branch)")]
+	[Fact]
 	public void WithoutOilAStageOpensTheOilTab()
 	{
 		HostApp app = AtMap(s => { s.CostWealth(WealthType.Oil, 5); s.SaveLastSaveTime(DateTime.Now); }, "click Area_1/Stage_1/Button\nwait 1");

@@ -22,25 +22,7 @@ public class MenuTests
 	/// <summary>The menu on a device whose day has begun and whose daily reward is claimed; PREPARE edits the save first.</summary>
 	static HostApp Menu(Action prepare = null)
 	{
-		string dir = Device();
-		CheckTime.CheckNewDay();
-		SDailyReward daily = Saver.Instance.GetDailyRewardSave();
-		daily.HasReceivedReward = true;
-		Saver.Instance.SetDailyRewardSave(daily);
-		if (prepare != null) prepare();
-		Saver.Instance.Save();
-		return TestGame.Start(dir, "wait 6");
-	}
-
-	/// <summary>The payment root's RecommendDialogManager opens the daily dialog on entering the menu; until that
-	/// root is in this build, do what its CheckToShowDialogInMenu does.</summary>
-	static void MenuOffers()
-	{
-		if (RecommendDialogManager.Instance == null && !Saver.Instance.GetDailyRewardSave().HasReceivedReward)
-		{
-			MenuDialogManager.Instance.ShowDailyRewardDialog();
-			DailyRewardManager.Instance.ReceiveDailyReward();
-		}
+		return TestGame.Start(TestGame.Device(prepare, "TitleStory"), "wait 6");
 	}
 
 	static string Show(HostApp app, string path)
@@ -111,7 +93,6 @@ public class MenuTests
 	{
 		string dir = Device();
 		HostApp app = TestGame.Start(dir, "wait 6");
-		MenuOffers();
 		app.Run("wait 0.5");
 		Assert.Equal(700, Saver.Instance.MyTotal_Gold);
 		Assert.Contains("label=\"700\"", Show(app, "Wealth/Gold/amount"));
@@ -128,18 +109,16 @@ public class MenuTests
 		Assert.Contains("label=\"Claimed\"", Show(app, "Rewards/Reward_1"));
 		Assert.True(Active("DailyReward/Close_Button"));
 		Assert.False(Active("DailyReward/Receive_Button"));
-		if (TipMessageManager.Instance != null) Assert.Equal("x200", TipMessageManager.Instance.resultAmount.text);
+		Assert.Equal("x200", TipMessageManager.Instance.resultAmount.text);
 		TestGame.Run(app, "click DailyReward/Close_Button\nwait 1");
 		Assert.False(Active("DailyReward"));
-		if (SharedDialogManager.Instance != null) Assert.True(SharedDialogManager.Instance.benefitPackageDialogs[2].activeSelf);
+		Assert.True(SharedDialogManager.Instance.benefitPackageDialogs[2].activeSelf);
 
 		// Same day: nothing more. A later day: card 2 (3 oil) is granted and card 1 shows as claimed.
 		app = TestGame.Start(dir, "wait 6");
-		MenuOffers();
 		Assert.False(Active("DailyReward"));
 		Saver.Instance.SetFirstLoginTimeOfToday(DateTime.Now.AddDays(-1));
 		app = TestGame.Start(dir, "wait 6");
-		MenuOffers();
 		app.Run("wait 0.5");
 		Assert.Equal(5 + 3, Saver.Instance.MyTotal_Oil);
 		Assert.Contains("label=\"Claimed\"", Show(app, "Rewards/Reward_1"));
@@ -173,13 +152,9 @@ public class MenuTests
 		Assert.Contains("label=\"" + (gold + 500) + "\"", Show(app, "Wealth/Gold/amount"));
 		Assert.Contains("label=\"Completed\"", Show(app, "Achievement_1"));
 		Assert.True(Saver.Instance.GetAchievementSave(1).HasReceivedBonus);
-		if (TipMessageManager.Instance != null)
-		{
-			// The counter and the badge are refreshed after the result tip, which the payment root shows.
-			app.Run("wait 0.1");
-			Assert.Contains("label=\"1/6\"", Show(app, "Head/finish_amount"));
-			Assert.False(Active("Achieve_Button/FX_Tip_Info(Clone)"));
-		}
+		app.Run("wait 0.1");
+		Assert.Contains("label=\"1/6\"", Show(app, "Head/finish_amount"));
+		Assert.False(Active("Achieve_Button/FX_Tip_Info(Clone)"));
 
 		// Claimed and saved: a new start shows it claimed and pays nothing more.
 		app = TestGame.Start(Application.persistentDataPath, "wait 6\nclick Achieve_Button\nwait 0.5");
@@ -224,7 +199,7 @@ public class MenuTests
 		TestGame.Run(app, "click Lottery_Button\nwait 0.5\nclick Content_Panel/Lottery_Button\nwait 1");
 		Assert.Equal(4, Saver.Instance.MyTotal_Jewel);
 		Assert.Equal(0, Saver.Instance.GetTotalLotteryTimes());
-		if (PaymentDialogManager.Instance != null) Assert.True(PaymentDialogManager.Instance.paymentDialog.activeSelf);
+		Assert.True(PaymentDialogManager.Instance.paymentDialog.activeSelf);
 		Assert.Contains("label=\"Spin\"", Show(app, "Content_Panel/Lottery_Button"));
 	}
 
@@ -339,12 +314,9 @@ public class MenuTests
 		Assert.Contains("label=\"12\"", Show(app, "Wealth/Oil/amount"));
 		Wealth.Instance.Cost(WealthType.Jewel, 4);
 		Assert.Contains("label=\"6\"", Show(app, "Wealth/Jewel/amount"));
-		if (RecommendDialogManager.Instance != null)
-		{
-			// "+" asks the payment root for the offers and then the Jewel payment tab.
-			app.Run("click Wealth/Jewel/Add_Button");
-			Assert.True(RecommendDialogManager.Instance.IsToPay());
-		}
+		// "+" asks the payment root for the offers and then the Jewel payment tab.
+		app.Run("click Wealth/Jewel/Add_Button");
+		Assert.True(RecommendDialogManager.Instance.IsToPay());
 	}
 
 	// ---- rules ----

@@ -10,12 +10,7 @@ public class PaymentTests
 	/// <summary>A host in the Main Menu on a save past the story with today's reward taken; PREPARE edits the save first.</summary>
 	static HostApp Menu(Action prepare = null)
 	{
-		string dir = TestGame.Fresh();
-		Saver.Instance.InitSave();
-		Saver.Instance.SetDailyRewardSave(new SDailyReward { LoginDays = 1, HasReceivedReward = true });
-		if (prepare != null) prepare();
-		Saver.Instance.AddNewTutorial("TitleStory");
-		return TestGame.Start(dir, "wait 6");
+		return TestGame.Start(TestGame.Device(prepare, "TitleStory"), "wait 6");
 	}
 
 	/// <summary>A scene button with a MessageSender sending METHOD, placed as the menu's buttons are, then clicked.</summary>

@@ -9,6 +9,7 @@ using UnityEngine;
 
 static class TestGame
 {
+	public static HostApp Last;
 	/// <summary>A reset engine with an empty data folder of its own.</summary>
 	public static string Fresh()
 	{
@@ -21,18 +22,41 @@ static class TestGame
 		return dir;
 	}
 
-	/// <summary>The game's save and lottery singletons start empty, as in a new process.</summary>
+	/// <summary>The game's save and lottery singletons, its static events and its static references to scene objects
+	/// start empty, as in a new process.</summary>
 	static void ResetGameStatics()
 	{
 		const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Static;
+		foreach (Type t in typeof(Saver).Assembly.GetTypes())
+			if (!t.ContainsGenericParameters)
+				foreach (FieldInfo f in t.GetFields(hidden | BindingFlags.Public))
+					if (!f.IsLiteral && !f.IsInitOnly && (typeof(Delegate).IsAssignableFrom(f.FieldType) || typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)))
+						f.SetValue(null, null);
 		typeof(Saver).GetField("instance", hidden).SetValue(null, Activator.CreateInstance(typeof(Saver), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { OOFormSaver.Instance }, null));
 		typeof(LotteryDataManager).GetField("_instance", hidden).SetValue(null, null);
+	}
+
+	/// <summary>A data folder whose save has begun today with its daily reward taken and has passed TUTORIALS
+	/// (e.g. "TitleStory"); PREPARE changes the save further.</summary>
+	public static string Device(Action prepare, params string[] tutorials)
+	{
+		string dir = Fresh();
+		Saver.Instance.InitSave();
+		CheckTime.CheckNewDay();
+		SDailyReward daily = Saver.Instance.GetDailyRewardSave();
+		daily.HasReceivedReward = true;
+		Saver.Instance.SetDailyRewardSave(daily);
+		foreach (string t in tutorials) Saver.Instance.AddNewTutorial(t);
+		if (prepare != null) prepare();
+		Saver.Instance.Save();
+		return dir;
 	}
 
 	/// <summary>Starts the host on DIR (a new folder when null) and runs COMMANDS, one per line.</summary>
 	public static HostApp Start(string dir = null, string commands = "")
 	{
 		HostApp app = new HostApp();
+		Last = app;
 		app.Start(dir ?? Fresh());
 		Run(app, commands);
 		return app;
