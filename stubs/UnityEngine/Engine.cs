@@ -100,7 +100,7 @@ namespace UnityEngine
 			{
 				if (e.owner.m_Destroyed || Time.time < e.time || !s_Invokes.Contains(e)) continue;
 				if (e.repeat >= 0f) e.time += Math.Max(e.repeat, 0.0001f); else s_Invokes.Remove(e);
-				if (e.owner.m_GameObject.activeInHierarchy) Call(e.owner, e.method);
+				Call(e.owner, e.method); // like Unity, an invoke still runs after its object is deactivated
 			}
 			foreach (MonoBehaviour b in s_Behaviours.ToArray())
 				if (Runs(b) && b.m_Started) Call(b, "LateUpdate");
@@ -215,7 +215,10 @@ namespace UnityEngine
 		internal static void ActivationChanged(GameObject go, bool nowActive)
 		{
 			if (go.m_Template || s_Defer > 0) return;
-			foreach (GameObject g in Hierarchy(go, false))
+			// The object itself (now inactive when it was switched off) and its children that are active themselves.
+			List<GameObject> gos = new List<GameObject> { go };
+			foreach (Transform c in go.transform.m_Children.ToArray()) AddHierarchy(c, false, gos);
+			foreach (GameObject g in gos)
 				foreach (Component c in g.m_Components.ToArray())
 				{
 					MonoBehaviour b = c as MonoBehaviour;
