@@ -8,20 +8,17 @@ public class GameMainTests
 {
 	const string Layer = "UI Root/Anchor_BottomLeft/Game/Game_Layer";
 
-	/// <summary>A host started on a save past the story and the first battle with stages 1..STAGE unlocked (PREPARE
-	/// changes it further); at the map the player taps stage STAGE, and COMMANDS run once the stage is loaded.</summary>
+	/// <summary>A host started on a save past the story and the first battle, with stages 1..STAGE unlocked and the day's
+	/// offers seen (PREPARE changes it further); at the map the player taps stage STAGE, and COMMANDS run once it is loaded.</summary>
 	static HostApp Stage(int stage, Action<Saver> prepare = null, string commands = "")
 	{
-		string dir = TestGame.Fresh();
-		Saver s = Saver.Instance;
-		s.InitSave();
-		s.AddNewTutorial("TitleStory");
-		s.AddNewTutorial("HasPlayTutorial");
-		s.AddNewTutorial("Tutorial_106");
-		for (int i = 1; i < stage; i++) s.UnlockNewStage();
-		s.EquipPet(0);
-		if (prepare != null) prepare(s);
-		s.Save();
+		string dir = TestGame.Device(() =>
+		{
+			Saver s = Saver.Instance;
+			for (int i = 1; i < stage; i++) s.UnlockNewStage();
+			foreach (int offer in Config.GetConfigIdList(Config.EConfig.RecDialogsInMap)) s.AddRecDialogInMap(offer);
+			if (prepare != null) prepare(s);
+		}, "TitleStory", "HasPlayTutorial", "Tutorial_106");
 		GlobalVar.CurStageNum = 0;
 		HostApp app = TestGame.Start(dir, "wait 6");
 		LoadingManager.Instance.LoadScene("Map Scene");
@@ -38,7 +35,7 @@ public class GameMainTests
 		while ((id < 200 ? s.GetWeaponSlotCount() : s.GetItemSlotCount()) < pos)
 			if (id < 200) s.UnlockNewWeaponSlot(); else s.UnlockNewItemSlot();
 		s.InitSave();
-		if (id < 200) s.EquipWeapon(id, pos); else if (id < 300) s.EquipItem(id, pos); else s.EquipPet(id);
+		if (id < 200) s.EquipWeapon(id, pos); else if (id < 300) s.EquipItem(id, pos); else if (id < 400) s.SetSelectedSkin(id); else s.EquipPet(id);
 	}
 
 	static string Shown(HostApp app, string path = "")
@@ -56,6 +53,13 @@ public class GameMainTests
 		Match m = Regex.Match(Shown(app, path), Regex.Escape(name) + @" \((-?\d+),(-?\d+)\)");
 		Assert.True(m.Success, name + " is not shown");
 		return m.Groups[1].Value + " " + m.Groups[2].Value;
+	}
+
+	/// <summary>Waits (at most SECONDS) until the object at PATH shows.</summary>
+	static void WaitFor(HostApp app, string path, float seconds)
+	{
+		for (float t = 0; t < seconds && GameObject.Find(path) == null; t += 0.2f) app.Run("wait 0.2");
+		Assert.NotNull(GameObject.Find(path));
 	}
 
 	/// <summary>The text the label at PATH shows.</summary>
@@ -180,6 +184,11 @@ public class GameMainTests
 		TestGame.Run(app, "click BuyBombDialog/btn_cancel");
 		Assert.DoesNotContain("BuyBombDialog", Shown(app, "GameUI"));
 		Assert.Equal(1f, Time.timeScale);
+		TestGame.Run(app, "press Item_Pos_1\nrelease Item_Pos_1\nclick BuyBombDialog/btn_confirm\nwait 1");
+		Assert.DoesNotContain("BuyBombDialog", Shown(app, "GameUI"));
+		Assert.Contains("3 Jewel_Tab (840,520) toggle=on", Shown(app, "PaymentDialog"));
+		TestGame.Run(app, "click PaymentDialog/Close_Button\nwait 1");
+		Assert.Equal(1f, Time.timeScale);
 		Assert.False(app.Saw("[Exception]"));
 	}
 
@@ -206,7 +215,6 @@ public class GameMainTests
 		HostApp app = Stage(5, s => Equip(s, 401, 1), "wait 1");
 		Assert.Contains("Pet(Clone) (130,410)", Shown(app, Layer));
 		TestGame.Run(app, "wait 6");
-		Saver.Instance.EquipPet(0);
 		Assert.Contains("bar=0.", Shown(app, Layer));
 		Assert.False(app.Saw("[Exception]"));
 	}
@@ -259,5 +267,192 @@ public class GameMainTests
 		TestGame.Run(app, string.Format(Drag, "Item_Pos_4") + "wait 1");
 		Assert.Contains("Screen_Posion", Shown(app, "Screen"));
 		Assert.False(app.Saw("[Exception]"));
+	}
+
+	[Fact]
+	public void LoseThenReviveForJewelsThenLoseForGood()
+	{
+		HostApp app = Stage(5, s => s.CostWealth(WealthType.Jewel, 9));
+		WaitFor(app, "ReviveDialog", 60);
+		string ui = Shown(app, "GameUI");
+		Assert.Contains("hp_label (170,590) label=\"0/100\"", ui);
+		Assert.Matches("revive_time_num .* sprite=revive_time_[1-5]", ui);
+		Assert.Equal("1", Label(app, "ReviveDialog/btn_revive/price_lab"));
+		Assert.Contains("Spr_Blood", Shown(app, "Screen"));
+		TestGame.Run(app, "click ReviveDialog/btn_revive\nwait 0.5");
+		ui = Shown(app, "GameUI");
+		Assert.DoesNotContain("ReviveDialog", ui);
+		Assert.Contains("hp_label (170,590) label=\"100/100\"", ui);
+		Assert.Contains("bullet_amount (80,70) label=\"12\"", ui);
+		Assert.Contains("Item(Clone)", Shown(app, Layer));
+		Assert.Equal(0, Saver.Instance.MyTotal_Jewel);
+
+		WaitFor(app, "ReviveDialog", 90);
+		Assert.Equal("2", Label(app, "ReviveDialog/btn_revive/price_lab"));
+		TestGame.Run(app, "click ReviveDialog/btn_revive");
+		Assert.Equal("Not enough jewels!", Label(app, "SysTip"));
+		TestGame.Run(app, "wait 8");
+		string result = Shown(app, "GameOverDialog");
+		Assert.DoesNotContain("ReviveDialog", Shown(app, "GameUI"));
+		Assert.Contains("btn_replay", result);
+		Assert.Contains("btn_map", result);
+		Assert.Contains("btn_store", result);
+		Assert.Contains("btn_pkg_1", result);
+		Saver.Instance.InitSave();
+		Assert.Equal(500, Saver.Instance.MyTotal_Gold);
+		Assert.Equal(5, Saver.Instance.UnlockedStageAmount);
+		Assert.Equal(5, PlayerPrefs.GetInt("LastLoseLevel"));
+		TestGame.Run(app, "click GameOverDialog/Buttons/btn_replay\nwait 6");
+		Assert.Equal("Map Scene", Application.loadedLevelName);
+		Assert.False(app.Saw("[Exception]"));
+	}
+
+	static EnemyLogic Spawn(int id, float x, float y)
+	{
+		return GameMainManager.Instance.CreateAddEnemy(id, x, y).GetComponent<EnemyLogic>();
+	}
+
+	[Fact]
+	public void MasksPickTheTargetsAndHitsHurtAndDebuff()
+	{
+		HostApp app = Stage(5, null, "wait 0.5");
+		GameMainManager m = GameMainManager.Instance;
+		EnemyLogic land = Spawn(26, 700, 100), fly = Spawn(5, 700, 100), far = Spawn(26, 780, 100);
+		app.Run("wait 0.1");
+		fly.transform.localPosition = land.transform.localPosition + new Vector3(0, 15, 0);
+		far.transform.localPosition = land.transform.localPosition + new Vector3(80, 0, 0);
+		CSelector sel = new CSelector { mTargetPoint = land.transform.localPosition + new Vector3(0, 60, 0), mSelectRange = 100, mDistanceType = GameMainManager.Distance_Middle, mIsSort = true };
+		sel.mEnemyPositionMask = TableManager.GetMask("Item_203");
+		Assert.Equal(new[] { land, far }, m.SelectEnemy(sel));
+		sel.mEnemyPositionMask = TableManager.GetMask("Weapon_102");
+		Assert.Equal(3, m.SelectEnemy(sel).Length);
+
+		m.AttackEnemy(sel, new CAttack { mAttack = 10, mAttackAlgorithm = EAttackAlgorithm.Fixed });
+		Assert.Equal(new[] { 20, 10, 20 }, new[] { land.mLogic.mHP, fly.mLogic.mHP, far.mLogic.mHP });
+		m.AttackEnemy(sel, new CAttack { mAttack = 40, mAttackAlgorithm = 1 });
+		Assert.Equal(new[] { 0, 0, 10 }, new[] { land.mLogic.mHP, fly.mLogic.mHP, far.mLogic.mHP });
+
+		m.AttackEnemy(far, new CAttack { mAttacker = m.Player, mEffectType = 2, mEffectTime = 1 });
+		Assert.Equal(0f, far.mLogic.mMoveScale);
+		Assert.Contains("IceBlock_1(Clone)", Shown(app, Layer));
+		m.AttackEnemy(far, new CAttack { mAttacker = m.Player, mEffectType = 1, mEffectTime = 3, mEffectRate = 0.5f, mEffectArg1 = 3 });
+		m.AttackEnemy(far, new CAttack { mAttacker = m.Player, mEffectType = 3, mEffectTime = 1 });
+		app.Run("wait 0.1");
+		string field = Shown(app, Layer);
+		Assert.Contains("Animation_BurningDebuff(Clone)", field);
+		Assert.Contains("Animation_LightDebuff(Clone)", field);
+		Assert.Contains("LightEffectT(Clone)", field);
+		TestGame.Run(app, "wait 2");
+		Assert.True(far.mLogic.mHP < 11);
+		Assert.Equal(1f, far.mLogic.mMoveScale);
+		Assert.False(app.Saw("[Exception]"));
+	}
+
+	[Fact]
+	public void WeaponsReloadByTheirType()
+	{
+		HostApp app = Stage(5, s => { Equip(s, 103, 2); Equip(s, 101, 3); }, "wait 0.5");
+		WeaponLogic gun = new WeaponLogic(103, 1), shotgun = new WeaponLogic(101, 1), rifle = new WeaponLogic(102, 1);
+		Action<WeaponLogic, int> update = (w, n) => { for (int i = 0; i < n; i++) w.Update(); };
+		Assert.True(gun.Shoot());
+		Assert.False(gun.Shoot());
+		update(gun, 4);
+		Assert.True(gun.Shoot());
+		Assert.Equal(28, gun.mBulletCount);
+		update(gun, 14);
+		Assert.Equal(28, gun.mBulletCount);
+		update(gun, 2);
+		Assert.Equal(29, gun.mBulletCount);
+		update(gun, 16);
+		Assert.Equal(30, gun.mBulletCount);
+
+		shotgun.Shoot();
+		update(shotgun, 19);
+		shotgun.Shoot();
+		update(shotgun, 58);
+		Assert.Equal(4, shotgun.mBulletCount);
+		update(shotgun, 3);
+		Assert.Equal(6, shotgun.mBulletCount);
+
+		rifle.Shoot();
+		update(rifle, 100);
+		Assert.Equal(11, rifle.mBulletCount);
+		while (rifle.mBulletCount > 0) { rifle.Shoot(); update(rifle, 5); }
+		update(rifle, 50);
+		Assert.Equal(12, rifle.mBulletCount);
+		Assert.Equal("102_Reload", GameMainManager.Instance.mPlayerLogic.mAnimationCtr.mPlayingAnimation);
+		Assert.False(app.Saw("[Exception]"));
+	}
+
+	[Fact]
+	public void EnemiesWalkWaitAttackAndDie()
+	{
+		HostApp app = Stage(5, s => Equip(s, 302, 1), "wait 0.5");
+		PlayerLogic player = GameMainManager.Instance.mPlayerLogic;
+		EnemyLogic walker = Spawn(26, 500, 110), thrower = Spawn(31, 900, 110);
+		string states = "", throws = "";
+		for (int i = 0; i < 240; i++)
+		{
+			app.Step(1);
+			if (!states.EndsWith(walker.mStatus + " ")) states += walker.mStatus + " ";
+			if (!throws.EndsWith(thrower.mStatus + " ")) throws += thrower.mStatus + " ";
+		}
+		Assert.StartsWith("Moving WaitingAttack Attacking WaitingAttack", states);
+		Assert.StartsWith("StartMoving WaitingAttack Attacking WaitingAttack", throws);
+		Assert.InRange(walker.transform.localPosition.x, 240, 260);
+		int hp = player.mHP, walkerHp = walker.mLogic.mHP;
+		Assert.True(hp < 150 && walkerHp < 30);
+		player.Attacked(5, EEnemyAttackType.MeleeAttack, walker);
+		player.Attacked(4, EEnemyAttackType.RangeAttack);
+		Assert.Equal(hp - 5 - 3, player.mHP);
+		Assert.Equal(walkerHp - 1, walker.mLogic.mHP);
+		walker.Attacked(100);
+		app.Step(1);
+		Assert.Equal("Dying", walker.mStatus);
+		app.Run("wait 2");
+		Assert.False(walker.gameObject.activeSelf);
+		Assert.DoesNotContain(walker, GameMainManager.Instance.mEnemyList);
+		Assert.False(app.Saw("[Exception]"));
+	}
+
+	[Fact]
+	public void TheLevelScriptRunsOnItsDelaysAndHoldsAtAPause()
+	{
+		HostApp app = Stage(6);
+		Func<string> bar = () => Regex.Match(Shown(app, "Game_ProcessBar"), "bar=([0-9.]+)").Groups[1].Value;
+		Func<int> enemies = () => Regex.Matches(Shown(app, Layer), "\n  Enemy\\(Clone\\)").Count;
+		Assert.Equal(2, enemies());
+		TestGame.Run(app, "wait 2");
+		Assert.Equal(3, enemies());
+		TestGame.Run(app, "wait 3");
+		Assert.Equal(5, enemies());
+		Assert.Equal("0.5", bar());
+		TestGame.Run(app, "wait 2");
+		Assert.Equal("0.6", bar());
+		TestGame.Run(app, "wait 8");
+		Assert.Equal("0.6", bar());
+		Assert.Equal(5, enemies());
+	}
+
+	[Fact]
+	public void WinAndLoseKeepTheirBooks()
+	{
+		Stage(5, null, "wait 0.5");
+		GameUIGoldManager.Instance.AddGold(40);
+		GameMainManager.Instance.LevelClear();
+		Assert.Equal(new[] { 585, 6 }, new[] { Saver.Instance.MyTotal_Gold, Saver.Instance.UnlockedStageAmount });
+
+		Stage(3, s => s.UnlockNewStage(), "wait 0.5");
+		GameUIGoldManager.Instance.AddGold(40);
+		GameMainManager.Instance.LevelClear();
+		Assert.Equal(new[] { 540, 4 }, new[] { Saver.Instance.MyTotal_Gold, Saver.Instance.UnlockedStageAmount });
+
+		Stage(5, null, "wait 0.5");
+		GameUIGoldManager.Instance.AddGold(40);
+		GameMainManager.Instance.LevelFailed();
+		Saver.Instance.InitSave();
+		Assert.Equal(new[] { 500, 5 }, new[] { Saver.Instance.MyTotal_Gold, Saver.Instance.UnlockedStageAmount });
+		Assert.Equal(5, PlayerPrefs.GetInt("LastLoseLevel"));
+		Assert.Equal(1, PlayerPrefs.GetInt("LoseLevel_5"));
 	}
 }
