@@ -97,6 +97,7 @@ public class GameMainTests
 	{
 		HostApp app = Stage(5, null, "wait 2\ntouch 900 300\nwait 0.5\nuntouch");
 		Assert.Contains("bullet_amount (80,70) label=\"8\"", Shown(app, "Weapon_Pos_1"));
+		Assert.Contains("Effect_BulletStart (230,182)", Shown(app, "Player"));
 		Assert.True(Fight(app, 90, () => app.Saw("UnlockChecker")) > 0);
 		app.Run("wait 2");
 		string hud = Shown(app, "GameUI");
@@ -454,5 +455,20 @@ public class GameMainTests
 		Assert.Equal(new[] { 500, 5 }, new[] { Saver.Instance.MyTotal_Gold, Saver.Instance.UnlockedStageAmount });
 		Assert.Equal(5, PlayerPrefs.GetInt("LastLoseLevel"));
 		Assert.Equal(1, PlayerPrefs.GetInt("LoseLevel_5"));
+	}
+
+	[Fact]
+	public void TheBossComesLastAndItsDeathEndsTheStage()
+	{
+		HostApp app = Stage(10, null, "click Panel_Talk(Clone)/Collider\nclick Panel_Talk(Clone)/Collider");
+		Func<bool> boss = () => GameMainManager.Instance.mEnemyList.Exists(e => e.mEnemyID == 301);
+		Fight(app, 60, boss);
+		Assert.True(boss());
+		Assert.Contains("bar=0.", Shown(app, "Game_ProcessBar"));
+		Fight(app, 60, () => !boss());
+		Assert.Empty(GameMainManager.Instance.mEnemyList);
+		TestGame.Run(app, "wait 4");
+		Assert.True(app.Saw("UnlockChecker"));
+		Assert.False(app.Saw("[Exception]"));
 	}
 }
