@@ -1,4 +1,4 @@
-// Stand-in for NGUI's EventDelegate: a target behaviour and method name (or a callback) run without arguments.
+// Stand-in for NGUI's EventDelegate: a target behaviour and method name (with the objects set as its parameters) or a callback.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -8,8 +8,17 @@ public class EventDelegate
 {
 	public delegate void Callback();
 
+	[System.Serializable]
+	public class Parameter
+	{
+		public Object obj;
+		public Parameter() { }
+		public Parameter(Object obj) { this.obj = obj; }
+	}
+
 	public MonoBehaviour target;
 	public string methodName;
+	public Parameter[] parameters;
 	Callback mCallback;
 
 	public EventDelegate() { }
@@ -34,15 +43,16 @@ public class EventDelegate
 		}
 		if (target == null || string.IsNullOrEmpty(methodName)) return;
 		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+		int n = parameters != null ? parameters.Length : 0;
 		for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			MethodInfo m = t.GetMethod(methodName, flags, null, System.Type.EmptyTypes, null);
-			if (m != null)
+			foreach (MethodInfo m in t.GetMethods(flags))
 			{
-				m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
+				if (m.Name != methodName || m.GetParameters().Length != n) continue;
+				object[] args = new object[n];
+				for (int i = 0; i < n; i++) args[i] = parameters[i].obj;
+				m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
 				return;
 			}
-		}
 		Debug.LogWarning("EventDelegate: no method " + methodName + " on " + target.GetType().Name);
 	}
 
