@@ -65,7 +65,7 @@ public class ItemCardBehavior : CardBehaviorMgr
     #region Equip or Unload:
     public void CheckToEquip()
     {
-        if (!isUnlocked) return;
+        if (!isUnlocked || GlobalVar.IsPersistentItem(CardID)) return;
 
         if (hasEquipped())
         {

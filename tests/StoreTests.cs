@@ -119,11 +119,12 @@ public class StoreTests
 		Assert.Equal(201, Saver.Instance.GetSelectedItemID(2));
 		Assert.Equal("Equipped", Text("Item_201/Front_Main/_Card/Equip_Button/equip_tip"));
 
-		TestGame.Run(app, "click Item_201/Front_Main/_Card/Equip_Button/collider");
+		TestGame.Run(app, "click Item_201/Front_Main/_Card/Equip_Button/collider\nclick Item_207/Front_Main/_Card/Equip_Button/collider");
 		Assert.Equal("NoneSprite", Sprite("Item_Icons/Item_Pos_2/icon"));
 		Assert.Equal(0, Saver.Instance.GetSelectedItemID(2));
+		Assert.Equal(207, Saver.Instance.GetSelectedItemID(1));
 
-		// The persistent weapon has no equip button; with its one slot taken, the next slot is offered.
+		// The persistent bomb and weapon stay; with the weapon's one slot taken, the next slot is offered.
 		TestGame.Run(app, "click Tabs/1 Weapon Tab\nclick Weapon_101/Front_Main/_Card/Equip_Button/collider");
 		Assert.False(Shown("Weapon_102/Front_Main/_Card/Equip_Button"));
 		Assert.Equal("icon_weapon_102", Sprite("Weapon_Icons/Weapon_Pos_1/icon"));
@@ -254,6 +255,15 @@ public class StoreTests
 	{
 		HostApp app = Store(null, "click Weapon_Icons/Weapon_Pos_3");
 		Assert.False(Shown("SlotUnlocker/SlotUnlockDialog"));
+
+		// A paid real-money slot comes back through the purchase callback.
+		Saver.Instance.UnlockNewWeaponSlot();
+		BillingService.Answer = goods => true;
+		try { TestGame.Run(app, "click Weapon_Icons/Weapon_Pos_3\nclick SlotUnlocker/SlotUnlockDialog/AnimateTarget/Unlock_Button\nwait 1"); }
+		finally { BillingService.Answer = goods => false; }
+		Assert.Equal(3, Saver.Instance.GetWeaponSlotCount());
+		Assert.Equal("NoneSprite", Sprite("Weapon_Icons/Weapon_Pos_3/icon"));
+		Assert.Equal(6f, Saver.Instance.GetTotalChargeAmount());
 
 		// Slots granted as presents, in the store and outside it.
 		Saver.Instance.ReceivePresent(21, 1);
