@@ -75,7 +75,7 @@ public class HostApp
 	{
 		Type t = typeof(Saver).Assembly.GetType(name);
 		if (t == null || !typeof(Component).IsAssignableFrom(t)) { Print("? no behaviour named " + name); return; }
-		new GameObject(name).AddComponent(t);
+		Scenes.AddBehaviour(name, t);
 		Step(1);
 	}
 
@@ -151,6 +151,7 @@ public class HostApp
 		{
 			if (c is UILabel) sb.Append(" label=\"").Append(((UILabel)c).text).Append('"');
 			else if (c is UISprite) sb.Append(" sprite=").Append(((UISprite)c).spriteName);
+			else if (c is TextMesh) sb.Append(" text=\"").Append(((TextMesh)c).text).Append('"');
 			else if (c is UIToggle) sb.Append(" toggle=").Append(((UIToggle)c).value ? "on" : "off");
 			else if (c is UIProgressBar) sb.Append(" bar=").Append(((UIProgressBar)c).value.ToString("0.##", CultureInfo.InvariantCulture));
 			else if (c is UIBasicSprite && ((UIBasicSprite)c).type == UIBasicSprite.Type.Filled) sb.Append(" fill=").Append(((UIBasicSprite)c).fillAmount.ToString("0.##", CultureInfo.InvariantCulture));

@@ -32,6 +32,7 @@ static partial class Scenes
 		PaymentAssets();
 		GameMainAssets();
 		PvpAssets();
+		MiscAssets();
 	}
 
 	static partial void MainMenu();
@@ -45,4 +46,5 @@ static partial class Scenes
 	static partial void PaymentAssets();
 	static partial void GameMainAssets();
 	static partial void PvpAssets();
+	static partial void MiscAssets();
 }

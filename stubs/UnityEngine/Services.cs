@@ -248,8 +248,8 @@ namespace UnityEngine
 
 	public static class GUI
 	{
-		/// <summary>True in the frame after the host's `gui CAPTION` for that caption.</summary>
-		public static bool Button(Rect r, string text) { return text == Engine.GuiPressedNow; }
+		/// <summary>True in the frame after the host's `gui CAPTION` for that caption, or when the mouse is released inside R.</summary>
+		public static bool Button(Rect r, string text) { return text == Engine.GuiPressedNow || Input.GetMouseButtonUp(0) && r.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)); }
 		public static bool RepeatButton(Rect r, string text) { return text == Engine.GuiPressedNow; }
 		public static void Label(Rect r, string text) { }
 

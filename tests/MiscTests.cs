@@ -1,0 +1,99 @@
+using EasyMotion2D;
+using UnityEngine;
+using Xunit;
+
+public class MiscTests
+{
+	static T Get<T>(string path) where T : Component { return GameObject.Find(path).GetComponent<T>(); }
+
+	[Fact]
+	public void KeyCClearsPlayerPrefsSoTheNextStartResetsTheSave()
+	{
+		string dir = TestGame.Fresh();
+		HostApp first = TestGame.Start(dir, "wait 6\nkey Mouse1\nwait 1.5");
+		Assert.Equal("Main Menu", Application.loadedLevelName);
+		TestGame.Run(first, "key C");
+		Assert.True(first.Saw("Clear PlayerPrefabs"));
+		HostApp second = TestGame.Start(dir, "wait 6");
+		Assert.True(second.Saw("[Scene] Story"));
+		Assert.False(Saver.Instance.HasPassedTutorial("TitleStory"));
+	}
+
+	[Fact]
+	public void ViewerStepsThroughThemesAndShowsTheTouchedEnemysClips()
+	{
+		HostApp app = TestGame.Start(null, "add DemoAllAnimation");
+		Assert.NotNull(GameObject.Find("DemoAllAnimation/Select_1"));
+		TestGame.Run(app, "gui <---\nshow DemoAllAnimation");
+		Assert.True(app.Saw("Select_701"));
+		TestGame.Run(app, "gui --->\nclick Select_4\nkey Mouse0\nshow DemoAllAnimation");
+		Assert.Null(GameObject.Find("Select_701"));
+		Assert.True(app.Saw("Show_4_5 (1015,170)"));
+		Assert.True(app.Saw("text=\"HitedMove\""));
+		Assert.True(Get<SpriteAnimation>("Show_4_2").IsPlaying("ShowAnimation"));
+		TestGame.Run(app, "wait 1");
+		Assert.True(Get<SpriteAnimation>("Show_4_2").IsPlaying("ShowAnimation"));
+		TestGame.Run(app, "click Show_4_2\nkey Mouse0");
+		Assert.NotNull(GameObject.Find("Show_4_2"));
+		Assert.False(app.Saw("[Exception]"));
+	}
+
+	// A DragonBones export as DragonFile.cs's classes read it.
+	const string Skeleton = @"{""name"":""Hero"",""version"":2.3,""frameRate"":24,""armature"":[{""name"":""hero"",
+		""bone"":[{""name"":""body"",""transform"":{""x"":1.5,""y"":-2.5}}],
+		""skin"":[{""name"":0,""slot"":[{""name"":""body"",""parent"":""body"",""z"":0,""display"":[{""name"":""body.png"",""type"":""image"",
+			""transform"":{""x"":0.5,""y"":0.5,""skX"":0.0,""skY"":0.0,""scX"":1.0,""scY"":1.0,""pX"":12.5,""pY"":30.5}}]}]}],
+		""animation"":[{""name"":""idle"",""duration"":10,""loop"":0,""scale"":1.0,""tweenEasing"":""NaN"",""timeline"":[{""name"":""body"",""scale"":1.0,""offset"":0.0,
+			""frame"":[{""duration"":10,""z"":0,""displayIndex"":0,""tweenEasing"":0.0,""transform"":{""x"":0.0,""y"":4.25},""colorTransform"":{""aM"":50.0}}]}]}]},
+		{""name"":""pet"",""bone"":[],""skin"":[],""animation"":[]}]}";
+
+	[Fact]
+	public void DragonBonesTextIsReadAndEnemyAnimationsPlay()
+	{
+		Resources.Register("DragonBones/skeleton", () => new TextAsset(Skeleton));
+		HostApp app = TestGame.Start(null, "add UniDragonClass\nadd UniDragonComponent\nadd EMAnimPlayer");
+		Assert.Equal(new[] { "[Log] Hero", "[Log] 2.3", "[Log] 24", "[Log] 2", "[Log] 12.5" }, app.Output.FindAll(l => l.StartsWith("[Log]")).ToArray());
+		Transform t = GameObject.Find("UniDragonComponent").transform;
+		t.GetComponent<UniDragonComponent>().mRotation = 30;
+		t.localEulerAngles = new Vector3(10, 20, 5);
+		TestGame.Run(app, "wait 0.1");
+		Assert.Equal(new Vector3(0, 0, 30), t.localEulerAngles);
+		SpriteAnimation anim = Get<SpriteAnimation>("EMAnimPlayer");
+		Assert.True(anim.IsPlaying("Enemy_4_HitedMove") || anim.IsPlaying("Enemy_5_HitedMove"));
+		Assert.False(app.Saw("[Exception]"));
+	}
+
+	[Fact]
+	public void SmallBehavioursRunWhenPutOnAnObject()
+	{
+		HostApp app = TestGame.Start();
+		foreach (string b in "TestOffset TestScroolView TestMesh TestRight TestTrial TestCode AutoMove AutoScale AutoFade AutoDestroyer AutoProjectile RotateByEllipse FlashLighting MoveObject2D DemoShowAnimation AutoRipple".Split(' '))
+			TestGame.Run(app, "add " + b);
+		Mesh mesh = Get<MeshFilter>("TestMesh").sharedMesh;
+		Vector3 v = mesh.vertices[11];
+		Vector3 moving = GameObject.Find("RotateByEllipse/Moving").transform.position;
+		float speed = TestOffset.mSpeed;
+		TestGame.Run(app, "move 150 590\nkey Mouse0");
+		Assert.Equal(speed + 1, TestOffset.mSpeed);
+		TestGame.Run(app, "gui " + (speed + 1));
+		Assert.Equal(speed, TestOffset.mSpeed);
+		TestGame.Run(app, "touch 740 420");
+		Vector3 trial = GameObject.Find("TestTrial").transform.localPosition;
+		Assert.Equal(new Vector2(100, 100), new Vector2(trial.x, trial.y));
+		TestGame.Run(app, "untouch\nwait 0.8");
+		Assert.Equal(0.35f, Get<UIScrollView>("TestScroolView").dragAmount.y);
+		Assert.Equal(486, mesh.triangles.Length);
+		Assert.NotEqual(v, mesh.vertices[11]);
+		Assert.Equal(38f, GameObject.Find("TestRight").transform.localPosition.x);
+		Assert.True(GameObject.Find("AutoMove/Obj_2").transform.localPosition.x > 6);
+		Assert.NotNull(GameObject.Find("AutoRipple/FX_Ripple(Clone)"));
+		Assert.Equal(0.01f, Get<UIWidget>("AutoFade").alpha, 3);
+		Assert.Null(GameObject.Find("AutoDestroyer"));
+		Assert.True(GameObject.Find("AutoProjectile").transform.localPosition.x > 80);
+		Assert.NotEqual(moving, GameObject.Find("RotateByEllipse/Moving").transform.position);
+		Assert.Equal(6, Get<LineRenderer>("FlashLighting/Child").positions.Length);
+		((ITest)new CTest()).Log();
+		Assert.True(app.Saw("[Log] loggggg"));
+		Assert.False(app.Saw("[Exception]"));
+	}
+}
