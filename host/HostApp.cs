@@ -12,7 +12,8 @@ public class HostApp
 	public readonly List<string> Output = new List<string>();
 	public bool Quit { get { return Engine.QuitRequested; } }
 
-	void Print(string line) { Output.Add(line); Console.WriteLine(line); }
+	// Network threads log too (as Unity allows), so lines are added one at a time.
+	void Print(string line) { lock (Output) { Output.Add(line); Console.WriteLine(line); } }
 
 	public void Start(string dataDir)
 	{
@@ -59,12 +60,20 @@ public class HostApp
 		catch (Exception e) { Print("? " + e.Message); }
 	}
 
-	/// <summary>What the editor's "add component" does: a new object in the scene with the named behaviour.</summary>
-	void AddBehaviour(string name)
+	/// <summary>What the editor's "add component" does: a new object in the scene with the named behaviour,
+	/// then its inspector fields set from the FIELD=VALUE words that follow.</summary>
+	void AddBehaviour(string arg)
 	{
-		Type t = typeof(Saver).Assembly.GetType(name);
-		if (t == null || !typeof(Component).IsAssignableFrom(t)) { Print("? no behaviour named " + name); return; }
-		new GameObject(name).AddComponent(t);
+		string[] words = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		Type t = typeof(Saver).Assembly.GetType(words[0]);
+		if (t == null || !typeof(Component).IsAssignableFrom(t)) { Print("? no behaviour named " + words[0]); return; }
+		Component c = new GameObject(words[0]).AddComponent(t);
+		for (int i = 1; i < words.Length; i++)
+		{
+			string[] kv = words[i].Split('=');
+			System.Reflection.FieldInfo f = t.GetField(kv[0]);
+			f.SetValue(c, Convert.ChangeType(kv[1], f.FieldType, CultureInfo.InvariantCulture));
+		}
 		Step(1);
 	}
 

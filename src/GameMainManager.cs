@@ -66,6 +66,9 @@ public class GameMainManager : MonoBehaviour
 			Debug.Log("PanelTutorialsManager.HasPlayTutorial() == false");
 			mGameMode = EGameMode.FirstPlay;
 		}
+		if (LevelDataCenter.Instance.mIsPVP) {
+			mGameMode = EGameMode.Pvp;
+		}
 	}
 	
 	private void Awake()

@@ -14,6 +14,8 @@ using System.Collections.Generic;
 public class TestTCP : MonoBehaviour 
 {
 	public Socket mSocket;
+	// Where Connect opens its connections: an inspector setting.
+	public string mHost = "203.0.113.10";
 	int count = 0;
 	/// <summary>
 	/// Receive buffer reused on every read; only the first num bytes of each read are valid.
@@ -85,7 +87,7 @@ public class TestTCP : MonoBehaviour
 			{
 				count++;
 				mSocket = new Socket( AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp );
-				mSocket.Connect( "203.0.113.10", 8520 );
+				mSocket.Connect( mHost, 8520 );
 				mSocktList.Add( mSocket );
 			}
 		}

@@ -45,6 +45,8 @@ static partial class Scenes
 		GameObject persistent = new GameObject("PersistentObject");
 		Build.Add<PersistentObject>(persistent);
 		Build.Add<LoadingManager>(persistent);
+		Build.Add<TestNetManager>(persistent);
+		Build.Add<TestNetManager_1>(persistent);
 		PaymentRoot();
 	}
 
