@@ -7,7 +7,7 @@ using UnityEngine;
 static partial class Scenes
 {
 	/// <summary>A new object NAME in the scene with behaviour TYPE and what it needs beside it; it wakes once wired.</summary>
-	public static void AddBehaviour(string name, Type type)
+	public static Component AddBehaviour(string name, Type type)
 	{
 		GameObject go = new GameObject(name);
 		go.SetActive(false);
@@ -24,6 +24,7 @@ static partial class Scenes
 		else if (c is RotateByEllipse) Ellipse((RotateByEllipse)c);
 		else if (c is DemoAllAnimation) Viewer((DemoAllAnimation)c);
 		go.SetActive(true);
+		return c;
 	}
 
 	static LineRenderer Lines(GameObject go)
