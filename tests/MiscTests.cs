@@ -19,6 +19,16 @@ public class MiscTests
 		Assert.False(Saver.Instance.HasPassedTutorial("TitleStory"));
 	}
 
+	// Without the GameMain scene its manager's Awake and Start fail; its Update still reads the debug keys.
+	[Fact]
+	public void KeysAAndSSlowTimeAndRestoreIt()
+	{
+		HostApp app = TestGame.Start(null, "add GameMainManager\nkey A");
+		Assert.Equal(0.1f, Time.timeScale);
+		TestGame.Run(app, "key S");
+		Assert.Equal(1f, Time.timeScale);
+	}
+
 	[Fact]
 	public void ViewerStepsThroughThemesAndShowsTheTouchedEnemysClips()
 	{
