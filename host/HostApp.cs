@@ -12,7 +12,8 @@ public class HostApp
 	public readonly List<string> Output = new List<string>();
 	public bool Quit { get { return Engine.QuitRequested; } }
 
-	void Print(string line) { Output.Add(line); Console.WriteLine(line); }
+	// Network threads log too (as Unity allows), so lines are added one at a time.
+	void Print(string line) { lock (Output) { Output.Add(line); Console.WriteLine(line); } }
 
 	public void Start(string dataDir)
 	{
@@ -70,12 +71,20 @@ public class HostApp
 		Step(1);
 	}
 
-	/// <summary>What the editor's "add component" does: a new object in the scene with the named behaviour.</summary>
-	void AddBehaviour(string name)
+	/// <summary>What the editor's "add component" does: a new object in the scene with the named behaviour,
+	/// then its inspector fields set from the FIELD=VALUE words that follow.</summary>
+	void AddBehaviour(string arg)
 	{
-		Type t = typeof(Saver).Assembly.GetType(name);
-		if (t == null || !typeof(Component).IsAssignableFrom(t)) { Print("? no behaviour named " + name); return; }
-		new GameObject(name).AddComponent(t);
+		string[] words = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		Type t = typeof(Saver).Assembly.GetType(words[0]);
+		if (t == null || !typeof(Component).IsAssignableFrom(t)) { Print("? no behaviour named " + words[0]); return; }
+		Component c = Scenes.AddBehaviour(words[0], t);
+		for (int i = 1; i < words.Length; i++)
+		{
+			string[] kv = words[i].Split('=');
+			System.Reflection.FieldInfo f = t.GetField(kv[0]);
+			f.SetValue(c, Convert.ChangeType(kv[1], f.FieldType, CultureInfo.InvariantCulture));
+		}
 		Step(1);
 	}
 
@@ -152,6 +161,7 @@ public class HostApp
 			if (c is Behaviour && !((Behaviour)c).enabled) continue;
 			if (c is UILabel) sb.Append(" label=\"").Append(((UILabel)c).text).Append('"');
 			else if (c is UISprite) sb.Append(" sprite=").Append(((UISprite)c).spriteName);
+			else if (c is TextMesh) sb.Append(" text=\"").Append(((TextMesh)c).text).Append('"');
 			else if (c is UIToggle) sb.Append(" toggle=").Append(((UIToggle)c).value ? "on" : "off");
 			else if (c is UIProgressBar) sb.Append(" bar=").Append(((UIProgressBar)c).value.ToString("0.##", CultureInfo.InvariantCulture));
 			else if (c is UIBasicSprite && ((UIBasicSprite)c).type == UIBasicSprite.Type.Filled) sb.Append(" fill=").Append(((UIBasicSprite)c).fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
