@@ -39,4 +39,21 @@ public class StartTests
 		Assert.Equal("Main Menu", Application.loadedLevelName);
 		Assert.True(Saver.Instance.HasPassedTutorial("TitleStory"));
 	}
+
+	[Fact]
+	public void SceneChangesPassThroughGameLoadingWithATipAndKeepThePersistentObjects()
+	{
+		HostApp app = TestGame.Start(TestGame.Device(null, "TitleStory"), "wait 6");
+		GameObject audio = GameObject.Find("OOAudioPlayer"), payment = GameObject.Find("Payment Root");
+		TestGame.Run(app, "click Store_Button\nwait 0.3");
+		Assert.Equal("Game Loading", Application.loadedLevelName);
+		Assert.Contains(GameObject.Find("Tip_Label").GetComponent<UILabel>().text, Tips.TipList);
+		TestGame.Run(app, "wait 5");
+		Assert.Equal("Store Scene", Application.loadedLevelName);
+		Assert.True(audio && payment && GameObject.Find("OOAudioPlayer") == audio && GameObject.Find("Payment Root") == payment);
+		Assert.NotNull(GlobalModule.mInstance);
+		Assert.NotNull(LoadingManager.Instance);
+		TestGame.Run(app, "click Head_Bar/Back_Button\nwait 6");
+		Assert.Equal("Main Menu", Application.loadedLevelName);
+	}
 }
