@@ -19,14 +19,21 @@ public class MiscTests
 		Assert.False(Saver.Instance.HasPassedTutorial("TitleStory"));
 	}
 
-	// Without the GameMain scene its manager's Awake and Start fail; its Update still reads the debug keys.
 	[Fact]
-	public void KeysAAndSSlowTimeAndRestoreIt()
+	public void KeysAAndSSlowTimeAndALightFollowsTheTouchInABattle()
 	{
-		HostApp app = TestGame.Start(null, "add GameMainManager\nkey A");
+		HostApp app = TestGame.Start(TestGame.Device(null, "TitleStory", "HasPlayTutorial", "Tutorial_106", "Talk_1"), "wait 6");
+		LoadingManager.Instance.LoadScene("Map Scene");
+		TestGame.Run(app, "wait 5\nclick Area_1/Stage_1/Button\nwait 6\nkey A");
+		Assert.Equal("GameMain", Application.loadedLevelName);
 		Assert.Equal(0.1f, Time.timeScale);
 		TestGame.Run(app, "key S");
 		Assert.Equal(1f, Time.timeScale);
+		TestGame.Run(app, "add TestLight\ntouch 900 300\nwait 0.1");
+		Vector3[] line = Get<LineRenderer>("TestLight").positions;
+		Assert.Equal(21, line.Length);
+		Assert.Equal(AutoScale.GetTouch(GameMainManager.Instance.mMainCamera, GameObject.Find("TestLight").transform), line[20]);
+		Assert.False(app.Saw("[Exception]"));
 	}
 
 	[Fact]
