@@ -33,6 +33,7 @@ static partial class Scenes
 		GameMainAssets();
 		PvpAssets();
 		MiscAssets();
+		FirstPlayAssets();
 	}
 
 	static partial void MainMenu();
@@ -47,4 +48,5 @@ static partial class Scenes
 	static partial void GameMainAssets();
 	static partial void PvpAssets();
 	static partial void MiscAssets();
+	static partial void FirstPlayAssets();
 }
