@@ -38,19 +38,11 @@ public class GameMainTests
 		if (id < 200) s.EquipWeapon(id, pos); else if (id < 300) s.EquipItem(id, pos); else if (id < 400) s.SetSelectedSkin(id); else s.EquipPet(id);
 	}
 
-	static string Shown(HostApp app, string path = "")
-	{
-		int from = app.Output.Count;
-		app.Run("show " + path);
-		string text = string.Join("\n", app.Output.GetRange(from, app.Output.Count - from));
-		app.Output.RemoveRange(from, app.Output.Count - from);
-		return text;
-	}
 
 	/// <summary>The screen point of the first object NAME that show prints under PATH, as "x y".</summary>
 	static string Spot(HostApp app, string name, string path = Layer)
 	{
-		Match m = Regex.Match(Shown(app, path), Regex.Escape(name) + @" \((-?\d+),(-?\d+)\)");
+		Match m = Regex.Match(app.Shown(path), Regex.Escape(name) + @" \((-?\d+),(-?\d+)\)");
 		Assert.True(m.Success, name + " is not shown");
 		return m.Groups[1].Value + " " + m.Groups[2].Value;
 	}
@@ -63,7 +55,7 @@ public class GameMainTests
 	}
 
 	/// <summary>The text the label at PATH shows.</summary>
-	static string Label(HostApp app, string path) { return Regex.Match(Shown(app, path), "label=\"([^\"]*)\"").Groups[1].Value; }
+	static string Label(HostApp app, string path) { return Regex.Match(app.Shown(path), "label=\"([^\"]*)\"").Groups[1].Value; }
 
 	static int Gold(HostApp app) { return int.Parse(Label(app, "Cur_Gold/gold_amount")); }
 
@@ -76,7 +68,7 @@ public class GameMainTests
 		for (float t = 0; t < seconds && (done == null || !done()); t += 0.2f)
 		{
 			float bx = float.MaxValue, by = 0, x = 0, y = 0;
-			foreach (Match m in Regex.Matches(Shown(app, Layer), @"\n(  Enemy\(Clone\)|    Group_HP) \((-?\d+),(-?\d+)\)"))
+			foreach (Match m in Regex.Matches(app.Shown(Layer), @"\n(  Enemy\(Clone\)|    Group_HP) \((-?\d+),(-?\d+)\)"))
 			{
 				float px = float.Parse(m.Groups[2].Value), py = float.Parse(m.Groups[3].Value);
 				if (m.Groups[1].Value.Contains("Enemy")) { x = px; y = py; }
@@ -96,21 +88,21 @@ public class GameMainTests
 	public void FightAStageFromTheMapToVictory()
 	{
 		HostApp app = Stage(5, null, "wait 2\ntouch 900 300\nwait 0.5\nuntouch");
-		Assert.Contains("bullet_amount (80,70) label=\"8\"", Shown(app, "Weapon_Pos_1"));
-		Assert.Contains("Effect_BulletStart (230,182)", Shown(app, "Player"));
+		Assert.Contains("bullet_amount (80,70) label=\"8\"", app.Shown("Weapon_Pos_1"));
+		Assert.Contains("Effect_BulletStart (230,182)", app.Shown("Player"));
 		Assert.True(Fight(app, 90, () => app.Saw("UnlockChecker")) > 0);
 		app.Run("wait 2");
-		string hud = Shown(app, "GameUI");
+		string hud = app.Shown("GameUI");
 		Assert.Contains("Game_ProcessBar (940,600) bar=1", hud);
 		Assert.DoesNotContain("hp_label (170,590) label=\"100/100\"", hud);
 		int gold = Gold(app);
 		Assert.True(gold > 0);
-		Assert.Matches("Label_Kill .* label=\"\\d+[ks]\"", Shown(app, "Label_Kill"));
+		Assert.Matches("Label_Kill .* label=\"\\d+[ks]\"", app.Shown("Label_Kill"));
 
 		TestGame.Run(app, "touch " + Spot(app, "Duck(Clone)") + "\nuntouch\nwait 1");
-		Assert.Contains("NewUnlockDialog (640,320)", Shown(app, "GameUI"));
+		Assert.Contains("NewUnlockDialog (640,320)", app.Shown("GameUI"));
 		TestGame.Run(app, "click NewUnlockDialog/btn_ok\nwait 5");
-		string result = Shown(app, "GameOverDialog");
+		string result = app.Shown("GameOverDialog");
 		Assert.Contains("amount (760,382) label=\"" + gold + "\"", result);
 		Assert.Contains("amount (810,274) label=\"45\"", result);
 		Assert.Contains("btn_next", result);
@@ -131,10 +123,10 @@ public class GameMainTests
 	public void ShootTheGiftDuckForCoins()
 	{
 		HostApp app = Stage(5, null, "wait 20");
-		Assert.Contains("Animation_Arrow", Shown(app, Layer));
+		Assert.Contains("Animation_Arrow", app.Shown(Layer));
 		TestGame.Run(app, "touch " + Spot(app, "Duck(Clone)") + "\nuntouch\nwait 3");
 		Assert.InRange(Gold(app), 8, 14);
-		string field = Shown(app, Layer);
+		string field = app.Shown(Layer);
 		Assert.DoesNotContain("Duck(Clone)", field);
 		Assert.DoesNotContain("Animation_Arrow", field);
 		Assert.False(app.Saw("[Exception]"));
@@ -144,16 +136,16 @@ public class GameMainTests
 	public void SwitchWeaponsFromTheSlots()
 	{
 		HostApp app = Stage(5, s => Equip(s, 103, 2), "wait 1");
-		string before = Shown(app, "GameUI");
+		string before = app.Shown("GameUI");
 		Assert.Contains("bullet_amount (190,70) label=\"30\"", before);
 		Assert.DoesNotContain("type_2", before);
 		TestGame.Run(app, "press Weapon_Pos_2\nrelease Weapon_Pos_2\ntouch 900 300\nwait 0.5\nuntouch");
-		string after = Shown(app, "GameUI");
+		string after = app.Shown("GameUI");
 		Assert.Contains("group_amount (170,520) label=\"24/30\"", after);
 		Assert.Contains("bullet_amount (190,70) label=\"24\"", after);
 		Assert.Contains("bullet_amount (80,70) label=\"12\"", after);
 		TestGame.Run(app, "press Weapon_Pos_1\nrelease Weapon_Pos_1");
-		Assert.DoesNotContain("type_2", Shown(app, "Bullet_Group"));
+		Assert.DoesNotContain("type_2", app.Shown("Bullet_Group"));
 		Assert.False(app.Saw("[Exception]"));
 	}
 
@@ -163,12 +155,12 @@ public class GameMainTests
 	public void DragItemsOntoTheFieldAndBuyBombs()
 	{
 		HostApp app = Stage(5, s => { Equip(s, 201, 2); s.CostWealth(WealthType.Jewel, 6); }, "wait 1\npress Item_Pos_2\nmove 700 300");
-		Assert.Contains("IconSprite (700,300) sprite=icon_item_201", Shown(app, "GameUI"));
+		Assert.Contains("IconSprite (700,300) sprite=icon_item_201", app.Shown("GameUI"));
 		TestGame.Run(app, "untouch\nwait 0.2");
-		Assert.Contains("Item(Clone)", Shown(app, Layer));
-		Assert.Matches("cd_mask \\(950,70\\) sprite= fill=0\\.9", Shown(app, "Item_Pos_2"));
+		Assert.Contains("Item(Clone)", app.Shown(Layer));
+		Assert.Matches("cd_mask \\(950,70\\) sprite= fill=0\\.9", app.Shown("Item_Pos_2"));
 		TestGame.Run(app, "wait 8");
-		Assert.Contains("cd_mask (950,70) sprite= fill=0\n", Shown(app, "Item_Pos_2"));
+		Assert.Contains("cd_mask (950,70) sprite= fill=0\n", app.Shown("Item_Pos_2"));
 
 		TestGame.Run(app, string.Format(Drag + Drag, "Item_Pos_1"));
 		Assert.Equal("1", Label(app, "Item_Pos_1/item_amount"));
@@ -180,14 +172,14 @@ public class GameMainTests
 		Assert.Equal(1, Saver.Instance.MyTotal_Jewel);
 
 		TestGame.Run(app, "press Item_Pos_1\nrelease Item_Pos_1");
-		Assert.Contains("BuyBombDialog", Shown(app, "GameUI"));
+		Assert.Contains("BuyBombDialog", app.Shown("GameUI"));
 		Assert.Equal(0f, Time.timeScale);
 		TestGame.Run(app, "click BuyBombDialog/btn_cancel");
-		Assert.DoesNotContain("BuyBombDialog", Shown(app, "GameUI"));
+		Assert.DoesNotContain("BuyBombDialog", app.Shown("GameUI"));
 		Assert.Equal(1f, Time.timeScale);
 		TestGame.Run(app, "press Item_Pos_1\nrelease Item_Pos_1\nclick BuyBombDialog/btn_confirm\nwait 1");
-		Assert.DoesNotContain("BuyBombDialog", Shown(app, "GameUI"));
-		Assert.Contains("3 Jewel_Tab (840,520) toggle=on", Shown(app, "PaymentDialog"));
+		Assert.DoesNotContain("BuyBombDialog", app.Shown("GameUI"));
+		Assert.Contains("3 Jewel_Tab (840,520) toggle=on", app.Shown("PaymentDialog"));
 		TestGame.Run(app, "click PaymentDialog/Close_Button\nwait 1");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(app.Saw("[Exception]"));
@@ -199,14 +191,14 @@ public class GameMainTests
 		HostApp app = Stage(9);
 		Fight(app, 10);
 		TestGame.Run(app, "click HP_Panel/sprite_bg\nwait 1.2");
-		Assert.DoesNotContain("Item(Clone)", Shown(app, Layer));
+		Assert.DoesNotContain("Item(Clone)", app.Shown(Layer));
 		Fight(app, 21);
 		Assert.Equal("2000/2000", Label(app, "Energy_Progress/energy_label"));
-		Assert.Contains("FX_Full_Tip(Clone)", Shown(app, "HP_Panel"));
+		Assert.Contains("FX_Full_Tip(Clone)", app.Shown("HP_Panel"));
 		TestGame.Run(app, "click HP_Panel/sprite_bg\nwait 1.2");
 		Assert.InRange(int.Parse(Label(app, "Energy_Progress/energy_label").Split('/')[0]), 0, 100);
-		Assert.DoesNotContain("FX_Full_Tip(Clone)", Shown(app, "HP_Panel"));
-		Assert.Contains("Item(Clone)", Shown(app, Layer));
+		Assert.DoesNotContain("FX_Full_Tip(Clone)", app.Shown("HP_Panel"));
+		Assert.Contains("Item(Clone)", app.Shown(Layer));
 		Assert.False(app.Saw("[Exception]"));
 	}
 
@@ -214,9 +206,9 @@ public class GameMainTests
 	public void ThePetFightsBesideThePlayer()
 	{
 		HostApp app = Stage(5, s => Equip(s, 401, 1), "wait 1");
-		Assert.Contains("Pet(Clone) (130,410)", Shown(app, Layer));
+		Assert.Contains("Pet(Clone) (130,410)", app.Shown(Layer));
 		TestGame.Run(app, "wait 6");
-		Assert.Contains("bar=0.", Shown(app, Layer));
+		Assert.Contains("bar=0.", app.Shown(Layer));
 		Assert.False(app.Saw("[Exception]"));
 	}
 
@@ -224,12 +216,12 @@ public class GameMainTests
 	public void PauseResumeAndLeaveToTheMap()
 	{
 		HostApp app = Stage(5, null, "wait 2\nclick Pasue Button");
-		string bar = Shown(app, "Game_ProcessBar");
+		string bar = app.Shown("Game_ProcessBar");
 		TestGame.Run(app, "wait 3");
-		Assert.Contains("PauseDialog", Shown(app, "GameUI"));
-		Assert.Equal(bar, Shown(app, "Game_ProcessBar"));
+		Assert.Contains("PauseDialog", app.Shown("GameUI"));
+		Assert.Equal(bar, app.Shown("Game_ProcessBar"));
 		TestGame.Run(app, "click PauseDialog/btn_resume\nwait 1");
-		Assert.DoesNotContain("PauseDialog", Shown(app, "GameUI"));
+		Assert.DoesNotContain("PauseDialog", app.Shown("GameUI"));
 		Assert.Equal(1f, Time.timeScale);
 		TestGame.Run(app, "click Pasue Button\nclick PauseDialog/btn_map\nwait 6");
 		Assert.Equal("Map Scene", Application.loadedLevelName);
@@ -242,13 +234,13 @@ public class GameMainTests
 	{
 		HostApp app = Stage(10, null, "wait 3");
 		Assert.Equal("You got past my deckhands? Then I'll sink you myself!", Label(app, "Panel_Talk(Clone)/Label_Right"));
-		Assert.Contains("bar=0\n", Shown(app, "Game_ProcessBar") + "\n");
+		Assert.Contains("bar=0\n", app.Shown("Game_ProcessBar") + "\n");
 		TestGame.Run(app, "click Panel_Talk(Clone)/Collider");
 		Assert.Equal("Come and try it, old man.", Label(app, "Panel_Talk(Clone)/Label_Left"));
 		Assert.Equal("", Label(app, "Panel_Talk(Clone)/Label_Right"));
 		TestGame.Run(app, "click Panel_Talk(Clone)/Collider\nwait 3");
 		Assert.Null(GameObject.Find("Panel_Talk(Clone)"));
-		Assert.Contains("Enemy(Clone)", Shown(app, Layer));
+		Assert.Contains("Enemy(Clone)", app.Shown(Layer));
 		Assert.True(Saver.Instance.HasPassedTutorial("Talk_10"));
 		Assert.False(app.Saw("[Exception]"));
 	}
@@ -257,16 +249,16 @@ public class GameMainTests
 	public void ItemsAndHitsShowTheirScreenEffects()
 	{
 		HostApp app = Stage(5, s => { Equip(s, 202, 2); Equip(s, 205, 3); Equip(s, 206, 4); }, "wait 8");
-		Assert.Contains("Level_1_3(Clone)", Shown(app, "Game"));
+		Assert.Contains("Level_1_3(Clone)", app.Shown("Game"));
 		TestGame.Run(app, string.Format(Drag, "Item_Pos_2") + "wait 0.5");
-		Assert.Contains("Spr_Ice", Shown(app, "Screen"));
-		Assert.Contains("IceBlock_1(Clone)", Shown(app, Layer));
+		Assert.Contains("Spr_Ice", app.Shown("Screen"));
+		Assert.Contains("IceBlock_1(Clone)", app.Shown(Layer));
 		TestGame.Run(app, "wait 5\n" + string.Format(Drag, "Item_Pos_3"));
-		Assert.Contains("Rain_Screen", Shown(app, "Screen"));
-		Assert.Contains("Rain_Smoke", Shown(app, "Screen"));
-		Assert.Contains("Animation_RainCloud(Clone)", Shown(app, "Anchor_Top"));
+		Assert.Contains("Rain_Screen", app.Shown("Screen"));
+		Assert.Contains("Rain_Smoke", app.Shown("Screen"));
+		Assert.Contains("Animation_RainCloud(Clone)", app.Shown("Anchor_Top"));
 		TestGame.Run(app, string.Format(Drag, "Item_Pos_4") + "wait 1");
-		Assert.Contains("Screen_Posion", Shown(app, "Screen"));
+		Assert.Contains("Screen_Posion", app.Shown("Screen"));
 		Assert.False(app.Saw("[Exception]"));
 	}
 
@@ -275,17 +267,17 @@ public class GameMainTests
 	{
 		HostApp app = Stage(5, s => s.CostWealth(WealthType.Jewel, 9));
 		WaitFor(app, "ReviveDialog", 60);
-		string ui = Shown(app, "GameUI");
+		string ui = app.Shown("GameUI");
 		Assert.Contains("hp_label (170,590) label=\"0/100\"", ui);
 		Assert.Matches("revive_time_num .* sprite=revive_time_[1-5]", ui);
 		Assert.Equal("1", Label(app, "ReviveDialog/btn_revive/price_lab"));
-		Assert.Contains("Spr_Blood", Shown(app, "Screen"));
+		Assert.Contains("Spr_Blood", app.Shown("Screen"));
 		TestGame.Run(app, "click ReviveDialog/btn_revive\nwait 0.5");
-		ui = Shown(app, "GameUI");
+		ui = app.Shown("GameUI");
 		Assert.DoesNotContain("ReviveDialog", ui);
 		Assert.Contains("hp_label (170,590) label=\"100/100\"", ui);
 		Assert.Contains("bullet_amount (80,70) label=\"12\"", ui);
-		Assert.Contains("Item(Clone)", Shown(app, Layer));
+		Assert.Contains("Item(Clone)", app.Shown(Layer));
 		Assert.Equal(0, Saver.Instance.MyTotal_Jewel);
 
 		WaitFor(app, "ReviveDialog", 90);
@@ -293,8 +285,8 @@ public class GameMainTests
 		TestGame.Run(app, "click ReviveDialog/btn_revive");
 		Assert.Equal("Not enough jewels!", Label(app, "SysTip"));
 		TestGame.Run(app, "wait 8");
-		string result = Shown(app, "GameOverDialog");
-		Assert.DoesNotContain("ReviveDialog", Shown(app, "GameUI"));
+		string result = app.Shown("GameOverDialog");
+		Assert.DoesNotContain("ReviveDialog", app.Shown("GameUI"));
 		Assert.Contains("btn_replay", result);
 		Assert.Contains("btn_map", result);
 		Assert.Contains("btn_store", result);
@@ -335,11 +327,11 @@ public class GameMainTests
 
 		m.AttackEnemy(far, new CAttack { mAttacker = m.Player, mEffectType = 2, mEffectTime = 1 });
 		Assert.Equal(0f, far.mLogic.mMoveScale);
-		Assert.Contains("IceBlock_1(Clone)", Shown(app, Layer));
+		Assert.Contains("IceBlock_1(Clone)", app.Shown(Layer));
 		m.AttackEnemy(far, new CAttack { mAttacker = m.Player, mEffectType = 1, mEffectTime = 3, mEffectRate = 0.5f, mEffectArg1 = 3 });
 		m.AttackEnemy(far, new CAttack { mAttacker = m.Player, mEffectType = 3, mEffectTime = 1 });
 		app.Run("wait 0.1");
-		string field = Shown(app, Layer);
+		string field = app.Shown(Layer);
 		Assert.Contains("Animation_BurningDebuff(Clone)", field);
 		Assert.Contains("Animation_LightDebuff(Clone)", field);
 		Assert.Contains("LightEffectT(Clone)", field);
@@ -420,8 +412,8 @@ public class GameMainTests
 	public void TheLevelScriptRunsOnItsDelaysAndHoldsAtAPause()
 	{
 		HostApp app = Stage(6);
-		Func<string> bar = () => Regex.Match(Shown(app, "Game_ProcessBar"), "bar=([0-9.]+)").Groups[1].Value;
-		Func<int> enemies = () => Regex.Matches(Shown(app, Layer), "\n  Enemy\\(Clone\\)").Count;
+		Func<string> bar = () => Regex.Match(app.Shown("Game_ProcessBar"), "bar=([0-9.]+)").Groups[1].Value;
+		Func<int> enemies = () => Regex.Matches(app.Shown(Layer), "\n  Enemy\\(Clone\\)").Count;
 		Assert.Equal(2, enemies());
 		TestGame.Run(app, "wait 2");
 		Assert.Equal(3, enemies());
@@ -464,7 +456,7 @@ public class GameMainTests
 		Func<bool> boss = () => GameMainManager.Instance.mEnemyList.Exists(e => e.mEnemyID == 301);
 		Fight(app, 60, boss);
 		Assert.True(boss());
-		Assert.Contains("bar=0.", Shown(app, "Game_ProcessBar"));
+		Assert.Contains("bar=0.", app.Shown("Game_ProcessBar"));
 		Fight(app, 60, () => !boss());
 		Assert.Empty(GameMainManager.Instance.mEnemyList);
 		TestGame.Run(app, "wait 4");

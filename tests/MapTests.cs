@@ -20,12 +20,6 @@ public class MapTests
 		return app;
 	}
 
-	static string Shown(HostApp app, string path)
-	{
-		int from = app.Output.Count;
-		app.Run("show " + path);
-		return string.Join("\n", app.Output.GetRange(from, app.Output.Count - from));
-	}
 
 	static void Unlock(Saver s, int amount)
 	{
@@ -36,7 +30,7 @@ public class MapTests
 	public void BrowseAreasWithTheArrows()
 	{
 		HostApp app = AtMap();
-		string area1 = Shown(app, "Area_1");
+		string area1 = app.Shown("Area_1");
 		Assert.Contains("stage_lab (543,200) label=\"1\"", area1);
 		Assert.Contains("label=\"9\"", area1);
 		Assert.DoesNotContain("locker_mark (543,200) sprite", area1);
@@ -46,13 +40,13 @@ public class MapTests
 		Assert.Null(GameObject.Find("Left_Button"));
 
 		TestGame.Run(app, "click Right_Button\nwait 0.5");
-		Assert.Contains("Stage_11 (640,200)", Shown(app, "Area_2/Stage_11"));
+		Assert.Contains("Stage_11 (640,200)", app.Shown("Area_2/Stage_11"));
 		Assert.NotNull(GameObject.Find("Left_Button"));
 		TestGame.Run(app, "click Right_Button\nwait 0.5\nclick Right_Button\nwait 0.5");
-		Assert.Contains("Stage_30 (699,360)", Shown(app, "Area_3/Stage_30"));
+		Assert.Contains("Stage_30 (699,360)", app.Shown("Area_3/Stage_30"));
 		Assert.Null(GameObject.Find("Right_Button"));
 		TestGame.Run(app, "click Left_Button\nwait 0.5");
-		Assert.Contains("Stage_21 (640,200)", Shown(app, "Area_3/Stage_21"));
+		Assert.Contains("Stage_21 (640,200)", app.Shown("Area_3/Stage_21"));
 		Assert.NotNull(GameObject.Find("Right_Button"));
 		Assert.False(app.Saw("[Exception]"));
 	}
@@ -87,24 +81,24 @@ public class MapTests
 	{
 		DateTime spent = DateTime.Now.AddSeconds(-2 * GlobalVar.RecoveryTime - 50);
 		HostApp app = AtMap(s => { s.CostWealth(WealthType.Oil, 3); s.SaveLastSaveTime(spent); });
-		Assert.Contains("amount (840,600) label=\"4\"", Shown(app, "Wealth_Bar/Oil"));
+		Assert.Contains("amount (840,600) label=\"4\"", app.Shown("Wealth_Bar/Oil"));
 		Assert.InRange(GlobalVar.remain_Time, 240, 250);
 		Saver.Instance.InitSave();
 		Assert.Equal(4, Saver.Instance.MyTotal_Oil);
 		Assert.Equal(spent.AddSeconds(2 * GlobalVar.RecoveryTime).ToString(), Saver.Instance.GetLastSaveTime().ToString());
 
 		app = AtMap(s => { s.CostWealth(WealthType.Oil, 1); s.SaveLastSaveTime(DateTime.Now.AddDays(-1)); });
-		Assert.Contains("label=\"5\"", Shown(app, "Wealth_Bar/Oil"));
+		Assert.Contains("label=\"5\"", app.Shown("Wealth_Bar/Oil"));
 	}
 
 	[Fact]
 	public void FirstArrivalTalksThenPointsAtStageOne()
 	{
 		HostApp app = AtMap(null, "", false);
-		Assert.Contains("Captain, you're awake!", Shown(app, "Panel_Talk(Clone)"));
+		Assert.Contains("Captain, you're awake!", app.Shown("Panel_Talk(Clone)"));
 		TestGame.Run(app, "click Panel_Talk(Clone)/Collider\nclick Panel_Talk(Clone)/Collider\nclick Panel_Talk(Clone)/Collider\nwait 1");
-		Assert.Contains("Label_Tips (840,320) label=\"Tap Stage 1 to set sail!\"", Shown(app, "Panel_Tutorials(Clone)"));
-		Assert.Contains("Finger (543,200)", Shown(app, "Panel_Tutorials(Clone)"));
+		Assert.Contains("Label_Tips (840,320) label=\"Tap Stage 1 to set sail!\"", app.Shown("Panel_Tutorials(Clone)"));
+		Assert.Contains("Finger (543,200)", app.Shown("Panel_Tutorials(Clone)"));
 		TestGame.Run(app, "click Panel_Tutorials(Clone)/Collider\nwait 6");
 		Assert.Equal("GameMain", Application.loadedLevelName);
 		Assert.Equal(1, GlobalVar.CurStageNum);
@@ -119,7 +113,7 @@ public class MapTests
 	public void AnUnlockTalkRunsOnce()
 	{
 		HostApp app = AtMap(s => Unlock(s, 2));
-		Assert.Contains("The beach is safe!", Shown(app, "Panel_Talk(Clone)"));
+		Assert.Contains("The beach is safe!", app.Shown("Panel_Talk(Clone)"));
 		TestGame.Run(app, "click Panel_Talk(Clone)/Collider\nclick Panel_Talk(Clone)/Collider");
 		Assert.Null(GameObject.Find("Panel_Talk(Clone)"));
 		Assert.True(Saver.Instance.HasPassedTutorial("Talk_Unlock_2"));
@@ -167,11 +161,11 @@ public class MapTests
 	public void TheMapOpensAtTheCurrentStagesArea()
 	{
 		HostApp app = AtMap(s => Unlock(s, 15));
-		Assert.Contains("Stage_15 (640,", Shown(app, "Area_2/Stage_15"));
+		Assert.Contains("Stage_15 (640,", app.Shown("Area_2/Stage_15"));
 		Assert.NotNull(GameObject.Find("Left_Button"));
 		Assert.NotNull(GameObject.Find("Right_Button"));
 		app = AtMap(s => Unlock(s, 30));
-		Assert.Contains("Stage_30 (699,", Shown(app, "Area_3/Stage_30"));
+		Assert.Contains("Stage_30 (699,", app.Shown("Area_3/Stage_30"));
 		Assert.Null(GameObject.Find("Right_Button"));
 	}
 }

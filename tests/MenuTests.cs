@@ -25,12 +25,6 @@ public class MenuTests
 		return TestGame.Start(TestGame.Device(prepare, "TitleStory"), "wait 6");
 	}
 
-	static string Show(HostApp app, string path)
-	{
-		int n = app.Output.Count;
-		app.Run("show " + path);
-		return string.Join("\n", app.Output.Skip(n));
-	}
 
 	static bool Active(string path) { return GameObject.Find(path) != null; }
 
@@ -95,18 +89,18 @@ public class MenuTests
 		HostApp app = TestGame.Start(dir, "wait 6");
 		app.Run("wait 0.5");
 		Assert.Equal(700, Saver.Instance.MyTotal_Gold);
-		Assert.Contains("label=\"700\"", Show(app, "Wealth/Gold/amount"));
-		string card = Show(app, "Rewards/Reward_1");
+		Assert.Contains("label=\"700\"", app.Shown("Wealth_Bar/Gold/amount"));
+		string card = app.Shown("Rewards/Reward_1");
 		Assert.Contains("sprite=reward_card_light", card);
 		Assert.Contains("sprite=icon_gold", card);
 		Assert.Contains("label=\"x200\"", card);
 		Assert.Contains("label=\"Day 1\"", card);
 		Assert.DoesNotContain("Claimed", card);
-		Assert.Contains("mask", Show(app, "Rewards/Reward_2"));
+		Assert.Contains("mask", app.Shown("Rewards/Reward_2"));
 		Assert.False(Active("DailyReward/Close_Button"));
 
 		app.Run("click DailyReward/Receive_Button");
-		Assert.Contains("label=\"Claimed\"", Show(app, "Rewards/Reward_1"));
+		Assert.Contains("label=\"Claimed\"", app.Shown("Rewards/Reward_1"));
 		Assert.True(Active("DailyReward/Close_Button"));
 		Assert.False(Active("DailyReward/Receive_Button"));
 		Assert.Equal("x200", TipMessageManager.Instance.resultAmount.text);
@@ -121,9 +115,9 @@ public class MenuTests
 		app = TestGame.Start(dir, "wait 6");
 		app.Run("wait 0.5");
 		Assert.Equal(5 + 3, Saver.Instance.MyTotal_Oil);
-		Assert.Contains("label=\"Claimed\"", Show(app, "Rewards/Reward_1"));
-		Assert.Contains("sprite=reward_card_light", Show(app, "Rewards/Reward_2"));
-		Assert.DoesNotContain("sprite=reward_card_light", Show(app, "Rewards/Reward_3"));
+		Assert.Contains("label=\"Claimed\"", app.Shown("Rewards/Reward_1"));
+		Assert.Contains("sprite=reward_card_light", app.Shown("Rewards/Reward_2"));
+		Assert.DoesNotContain("sprite=reward_card_light", app.Shown("Rewards/Reward_3"));
 	}
 
 	[Fact]
@@ -136,31 +130,31 @@ public class MenuTests
 		});
 		Assert.True(Active("Achieve_Button/FX_Tip_Info(Clone)"));
 		TestGame.Run(app, "click Achieve_Button\nwait 0.5");
-		Assert.Contains("label=\"0/6\"", Show(app, "Head/finish_amount"));
-		string first = Show(app, "Achievement_1");
+		Assert.Contains("label=\"0/6\"", app.Shown("Head/finish_amount"));
+		string first = app.Shown("Achievement_1");
 		Assert.Contains("label=\"Deck Sweeper\"", first);
 		Assert.Contains("Receive_Button", first);
 		Assert.DoesNotContain("progress", first);
-		string fourth = Show(app, "Achievement_4");
+		string fourth = app.Shown("Achievement_4");
 		Assert.Contains("bar=0.3", fourth);
 		Assert.Contains("label=\"3/10\"", fourth);
-		Assert.Contains("Achievement_6", Show(app, "Scroll/Grid"));
+		Assert.Contains("Achievement_6", app.Shown("Scroll/Grid"));
 
 		int gold = Saver.Instance.MyTotal_Gold;
 		app.Run("click Achievement_1/right/Receive_Button");
 		Assert.Equal(gold + 500, Saver.Instance.MyTotal_Gold);
-		Assert.Contains("label=\"" + (gold + 500) + "\"", Show(app, "Wealth/Gold/amount"));
-		Assert.Contains("label=\"Completed\"", Show(app, "Achievement_1"));
+		Assert.Contains("label=\"" + (gold + 500) + "\"", app.Shown("Wealth_Bar/Gold/amount"));
+		Assert.Contains("label=\"Completed\"", app.Shown("Achievement_1"));
 		Assert.True(Saver.Instance.GetAchievementSave(1).HasReceivedBonus);
 		app.Run("wait 0.1");
-		Assert.Contains("label=\"1/6\"", Show(app, "Head/finish_amount"));
+		Assert.Contains("label=\"1/6\"", app.Shown("Head/finish_amount"));
 		Assert.False(Active("Achieve_Button/FX_Tip_Info(Clone)"));
 
 		// Claimed and saved: a new start shows it claimed and pays nothing more.
 		app = TestGame.Start(Application.persistentDataPath, "wait 6\nclick Achieve_Button\nwait 0.5");
 		Assert.Equal(gold + 500, Saver.Instance.MyTotal_Gold);
 		Assert.False(Active("Achievement_1/right/Receive_Button"));
-		Assert.Contains("label=\"1/6\"", Show(app, "Head/finish_amount"));
+		Assert.Contains("label=\"1/6\"", app.Shown("Head/finish_amount"));
 	}
 
 	[Fact]
@@ -169,7 +163,7 @@ public class MenuTests
 		HostApp app = Menu();
 		Assert.True(Active("Lottery_Button/FX_Tip_Info(Clone)"));
 		TestGame.Run(app, "click Lottery_Button\nwait 0.5");
-		Assert.Contains("label=\"Free spin\"", Show(app, "Content_Panel/Lottery_Button"));
+		Assert.Contains("label=\"Free spin\"", app.Shown("Content_Panel/Lottery_Button"));
 		int[] before = { 0, Saver.Instance.MyTotal_Gold, Saver.Instance.MyTotal_Jewel, Saver.Instance.MyTotal_Oil };
 		TestGame.Run(app, "click Content_Panel/Lottery_Button\nwait 12");
 
@@ -181,7 +175,7 @@ public class MenuTests
 		else Assert.True(after[won.Replace_ID] > before[won.Replace_ID] || Saver.Instance.GetShownOpenedObjectList().Contains(won.Object_ID));
 		Assert.Equal(0, Saver.Instance.GetLotterySave(1).Remain_Free_Times);
 		Assert.Equal(0, Saver.Instance.GetTotalLotteryTimes());
-		Assert.Contains("label=\"Spin\"", Show(app, "Content_Panel/Lottery_Button"));
+		Assert.Contains("label=\"Spin\"", app.Shown("Content_Panel/Lottery_Button"));
 		Assert.False(Active("Lottery_Button/FX_Tip_Info(Clone)"));
 	}
 
@@ -200,7 +194,7 @@ public class MenuTests
 		Assert.Equal(4, Saver.Instance.MyTotal_Jewel);
 		Assert.Equal(0, Saver.Instance.GetTotalLotteryTimes());
 		Assert.True(PaymentDialogManager.Instance.paymentDialog.activeSelf);
-		Assert.Contains("label=\"Spin\"", Show(app, "Content_Panel/Lottery_Button"));
+		Assert.Contains("label=\"Spin\"", app.Shown("Content_Panel/Lottery_Button"));
 	}
 
 	[Fact]
@@ -217,8 +211,8 @@ public class MenuTests
 		Assert.NotEqual(board, string.Join(",", Saver.Instance.GetLotterySave(1).Today_Items.Select(t => t.Type * 100 + t.Num)));
 		Assert.Equal(0, Saver.Instance.GetLotterySave(1).Remain_Free_Times);
 		StoreLotteryData shown = LotteryDataManager.Instance.CurLotteryItems[0];
-		Assert.Contains("label=\"x" + (shown.Use_Replace_Now != 0 ? shown.Replace_Amount : shown.Amount) + "\"", Show(app, "Items/lottery_item_1"));
-		Assert.Contains("label=\"Spin\"", Show(app, "Content_Panel/Lottery_Button"));
+		Assert.Contains("label=\"x" + (shown.Use_Replace_Now != 0 ? shown.Replace_Amount : shown.Amount) + "\"", app.Shown("Items/lottery_item_1"));
+		Assert.Contains("label=\"Spin\"", app.Shown("Content_Panel/Lottery_Button"));
 	}
 
 	[Fact]
@@ -228,8 +222,8 @@ public class MenuTests
 		app.Run("click Setting_Button");
 		Assert.Contains(OOAudioPlayer.Instance.SEPlayers, s => s.clip != null && s.clip.name == "CommonButton" && s.volume == 1f);
 		TestGame.Run(app, "wait 0.5\nclick Setting/Music_Button\nclick Setting/Sound_Button");
-		Assert.Contains("sprite=icon_music_off", Show(app, "Setting/Music_Button"));
-		Assert.Contains("sprite=icon_sound_off", Show(app, "Setting/Sound_Button"));
+		Assert.Contains("sprite=icon_music_off", app.Shown("Setting/Music_Button"));
+		Assert.Contains("sprite=icon_sound_off", app.Shown("Setting/Sound_Button"));
 		Assert.Equal(0f, OOAudioPlayer.Instance.BGMPlayer.volume);
 		app.Run("click Setting/About_Button");
 		Assert.All(OOAudioPlayer.Instance.SEPlayers.Where(s => s.clip != null && s.clip.name == "CommonButton"), s => Assert.Equal(0f, s.volume));
@@ -242,9 +236,9 @@ public class MenuTests
 		Assert.False(Active("Setting"));
 
 		app = TestGame.Start(Application.persistentDataPath, "wait 6\nclick Setting_Button\nwait 0.5");
-		Assert.Contains("sprite=icon_music_off", Show(app, "Setting/Music_Button"));
+		Assert.Contains("sprite=icon_music_off", app.Shown("Setting/Music_Button"));
 		TestGame.Run(app, "click Setting/Music_Button");
-		Assert.Contains("sprite=icon_music_on", Show(app, "Setting/Music_Button"));
+		Assert.Contains("sprite=icon_music_on", app.Shown("Setting/Music_Button"));
 		Assert.Equal(1f, OOAudioPlayer.Instance.BGMPlayer.volume);
 
 		TestGame.Run(app, "key Escape\nwait 0.5");
@@ -309,13 +303,13 @@ public class MenuTests
 	public void WealthBarShowsTheSaveAndFollowsEachChange()
 	{
 		HostApp app = Menu(() => Saver.Instance.AddWealth(WealthType.Oil, 7, false));
-		Assert.Contains("label=\"500\"", Show(app, "Wealth/Gold/amount"));
-		Assert.Contains("label=\"10\"", Show(app, "Wealth/Jewel/amount"));
-		Assert.Contains("label=\"12\"", Show(app, "Wealth/Oil/amount"));
+		Assert.Contains("label=\"500\"", app.Shown("Wealth_Bar/Gold/amount"));
+		Assert.Contains("label=\"10\"", app.Shown("Wealth_Bar/Jewel/amount"));
+		Assert.Contains("label=\"12\"", app.Shown("Wealth_Bar/Oil/amount"));
 		Wealth.Instance.Cost(WealthType.Jewel, 4);
-		Assert.Contains("label=\"6\"", Show(app, "Wealth/Jewel/amount"));
+		Assert.Contains("label=\"6\"", app.Shown("Wealth_Bar/Jewel/amount"));
 		// "+" asks the payment root for the offers and then the Jewel payment tab.
-		app.Run("click Wealth/Jewel/Add_Button");
+		app.Run("click Wealth_Bar/Jewel/Add_Button");
 		Assert.True(RecommendDialogManager.Instance.IsToPay());
 	}
 

@@ -29,12 +29,6 @@ public class PaymentTests
 		TestGame.Run(app, "click Go_" + to + "\nwait 8");
 	}
 
-	static string Shown(HostApp app, string path)
-	{
-		int from = app.Output.Count;
-		app.Run("show " + path);
-		return string.Join("\n", app.Output.Skip(from));
-	}
 
 	/// <summary>What the store's billing SDK may do on its own: tell the payment root that GOODS were paid.</summary>
 	static void Paid(HostApp app, string goods)
@@ -48,12 +42,12 @@ public class PaymentTests
 	{
 		HostApp app = Menu();
 		Send(app, "ShowPaymentDialogWithGold");
-		string s = Shown(app, "PaymentDialog");
+		string s = app.Shown("PaymentDialog");
 		Assert.Contains("1 Gold_Tab (440,520) toggle=on", s);
 		Assert.Contains("sprite=pay_gold_5", s);
 		Assert.DoesNotContain("Oil_Panel", s);
 		TestGame.Run(app, "click PaymentDialog/Tabs/2 Oil_Tab\nwait 0.5");
-		s = Shown(app, "PaymentDialog");
+		s = app.Shown("PaymentDialog");
 		Assert.Contains("2 Oil_Tab (640,520) toggle=on", s);
 		Assert.Contains("sprite=pay_oil_5", s);
 		Assert.DoesNotContain("Gold_Panel", s);
@@ -63,7 +57,7 @@ public class PaymentTests
 		Assert.Equal(1f, Time.timeScale);
 		PaymentDialogManager.Instance.CheckToShowDialog(-(int)WealthType.Oil); // a stage the player has no oil for
 		app.Run("wait 0.5");
-		Assert.Contains("2 Oil_Tab (640,520) toggle=on", Shown(app, "PaymentDialog"));
+		Assert.Contains("2 Oil_Tab (640,520) toggle=on", app.Shown("PaymentDialog"));
 	}
 
 	[Fact]
@@ -74,10 +68,10 @@ public class PaymentTests
 		TestGame.Run(app, "click Goods_Item_1\nwait 0.5");
 		Assert.Equal(0, Saver.Instance.MyTotal_Jewel);
 		Assert.Equal(1500, Saver.Instance.MyTotal_Gold);
-		Assert.Contains("label=\"x1000\"", Shown(app, "ResultDialog"));
+		Assert.Contains("label=\"x1000\"", app.Shown("ResultDialog"));
 		TestGame.Run(app, "click ResultDialog/Close_Button\nclick Goods_Item_1");
-		Assert.Contains("label=\"Not enough jewels!\"", Shown(app, "SysTip"));
-		Assert.Contains("3 Jewel_Tab (840,520) toggle=on", Shown(app, "Tabs"));
+		Assert.Contains("label=\"Not enough jewels!\"", app.Shown("SysTip"));
+		Assert.Contains("3 Jewel_Tab (840,520) toggle=on", app.Shown("Tabs"));
 		Assert.Equal(1500, Saver.Instance.MyTotal_Gold);
 	}
 
@@ -101,27 +95,27 @@ public class PaymentTests
 	{
 		HostApp app = Menu(() => Saver.Instance.AddBoughtBenefitPackage(2));
 		Send(app, "ShowBenefitPackageDialog_2");
-		string s = Shown(app, "BenefitPackage_1");
+		string s = app.Shown("BenefitPackage_1");
 		Assert.Contains("btn_tag (490,120) label=\"2 yuan Buy\"", s);
 		Assert.Contains("btn_tag (790,120) label=\"Claimed\"", s);
 		GameObject button = new GameObject("Pkg4_Button");
 		button.AddComponent<EventDeleButton>().type = EventDeleButton.ButtonType.BenefitPackage_4;
 		TestGame.Run(app, "click Pkg4_Button\nwait 0.5");
-		Assert.Contains("label=\"30 yuan Buy\"", Shown(app, "BenefitPackage_4"));
+		Assert.Contains("label=\"30 yuan Buy\"", app.Shown("BenefitPackage_4"));
 		Send(app, "ShowNewPlayerDialog");
-		s = Shown(app, "NewPlayer");
+		s = app.Shown("NewPlayer");
 		Assert.Contains("label=\"5000\"", s);
 		Assert.Contains("sprite=" + GlobalVar.GetObjectIconName(203), s);
 		Assert.Contains("label=\"Claim now\"", s);
 		Send(app, "ShowTimeLimitDialog");
-		s = Shown(app, "TimeLimit");
+		s = app.Shown("TimeLimit");
 		Assert.Contains("sprite=" + GlobalVar.GetObjectIconName(207), s);
 		Assert.Contains("time (640,320) label=\"02:00:00\"", s);
 		Send(app, "ShowFirstChargeDialog");
-		Assert.Contains("sprite=" + GlobalVar.GetObjectIconName(101), Shown(app, "FirstCharge"));
+		Assert.Contains("sprite=" + GlobalVar.GetObjectIconName(101), app.Shown("FirstCharge"));
 		TestGame.Run(app, "click btn_charge\nwait 0.5");
 		Assert.Null(GameObject.Find("FirstCharge"));
-		Assert.Contains("3 Jewel_Tab (840,520) toggle=on", Shown(app, "Tabs"));
+		Assert.Contains("3 Jewel_Tab (840,520) toggle=on", app.Shown("Tabs"));
 	}
 
 	[Fact]
@@ -135,7 +129,7 @@ public class PaymentTests
 		Assert.Null(GameObject.Find("BenefitPackage_3"));
 		Send(app, "TryToShowPayDialogWithOil");
 		TestGame.Run(app, "click BenefitPackage_3/Close_Button\nwait 1\nclick BenefitPackage_4/Close_Button\nwait 1");
-		Assert.Contains("2 Oil_Tab (640,520) toggle=on", Shown(app, "Tabs"));
+		Assert.Contains("2 Oil_Tab (640,520) toggle=on", app.Shown("Tabs"));
 		app.Run("click PaymentDialog/Close_Button");
 		Go(app, UIButtonCtrl.ButtonType.ToMap);
 		Assert.NotNull(GameObject.Find("BenefitPackage_1"));
@@ -166,7 +160,7 @@ public class PaymentTests
 		Assert.Equal(3, Saver.Instance.GetItemSlotCount());
 		Assert.Equal(bombs + 5, Saver.Instance.GetItemSave(207).Amount);
 		Assert.Equal(18f, Saver.Instance.GetTotalChargeAmount());
-		Assert.Contains("label=\"Claimed\"", Shown(app, "btn_buy_3"));
+		Assert.Contains("label=\"Claimed\"", app.Shown("btn_buy_3"));
 		Assert.Null(GameObject.Find("fx"));
 		Paid(app, "Package_Benefit_3");
 		Assert.Equal(bombs + 5, Saver.Instance.GetItemSave(207).Amount);
@@ -175,13 +169,13 @@ public class PaymentTests
 		Paid(app, "Package_NewPlayer");
 		Assert.True(app.Saw("You have bought the package yet."));
 		Assert.Equal(5500, Saver.Instance.MyTotal_Gold);
-		Assert.Contains("label=\"Claimed\"", Shown(app, "NewPlayer/btn_buy"));
+		Assert.Contains("label=\"Claimed\"", app.Shown("NewPlayer/btn_buy"));
 		Paid(app, "Pay_Gold_1");
 		Assert.Equal(6500, Saver.Instance.MyTotal_Gold);
 		Paid(app, "Refund_1");
 		Assert.True(app.Saw("Unknown Type: Refund_1"));
 		Send(app, "ShowFirstChargeDialog");
-		Assert.Contains("label=\"Claimed\"", Shown(app, "FirstCharge/btn_charge"));
+		Assert.Contains("label=\"Claimed\"", app.Shown("FirstCharge/btn_charge"));
 		Assert.False(app.Saw("[Exception]"));
 	}
 
@@ -192,10 +186,10 @@ public class PaymentTests
 		Send(app, "ShowTimeLimitDialog");
 		System.Threading.Thread.Sleep(1500);
 		app.Run("wait 1");
-		Assert.DoesNotContain("label=\"02:00:00\"", Shown(app, "TimeLimit/time"));
+		Assert.DoesNotContain("label=\"02:00:00\"", app.Shown("TimeLimit/time"));
 		app = Menu(() => { Saver.Instance.SetFirstLoginTimeOfToday(DateTime.Now.AddDays(-1)); Saver.Instance.BuyTimeLimitPackage(); });
 		Send(app, "ShowTimeLimitDialog");
-		string s = Shown(app, "TimeLimit");
+		string s = app.Shown("TimeLimit");
 		Assert.Contains("time (640,320) label=\"02:00:00\"", s);
 		Assert.Contains("label=\"Claim now\"", s);
 		int bombs = Saver.Instance.GetItemSave(207).Amount;
@@ -204,7 +198,7 @@ public class PaymentTests
 		finally { BillingService.Answer = goods => false; }
 		Assert.Equal(1, app.Output.Count(l => l.Contains("[Billing] Package_TimeLimit: paid")));
 		Assert.Equal(bombs + 10, Saver.Instance.GetItemSave(207).Amount);
-		Assert.Contains("label=\"Not available\"", Shown(app, "TimeLimit"));
+		Assert.Contains("label=\"Not available\"", app.Shown("TimeLimit"));
 		Assert.Equal(DateTime.Now.Date, Saver.Instance.GetFirstLoginTimeOfToday().Date);
 	}
 }

@@ -74,7 +74,7 @@ public class StoreTests
 	public void UnlockPaysTheForceUnlockPriceOrOpensThatCurrencysPaymentTab()
 	{
 		HostApp app = Store(null, "click Tabs/2 Item Tab\nclick Item_201/Button/Unlock_Button");
-		Assert.Equal("200", Text("Head_Bar/Wealth_Bar/Gold/amount"));
+		Assert.Equal("200", Text("Wealth_Bar/Gold/amount"));
 		Assert.True(Saver.Instance.GetItemSave(201).IsUnlocked);
 		Assert.True(Shown("Item_201/Button/Upgrade_Button"));
 		Assert.False(Shown("Item_201/Front_Main/_Card/_General_Comp/Locked_Mark"));
@@ -157,7 +157,7 @@ public class StoreTests
 		const string confirm = "click SlotUnlocker/SlotUnlockDialog/AnimateTarget/Unlock_Button\nwait 1";
 		HostApp app = Store(() => Saver.Instance.AddWealth(WealthType.Jewel, 20, true), "click Weapon_Icons/Weapon_Pos_2\n" + confirm);
 		Assert.Equal(2, Saver.Instance.GetWeaponSlotCount());
-		Assert.Equal("10", Text("Head_Bar/Wealth_Bar/Jewel/amount"));
+		Assert.Equal("10", Text("Wealth_Bar/Jewel/amount"));
 		Assert.Equal("NoneSprite", Sprite("Weapon_Icons/Weapon_Pos_2/icon"));
 		Assert.False(Shown("SlotUnlocker/SlotUnlockDialog"));
 

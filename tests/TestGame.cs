@@ -68,4 +68,14 @@ static class TestGame
 	}
 
 	public static bool Saw(this HostApp app, string text) { return app.Output.Any(l => l.Contains(text)); }
+
+	/// <summary>What `show PATH` prints, taken back out of the output.</summary>
+	public static string Shown(this HostApp app, string path = "")
+	{
+		int from = app.Output.Count;
+		app.Run("show " + path);
+		string text = string.Join("\n", app.Output.GetRange(from, app.Output.Count - from));
+		app.Output.RemoveRange(from, app.Output.Count - from);
+		return text;
+	}
 }

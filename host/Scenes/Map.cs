@@ -29,21 +29,7 @@ static partial class Scenes
 		}
 		Build.Add<StoreButton>(root, "Head_Bar/Store_Button").btnType = BaseButtonWithTip.ButtonType.Store;
 
-		GameObject bar = Build.Obj(root, "Wealth_Bar", 0, 280);
-		WealthUI wealth = Build.Add<WealthUI>(bar);
-		MessageSender sender = Build.Add<MessageSender>(bar);
-		string[] kinds = { "Gold", "Jewel", "Oil" };
-		UILabel[] labels = new UILabel[3];
-		for (int i = 0; i < kinds.Length; i++)
-		{
-			Build.Obj(bar.transform, kinds[i], -200 + i * 200, 0);
-			Build.Sprite(bar.transform, kinds[i] + "/icon", "icon_" + kinds[i].ToLower());
-			labels[i] = Build.Label(bar.transform, kinds[i] + "/amount");
-			Build.Button(bar.transform, kinds[i] + "/Add_Button", sender, "TryToShowPayDialogWith" + kinds[i]).transform.localPosition = new Vector3(70, 0, 0);
-		}
-		wealth.gold_lab = labels[0];
-		wealth.jewel_lab = labels[1];
-		wealth.oil_lab = labels[2];
+		WealthBar(root, 0);
 	}
 
 	static partial void MapAssets()

@@ -13,7 +13,6 @@ static partial class Scenes
 		MenuDialogManager menu = Build.Add<MenuDialogManager>(managers);
 		AchieveDialogManager achieve = Build.Add<AchieveDialogManager>(managers);
 		LotteryDialogManager lottery = Build.Add<LotteryDialogManager>(managers);
-		MessageSender sender = Build.Add<MessageSender>(managers);
 		ButtonEvents events = Build.Add<ButtonEvents>(managers);
 		Build.Add<KeyBoardInput>(managers);
 
@@ -47,12 +46,7 @@ static partial class Scenes
 			eb.fx_obj = Build.Obj(pkg.transform, "FX");
 		}
 
-		// The wealth bar; each "+" first offers the packages, then opens the payment tab of its currency.
-		GameObject bar = Build.Obj(r, "Wealth", -400, 280);
-		WealthUI wealth = Build.Add<WealthUI>(bar);
-		wealth.gold_lab = WealthItem(bar.transform, "Gold", 0, sender, "TryToShowPayDialogWithGold");
-		wealth.jewel_lab = WealthItem(bar.transform, "Jewel", 250, sender, "TryToShowPayDialogWithJewel");
-		wealth.oil_lab = WealthItem(bar.transform, "Oil", 500, sender, "TryToShowPayDialogWithOil");
+		WealthBar(r, -400);
 
 		// Daily reward: seven cards; Receive shows the result and gives way to Close, which chains the next offer.
 		GameObject daily = Build.Obj(r, "DailyReward");
@@ -156,14 +150,6 @@ static partial class Scenes
 		tp.delay = delay;
 		go.transform.localPosition = tp.targetPos;
 		return go;
-	}
-
-	static UILabel WealthItem(Transform bar, string name, float x, MessageSender sender, string method)
-	{
-		Build.Obj(bar, name, x, 0);
-		Build.Sprite(bar, name + "/icon", "icon_" + name.ToLower());
-		SoundButton(bar, name + "/Add_Button", sender, method).transform.localPosition = new Vector3(100, 0, 0);
-		return Build.Label(bar, name + "/amount");
 	}
 
 	/// <summary>A lottery button's price group: background, tag, price and currency icon.</summary>

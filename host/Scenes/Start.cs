@@ -37,6 +37,27 @@ static partial class Scenes
 		return ctr;
 	}
 
+	/// <summary>A scene's wealth bar at X: gold, jewel and oil amounts (WealthUI); each "+" first offers the packages,
+	/// then opens the payment tab of its currency (MessageSender).</summary>
+	public static void WealthBar(Transform root, float x)
+	{
+		GameObject bar = Build.Obj(root, "Wealth_Bar", x, 280);
+		WealthUI wealth = Build.Add<WealthUI>(bar);
+		MessageSender sender = Build.Add<MessageSender>(bar);
+		string[] kinds = { "Gold", "Jewel", "Oil" };
+		UILabel[] amounts = new UILabel[3];
+		for (int i = 0; i < 3; i++)
+		{
+			Build.Obj(bar.transform, kinds[i], -200 + i * 200, 0);
+			Build.Sprite(bar.transform, kinds[i] + "/icon", "icon_" + kinds[i].ToLower());
+			amounts[i] = Build.Label(bar.transform, kinds[i] + "/amount");
+			Build.Button(bar.transform, kinds[i] + "/Add_Button", sender, "TryToShowPayDialogWith" + kinds[i]).transform.localPosition = new Vector3(70, 0, 0);
+		}
+		wealth.gold_lab = amounts[0];
+		wealth.jewel_lab = amounts[1];
+		wealth.oil_lab = amounts[2];
+	}
+
 	static void FirstLoading()
 	{
 		GameObject root = Build.UiRoot("UI Root");

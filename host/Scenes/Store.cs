@@ -14,21 +14,7 @@ static partial class Scenes
 		GameObject back = Build.Obj(root, "Head_Bar/Back_Button", -580, 280);
 		Build.Add<BoxCollider>(back).size = new Vector3(100, 60, 1);
 		Build.Add<UIButtonCtrl>(back).buttonType = UIButtonCtrl.ButtonType.Back;
-		GameObject bar = Build.Obj(root, "Head_Bar/Wealth_Bar", 100, 280);
-		WealthUI wealth = Build.Add<WealthUI>(bar);
-		MessageSender sender = Build.Add<MessageSender>(bar);
-		UILabel[] amounts = new UILabel[3];
-		string[] kinds = { "Gold", "Jewel", "Oil" };
-		for (int i = 0; i < 3; i++)
-		{
-			Build.Obj(bar.transform, kinds[i], -200 + i * 200, 0);
-			Build.Sprite(bar.transform, kinds[i] + "/icon", "icon_" + kinds[i].ToLower());
-			amounts[i] = Build.Label(bar.transform, kinds[i] + "/amount");
-			Build.Button(bar.transform, kinds[i] + "/Add_Button", sender, "TryToShowPayDialogWith" + kinds[i]).transform.localPosition = new Vector3(70, 0, 0);
-		}
-		wealth.gold_lab = amounts[0];
-		wealth.jewel_lab = amounts[1];
-		wealth.oil_lab = amounts[2];
+		WealthBar(root, 100);
 
 		// The tabs: each shows its own card list and hides the others.
 		StoreCardListManager cards = Build.Add<StoreCardListManager>(Build.Obj(root, "Cards"));
