@@ -10,6 +10,7 @@ public class GameMainLogic_PvP : GameMainLogic
     public GameMainLogic_PvP(GameMainManager manager)
     {
         mManager = manager;
+        InitLevelRunner();
     }
 
     public void CM(string cc)
@@ -18,6 +19,8 @@ public class GameMainLogic_PvP : GameMainLogic
 
     public override void Start()
     {
+        GameUIItemManager.Instance.InitIconsWithRealSelect();
+        GameUIWeaponManager.Instance.InitIconsWithRealSelect();
         Hello += CM;    
     }
 

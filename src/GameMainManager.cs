@@ -68,6 +68,7 @@ public class GameMainManager : MonoBehaviour
 		}
 		if (LevelDataCenter.Instance.mIsPVP) {
 			mGameMode = EGameMode.Pvp;
+			LevelDataCenter.Instance.mIsPVP = false;
 		}
 	}
 	
@@ -1135,6 +1136,11 @@ public class GameMainManager : MonoBehaviour
 		mGameStatus = EGameStatus.Win;
 		mPlayerLogic.PlayWin();
 
+		if(mGameMode == EGameMode.Pvp)
+		{
+			TestNetManager.Instance.mClient.PostSendGameWin();
+		}
+
 		if(UnlockChecker.CheckNewUnlockedObjects(false).Count > 0)
 		{
 			Debug.Log("UnlockChecker.CheckNewUnlockedObjects");
@@ -1150,11 +1156,6 @@ public class GameMainManager : MonoBehaviour
 		}
 		
 		ClearPreloadAche();
-		
-		if(mGameMode == EGameMode.Pvp)
-		{
-			TestNetManager.Instance.mClient.PostSendGameWin();
-		}
 	}
 	
 	void ClearPreloadAche()

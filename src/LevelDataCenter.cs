@@ -95,7 +95,7 @@ public class LevelDataCenter {
 		}
 		SetSkinID(Saver.Instance.GetSelectedSkinID());
 		SetPetID(Saver.Instance.GetSelectedPetID());
-		if (GameMainManager.Instance.mGameMode == EGameMode.Normal) {
+		if (GameMainManager.Instance.mGameMode == EGameMode.Normal || GameMainManager.Instance.mGameMode == EGameMode.Pvp) {
 			SetWeaponList(Saver.Instance.GetWeaponIDList());
 			SetItemList(Saver.Instance.GetItemIDList());
 			InitGiftList();

@@ -138,7 +138,7 @@ public class PlayerLogic : AttackerObject
         mPlayerData = TableManager.GetSkinData(skinID, Saver.Instance.GetSkinSave(skinID).Level);
         mMaxHP = mPlayerData.mHP;
         mHP = mMaxHP;
-        if (GameMainManager.Instance.mGameMode == EGameMode.Normal)
+        if (GameMainManager.Instance.mGameMode == EGameMode.Normal || GameMainManager.Instance.mGameMode == EGameMode.Pvp)
         {
             mAnimationCtr.InitWithID(301);
             InitSelectWeapon();

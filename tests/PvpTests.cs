@@ -1,6 +1,6 @@
-// PvP over TCP on this machine: the room (TestNetManager) and the two-peer variant (TestNetManager_1) played against
+// PvP over TCP on this machine: a match in the room (TestNetManager) and the two-peer variant (TestNetManager_1) played against
 // a second host process, TestTCP and TestHttp against local listeners, GlobalModule's events, then the room server's
-// rules and the framing. Network threads answer in real time, so waits poll the clock (10 s at most).
+// rules and the framing. Network threads answer in real time, so waits poll the clock (10 s at most; 90 s for the match).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,6 +11,7 @@ using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using FlyTcpFramework;
 using Xunit;
@@ -89,8 +90,18 @@ public class PvpTests : IDisposable
 
 	const string ToPvp = "wait 30\ngui PVP\nwait 0.1";
 
+	/// <summary>The screen point half way up the first enemy on the field (or, while it is still off screen, at the edge), where a player touches to shoot it.</summary>
+	static string Aim(HostApp app)
+	{
+		int from = app.Output.Count;
+		app.Run("show UI Root/Anchor_BottomLeft/Game/Game_Layer");
+		Match m;
+		lock (app.Output) m = Regex.Match(string.Join("\n", app.Output.Skip(from)), @"Enemy\(Clone\) \((-?\d+),(-?\d+)\)");
+		return m.Success ? Math.Min(int.Parse(m.Groups[1].Value), 1200) + " " + (int.Parse(m.Groups[2].Value) + 100) : "900 300";
+	}
+
 	[Fact]
-	public void RoomMadeHereIsJoinedByAnotherPlayerAndStartTakesBothToTheGame()
+	public void PlayersMakeAndJoinARoomAndPlayAMatchUntilOneLosesAndTheOtherWins()
 	{
 		HostApp app = TestGame.Start(null, ToPvp + "\nclick Create_Room");
 		stops.Add(() => TestNetManager.Instance.mServer.mServer.Stop());
@@ -100,9 +111,36 @@ public class PvpTests : IDisposable
 			Assert.True(Until(() => Connections(9999) == 2, app, other));
 			app.Run("click Start_Game");
 			Assert.True(Until(() => Saw(app, "[Scene] GameMain") && other.Saw("[Scene] GameMain"), app, other));
-			Assert.True(Saw(app, "Server Send:2{\"cmd\":\"204\"}"));
-			Assert.True(Saw(app, "Client Recv:{\"cmd\":\"204\"}") && other.Saw("Client Recv:{\"cmd\":\"204\"}"));
-			Assert.True(LevelDataCenter.Instance.mIsPVP);
+			Assert.True(Saw(app, "Server Send:2{\"cmd\":\"204\"}") && other.Saw("Client Recv:{\"cmd\":\"204\"}"));
+			// The match is this one time: a stage played later is a normal one.
+			Assert.Equal(EGameMode.Pvp, GameMainManager.Instance.mGameMode);
+			Assert.False(LevelDataCenter.Instance.mIsPVP);
+
+			// Both ready, the boss comes; this player holds the finger on it while the other stands still. Each hit
+			// sends the other a soldier and the same damage to its boss, until the other falls and this one is the last.
+			Assert.True(Until(() => Count(app, "Client Recv:{\"cmd\":\"201\"}") == 1 && other.Saw("Client Recv:{\"cmd\":\"201\"}"), app, other));
+			Stopwatch clock = Stopwatch.StartNew();
+			while (!(Saw(app, "Client Recv:{\"cmd\":\"207\"}") && other.Saw("Client Send:{\"cmd\":\"203\"}")) && clock.Elapsed.TotalSeconds < 90)
+			{
+				app.Run("touch " + Aim(app));
+				app.Run("wait 0.2");
+				app.Run("untouch");
+				other.Run("wait 0.2");
+				Thread.Sleep(10);
+			}
+			Assert.True(Saw(app, "Client Send:{\"cmd\":\"205\",\"hit\":") || Saw(app, "Client Send:{\"hit\":"));
+			Assert.True(other.Saw("\"cmd\":\"202\"") && other.Saw("\"hit\":") && other.Saw("Client Send:{\"cmd\":\"203\"}"));
+			Assert.True(Saw(app, "Server recv:{\"cmd\":\"203\"}") && Saw(app, "Client Recv:{\"cmd\":\"207\"}"));
+
+			// The result dialogs: the winner's leads on to the next stage, the loser's offers a replay.
+			Assert.True(Until(() =>
+			{
+				app.Run("show GameOverDialog");
+				other.Run("show GameOverDialog");
+				return Saw(app, "btn_next") && other.Saw("btn_replay");
+			}, app, other));
+			Assert.False(Saw(app, "btn_replay"));
+			Assert.False(Saw(app, "[Exception]") || Saw(app, "[Error]") || other.Saw("[Exception]") || other.Saw("[Error]"));
 		}
 	}
 

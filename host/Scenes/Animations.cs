@@ -4,7 +4,7 @@ using UnityEngine;
 
 static partial class Scenes
 {
-	static readonly int[] EnemyIds = { 4, 5, 8, 26, 31, 301 };
+	static readonly int[] EnemyIds = { 1, 2, 3, 4, 5, 6, 8, 26, 31, 301 };
 	static readonly int[] WeaponIds = { 101, 102, 103, 106, 108, 109, 110 };
 
 	static void AnimationAssets()
