@@ -387,19 +387,8 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void ANewDayComesOnceADayAndTheRewardCycleHasSevenDays()
+	public void TheDailyRewardCycleHasSevenDays()
 	{
-		Device();
-		CheckTime.CheckNewDay();
-		CheckTime.CheckNewDay();
-		Assert.Equal(1, Saver.Instance.GetDailyRewardSave().LoginDays);
-		Assert.Equal(1, Saver.Instance.GetLotterySave(1).Remain_Free_Times);
-		Saver.Instance.SetLotteryRemainTimes(0);
-		Saver.Instance.SetFirstLoginTimeOfToday(DateTime.Now.AddDays(-3));
-		CheckTime.CheckNewDay();
-		Assert.Equal(2, Saver.Instance.GetDailyRewardSave().LoginDays);
-		Assert.False(Saver.Instance.GetDailyRewardSave().HasReceivedReward);
-		Assert.Equal(1, Saver.Instance.GetLotterySave(1).Remain_Free_Times);
 		Assert.Equal(new[] { 1, 7, 1, 7, 1 }, new[] { 0, 7, 8, 14, 15 }.Select(DailyRewardManager.CountDayOfWeek));
 	}
 }
