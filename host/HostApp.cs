@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 
@@ -71,8 +72,8 @@ public class HostApp
 		Step(1);
 	}
 
-	/// <summary>What the editor's "add component" does: a new object in the scene with the named behaviour,
-	/// then its inspector fields set from the FIELD=VALUE words that follow.</summary>
+	/// <summary>What the editor's "add component" does: a new object in the scene with the named behaviour and
+	/// its inspector fields set from the FIELD=VALUE words that follow; then it wakes.</summary>
 	void AddBehaviour(string arg)
 	{
 		string[] words = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -82,9 +83,11 @@ public class HostApp
 		for (int i = 1; i < words.Length; i++)
 		{
 			string[] kv = words[i].Split('=');
-			System.Reflection.FieldInfo f = t.GetField(kv[0]);
-			f.SetValue(c, Convert.ChangeType(kv[1], f.FieldType, CultureInfo.InvariantCulture));
+			FieldInfo f = t.GetField(kv[0], BindingFlags.Public | BindingFlags.Instance);
+			if (f == null) Print("? no inspector field " + kv[0]);
+			else f.SetValue(c, Convert.ChangeType(kv[1], f.FieldType, CultureInfo.InvariantCulture));
 		}
+		c.gameObject.SetActive(true);
 		Step(1);
 	}
 

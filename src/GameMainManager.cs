@@ -67,7 +67,7 @@ public class GameMainManager : MonoBehaviour
 			mGameMode = EGameMode.FirstPlay;
 		}
 		if (LevelDataCenter.Instance.mIsPVP) {
-			mGameMode = EGameMode.Pvp;
+			if (TestNetManager.Instance.mClient != null) mGameMode = EGameMode.Pvp;
 			LevelDataCenter.Instance.mIsPVP = false;
 		}
 	}

@@ -133,5 +133,7 @@ public class LevelDataCenter {
 	private void ClearSelection() {
 		mWeaponList = new List<int>();
 		mItemList = new List<int>();
+		mGoldMultiple = 1;
+		mGiftMultiple = 1;
 	}
 }

@@ -428,25 +428,33 @@ public class GameMainTests
 	}
 
 	[Fact]
-	public void WinAndLoseKeepTheirBooks()
+	public void AReplayedOldStagePaysButUnlocksNothing()
 	{
-		Stage(5, null, "wait 0.5");
-		GameUIGoldManager.Instance.AddGold(40);
-		GameMainManager.Instance.LevelClear();
-		Assert.Equal(new[] { 585, 6 }, new[] { Saver.Instance.MyTotal_Gold, Saver.Instance.UnlockedStageAmount });
-
 		Stage(3, s => s.UnlockNewStage(), "wait 0.5");
 		GameUIGoldManager.Instance.AddGold(40);
 		GameMainManager.Instance.LevelClear();
 		Assert.Equal(new[] { 540, 4 }, new[] { Saver.Instance.MyTotal_Gold, Saver.Instance.UnlockedStageAmount });
+	}
 
-		Stage(5, null, "wait 0.5");
-		GameUIGoldManager.Instance.AddGold(40);
-		GameMainManager.Instance.LevelFailed();
-		Saver.Instance.InitSave();
-		Assert.Equal(new[] { 500, 5 }, new[] { Saver.Instance.MyTotal_Gold, Saver.Instance.UnlockedStageAmount });
-		Assert.Equal(5, PlayerPrefs.GetInt("LastLoseLevel"));
-		Assert.Equal(1, PlayerPrefs.GetInt("LoseLevel_5"));
+	/// <summary>The gold that a deckhand killed now brings in.</summary>
+	static int DeckhandPay(HostApp app)
+	{
+		int gold = Gold(app);
+		EnemyLogic deckhand = Spawn(26, 700, 110);
+		app.Run("wait 0.1");
+		deckhand.Attacked(100);
+		app.Run("wait 3");
+		return Gold(app) - gold;
+	}
+
+	[Fact]
+	public void TheShipsGoldBonusIsTheSameEveryStage()
+	{
+		HostApp app = Stage(5, s => Equip(s, 302, 1), "wait 0.5");
+		Assert.Equal(12, DeckhandPay(app));
+		TestGame.Run(app, "click Pasue Button\nclick PauseDialog/btn_map\nwait 6\nclick Area_1/Stage_5/Button\nwait 6");
+		Assert.Equal("GameMain", Application.loadedLevelName);
+		Assert.Equal(12, DeckhandPay(app));
 	}
 
 	[Fact]

@@ -55,21 +55,11 @@ public class MiscTests
 		Assert.False(app.Saw("[Exception]"));
 	}
 
-	// A DragonBones export as DragonFile.cs's classes read it.
-	const string Skeleton = @"{""name"":""Hero"",""version"":2.3,""frameRate"":24,""armature"":[{""name"":""hero"",
-		""bone"":[{""name"":""body"",""transform"":{""x"":1.5,""y"":-2.5}}],
-		""skin"":[{""name"":0,""slot"":[{""name"":""body"",""parent"":""body"",""z"":0,""display"":[{""name"":""body.png"",""type"":""image"",
-			""transform"":{""x"":0.5,""y"":0.5,""skX"":0.0,""skY"":0.0,""scX"":1.0,""scY"":1.0,""pX"":12.5,""pY"":30.5}}]}]}],
-		""animation"":[{""name"":""idle"",""duration"":10,""loop"":0,""scale"":1.0,""tweenEasing"":""NaN"",""timeline"":[{""name"":""body"",""scale"":1.0,""offset"":0.0,
-			""frame"":[{""duration"":10,""z"":0,""displayIndex"":0,""tweenEasing"":0.0,""transform"":{""x"":0.0,""y"":4.25},""colorTransform"":{""aM"":50.0}}]}]}]},
-		{""name"":""pet"",""bone"":[],""skin"":[],""animation"":[]}]}";
-
 	[Fact]
 	public void DragonBonesTextIsReadAndEnemyAnimationsPlay()
 	{
-		Resources.Register("DragonBones/skeleton", () => new TextAsset(Skeleton));
 		HostApp app = TestGame.Start(null, "add UniDragonClass\nadd UniDragonComponent\nadd EMAnimPlayer");
-		Assert.Equal(new[] { "[Log] Hero", "[Log] 2.3", "[Log] 24", "[Log] 2", "[Log] 12.5" }, app.Output.FindAll(l => l.StartsWith("[Log]")).ToArray());
+		Assert.Equal(new[] { "[Log] Hero", "[Log] 2.3", "[Log] 24", "[Log] 1", "[Log] 12.5" }, app.Output.FindAll(l => l.StartsWith("[Log]")).ToArray());
 		Transform t = GameObject.Find("UniDragonComponent").transform;
 		t.GetComponent<UniDragonComponent>().mRotation = 30;
 		t.localEulerAngles = new Vector3(10, 20, 5);
@@ -84,7 +74,7 @@ public class MiscTests
 	public void SmallBehavioursRunWhenPutOnAnObject()
 	{
 		HostApp app = TestGame.Start();
-		foreach (string b in "TestOffset TestScroolView TestMesh TestRight TestTrial TestCode AutoMove AutoScale AutoFade AutoDestroyer AutoProjectile RotateByEllipse FlashLighting MoveObject2D DemoShowAnimation AutoRipple".Split(' '))
+		foreach (string b in "TestOffset TestScroolView TestMesh TestRight TestTrial TestCode AutoMove AutoScale AutoFade AutoProjectile RotateByEllipse FlashLighting MoveObject2D DemoShowAnimation AutoRipple".Split(' '))
 			TestGame.Run(app, "add " + b);
 		Mesh mesh = Get<MeshFilter>("TestMesh").sharedMesh;
 		Vector3 v = mesh.vertices[11];
@@ -105,12 +95,18 @@ public class MiscTests
 		Assert.True(GameObject.Find("AutoMove/Obj_2").transform.localPosition.x > 6);
 		Assert.NotNull(GameObject.Find("AutoRipple/FX_Ripple(Clone)"));
 		Assert.Equal(0.01f, Get<UIWidget>("AutoFade").alpha, 3);
-		Assert.Null(GameObject.Find("AutoDestroyer"));
 		Assert.True(GameObject.Find("AutoProjectile").transform.localPosition.x > 80);
 		Assert.NotEqual(moving, GameObject.Find("RotateByEllipse/Moving").transform.position);
 		Assert.Equal(6, Get<LineRenderer>("FlashLighting/Child").positions.Length);
 		((ITest)new CTest()).Log();
 		Assert.True(app.Saw("[Log] loggggg"));
 		Assert.False(app.Saw("[Exception]"));
+	}
+
+	[Fact]
+	public void AddSetsTheInspectorValuesBeforeTheBehaviourWakes()
+	{
+		HostApp app = TestGame.Start(null, "add AutoDestroyer delay=0.3\nwait 0.4");
+		Assert.Null(GameObject.Find("AutoDestroyer"));
 	}
 }

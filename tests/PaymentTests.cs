@@ -102,16 +102,16 @@ public class PaymentTests
 		button.AddComponent<EventDeleButton>().type = EventDeleButton.ButtonType.BenefitPackage_4;
 		TestGame.Run(app, "click Pkg4_Button\nwait 0.5");
 		Assert.Contains("label=\"30 yuan Buy\"", app.Shown("BenefitPackage_4"));
-		Send(app, "ShowNewPlayerDialog");
+		TestGame.Run(app, "click NewPlayer_Button\nwait 0.5");
 		s = app.Shown("NewPlayer");
 		Assert.Contains("label=\"5000\"", s);
 		Assert.Contains("sprite=" + GlobalVar.GetObjectIconName(203), s);
 		Assert.Contains("label=\"Claim now\"", s);
-		Send(app, "ShowTimeLimitDialog");
+		TestGame.Run(app, "click TimeLimit_Button\nwait 0.5");
 		s = app.Shown("TimeLimit");
 		Assert.Contains("sprite=" + GlobalVar.GetObjectIconName(207), s);
 		Assert.Contains("time (640,320) label=\"02:00:00\"", s);
-		Send(app, "ShowFirstChargeDialog");
+		TestGame.Run(app, "click FirstCharge_Button\nwait 0.5");
 		Assert.Contains("sprite=" + GlobalVar.GetObjectIconName(101), app.Shown("FirstCharge"));
 		TestGame.Run(app, "click btn_charge\nwait 0.5");
 		Assert.Null(GameObject.Find("FirstCharge"));
@@ -164,7 +164,7 @@ public class PaymentTests
 		Assert.Null(GameObject.Find("fx"));
 		Paid(app, "Package_Benefit_3");
 		Assert.Equal(bombs + 5, Saver.Instance.GetItemSave(207).Amount);
-		Send(app, "ShowNewPlayerDialog");
+		TestGame.Run(app, "click NewPlayer_Button\nwait 0.5");
 		Paid(app, "Package_NewPlayer");
 		Paid(app, "Package_NewPlayer");
 		Assert.True(app.Saw("You have bought the package yet."));
@@ -174,7 +174,7 @@ public class PaymentTests
 		Assert.Equal(6500, Saver.Instance.MyTotal_Gold);
 		Paid(app, "Refund_1");
 		Assert.True(app.Saw("Unknown Type: Refund_1"));
-		Send(app, "ShowFirstChargeDialog");
+		TestGame.Run(app, "click FirstCharge_Button\nwait 0.5");
 		Assert.Contains("label=\"Claimed\"", app.Shown("FirstCharge/btn_charge"));
 		Assert.False(app.Saw("[Exception]"));
 	}
@@ -183,12 +183,12 @@ public class PaymentTests
 	public void TimeLimitWindowCountsFromTheDaysFirstOpeningAndStartsAgainNextDay()
 	{
 		HostApp app = Menu();
-		Send(app, "ShowTimeLimitDialog");
+		TestGame.Run(app, "click TimeLimit_Button\nwait 0.5");
 		System.Threading.Thread.Sleep(1500);
 		app.Run("wait 1");
 		Assert.DoesNotContain("label=\"02:00:00\"", app.Shown("TimeLimit/time"));
 		app = Menu(() => { Saver.Instance.SetFirstLoginTimeOfToday(DateTime.Now.AddDays(-1)); Saver.Instance.BuyTimeLimitPackage(); });
-		Send(app, "ShowTimeLimitDialog");
+		TestGame.Run(app, "click TimeLimit_Button\nwait 0.5");
 		string s = app.Shown("TimeLimit");
 		Assert.Contains("time (640,320) label=\"02:00:00\"", s);
 		Assert.Contains("label=\"Claim now\"", s);

@@ -89,12 +89,13 @@ public class PvpTests : IDisposable
 	}
 
 	const string ToPvp = "wait 30\ngui PVP\nwait 0.1";
+	const string Layer = "UI Root/Anchor_BottomLeft/Game/Game_Layer";
 
 	/// <summary>The screen point half way up the first enemy on the field (or, while it is still off screen, at the edge), where a player touches to shoot it.</summary>
 	static string Aim(HostApp app)
 	{
 		int from = app.Output.Count;
-		app.Run("show UI Root/Anchor_BottomLeft/Game/Game_Layer");
+		app.Run("show " + Layer);
 		Match m;
 		lock (app.Output) m = Regex.Match(string.Join("\n", app.Output.Skip(from)), @"Enemy\(Clone\) \((-?\d+),(-?\d+)\)");
 		return m.Success ? Math.Min(int.Parse(m.Groups[1].Value), 1200) + " " + (int.Parse(m.Groups[2].Value) + 100) : "900 300";
@@ -155,11 +156,19 @@ public class PvpTests : IDisposable
 			Assert.True(Until(() => Saw(app, "[Scene] Map Scene") && other.Saw("[Scene] Map Scene"), app, other));
 			Assert.True(Saw(app, "[Log] ClientConn") && other.Saw("[Log] OnConnectedServer"));
 			// The map's way back to the menu, where TestNetManager_1 draws its Start button for the room's maker.
-			LoadingManager.Instance.LoadScene("Main Menu");
+			app.Run("click Menu_Button");
 			Assert.True(Until(() => Count(app, "[Scene] Main Menu") == 2, app));
 			app.Run("gui Start");
 			Assert.True(Until(() => Saw(app, "[Scene] GameMain") && other.Saw("[Scene] GameMain"), app, other));
 			Assert.True(other.Saw("[Log] {\"cmd\":\"104\"}"));
+			// Both play the stage as a stage of their own: its enemies come.
+			Assert.True(Until(() =>
+			{
+				app.Run("show " + Layer);
+				other.Run("show " + Layer);
+				return Saw(app, "Enemy(Clone)") && other.Saw("Enemy(Clone)");
+			}, app, other));
+			Assert.False(Saw(app, "[Exception]") || other.Saw("[Exception]"));
 		}
 	}
 
@@ -170,7 +179,7 @@ public class PvpTests : IDisposable
 		listener.Start();
 		List<Socket> accepted = new List<Socket>();
 		stops.Add(() => { listener.Stop(); accepted.ForEach(s => s.Close()); });
-		HostApp app = TestGame.Start(null, "wait 6\nadd TestTCP mHost=127.0.0.1\ngui Connect: 0");
+		HostApp app = TestGame.Start(null, "wait 6\nadd TestTCP\ngui Connect: 0");
 		Assert.True(Saw(app, "[Log] 10_0_"));
 		for (int i = 0; i < 5; i++)
 		{

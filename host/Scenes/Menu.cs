@@ -1,4 +1,4 @@
-// "Main Menu": the title with Play, the wealth bar, the menu buttons with their badges, the package buttons, and the
+// "Main Menu": the title with Play, the wealth bar, the menu buttons with their badges, the package and offer buttons, and the
 // daily reward, settings, about, quit, achievement and lottery dialogs; the prefabs those dialogs create.
 using System.Collections.Generic;
 using EasyMotion2D;
@@ -45,6 +45,10 @@ static partial class Scenes
 			eb.type = EventDeleButton.ButtonType.BenefitPackage_1_2 + i;
 			eb.fx_obj = Build.Obj(pkg.transform, "FX");
 		}
+		MessageSender offers = Build.Add<MessageSender>(managers);
+		string[] offerDialogs = { "TimeLimit", "NewPlayer", "FirstCharge" };
+		for (int i = 0; i < offerDialogs.Length; i++)
+			Build.Button(r, offerDialogs[i] + "_Button", offers, "Show" + offerDialogs[i] + "Dialog").transform.localPosition = new Vector3(440, 220 - 100 * i, 0);
 
 		WealthBar(r, -400);
 

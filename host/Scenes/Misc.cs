@@ -6,7 +6,8 @@ using UnityEngine;
 
 static partial class Scenes
 {
-	/// <summary>A new object NAME in the scene with behaviour TYPE and what it needs beside it; it wakes once wired.</summary>
+	/// <summary>A new object NAME in the scene with behaviour TYPE and what it needs beside it, asleep until its
+	/// inspector fields are set.</summary>
 	public static Component AddBehaviour(string name, Type type)
 	{
 		GameObject go = new GameObject(name);
@@ -19,11 +20,11 @@ static partial class Scenes
 		else if (c is TestLight) ((TestLight)c).mChildRender = Lines(go);
 		else if (c is TestTrial) ((TestTrial)c).mCamera = UnityEngine.Object.FindObjectOfType<Camera>();
 		else if (c is TestRight) ((TestRight)c).mFollow = Build.Sprite(go.transform, "Bar");
+		else if (c is TestTCP) ((TestTCP)c).mHost = "127.0.0.1";
 		else if (c is UniDragonClass) ((UniDragonClass)c).mText = Resources.Load<TextAsset>("DragonBones/skeleton");
 		else if (c is AutoMove) { ((AutoMove)c).obj_1 = Build.Obj(go.transform, "Obj_1").transform; ((AutoMove)c).obj_2 = Build.Obj(go.transform, "Obj_2").transform; }
 		else if (c is RotateByEllipse) Ellipse((RotateByEllipse)c);
 		else if (c is DemoAllAnimation) Viewer((DemoAllAnimation)c);
-		go.SetActive(true);
 		return c;
 	}
 
