@@ -36,7 +36,7 @@ public class FirstPlayTests
 	/// <summary>Taps through the talk on show.</summary>
 	static void Talk(HostApp app) { while (Shows("Panel_Talk(Clone)")) app.Run("click Panel_Talk(Clone)/Collider"); }
 
-	static Vector2 At(string path) { return HostApp.ScreenPoint(GameObject.Find(path).transform); }
+	static Vector2 At(string path) { Vector3 p = HostApp.ScreenPoint(GameObject.Find(path).transform); return new Vector2(p.x, p.y); }
 
 	static string Sprite(string path) { return GameObject.Find(path).GetComponent<UISprite>().spriteName; }
 

@@ -294,7 +294,7 @@ public class GameMainTests
 		Saver.Instance.InitSave();
 		Assert.Equal(500, Saver.Instance.MyTotal_Gold);
 		Assert.Equal(5, Saver.Instance.UnlockedStageAmount);
-		Assert.Equal(5, PlayerPrefs.GetInt("LastLoseLevel"));
+		Assert.Equal(5, PlayerPrefs.GetInt("LastLoseLevel", 0));
 		TestGame.Run(app, "click GameOverDialog/Buttons/btn_replay\nwait 6");
 		Assert.Equal("Map Scene", Application.loadedLevelName);
 		Assert.False(app.Saw("[Exception]"));
@@ -445,8 +445,8 @@ public class GameMainTests
 		GameMainManager.Instance.LevelFailed();
 		Saver.Instance.InitSave();
 		Assert.Equal(new[] { 500, 5 }, new[] { Saver.Instance.MyTotal_Gold, Saver.Instance.UnlockedStageAmount });
-		Assert.Equal(5, PlayerPrefs.GetInt("LastLoseLevel"));
-		Assert.Equal(1, PlayerPrefs.GetInt("LoseLevel_5"));
+		Assert.Equal(5, PlayerPrefs.GetInt("LastLoseLevel", 0));
+		Assert.Equal(1, PlayerPrefs.GetInt("LoseLevel_5", 0));
 	}
 
 	[Fact]

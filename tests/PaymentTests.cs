@@ -33,7 +33,7 @@ public class PaymentTests
 	/// <summary>What the store's billing SDK may do on its own: tell the payment root that GOODS were paid.</summary>
 	static void Paid(HostApp app, string goods)
 	{
-		GameObject.Find("Payment Root").SendMessage("OnBuySucceed", goods);
+		GameObject.Find("Payment Root").SendMessage("OnBuySucceed", goods, SendMessageOptions.DontRequireReceiver);
 		app.Run("wait 0.5");
 	}
 

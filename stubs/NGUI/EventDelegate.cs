@@ -12,7 +12,6 @@ public class EventDelegate
 	public class Parameter
 	{
 		public Object obj;
-		public Parameter() { }
 		public Parameter(Object obj) { this.obj = obj; }
 	}
 
@@ -20,8 +19,6 @@ public class EventDelegate
 	public string methodName;
 	public Parameter[] parameters;
 	Callback mCallback;
-
-	public EventDelegate() { }
 
 	public EventDelegate(MonoBehaviour target, string methodName)
 	{

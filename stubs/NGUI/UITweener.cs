@@ -59,19 +59,10 @@ public abstract class UITweener : MonoBehaviour
 
 	public void PlayForward() { Play(true); }
 
-	public void PlayReverse() { Play(false); }
-
 	public void Play(bool forward)
 	{
 		mDirection = forward ? 1f : -1f;
 		enabled = true;
-	}
-
-	public void ResetToBeginning()
-	{
-		mFactor = mDirection < 0f ? 1f : 0f;
-		mDelayLeft = -1f;
-		Sample(mFactor);
 	}
 
 	// Adds the tween to go, or reuses the one there, set to run once from the start over duration.

@@ -38,9 +38,9 @@ public class UIWidget : UIRect
 
 public class UIBasicSprite : UIWidget
 {
-	public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
+	public enum Type { Simple, Sliced, Tiled, Filled }
 	public enum FillDirection { Horizontal, Vertical, Radial90, Radial180, Radial360 }
-	public enum Flip { Nothing, Horizontally, Vertically, Both }
+	public enum Flip { Nothing }
 
 	public Type type;
 	public FillDirection fillDirection;

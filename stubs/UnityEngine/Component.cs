@@ -12,27 +12,12 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_GameObject; } }
 		public Transform transform { get { return m_GameObject.transform; } }
 		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
-		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 		public Collider collider { get { return m_GameObject.collider; } }
-		public Camera camera { get { return m_GameObject.camera; } }
-		public Animation animation { get { return m_GameObject.animation; } }
-		public Renderer renderer { get { return m_GameObject.renderer; } }
-		public AudioSource audio { get { return m_GameObject.audio; } }
 
-		public bool CompareTag(string t) { return m_GameObject.tag == t; }
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-		public void SendMessage(string method) { m_GameObject.SendMessage(method); }
-		public void SendMessage(string method, object value) { m_GameObject.SendMessage(method, value); }
-		public void SendMessage(string method, object value, SendMessageOptions options) { m_GameObject.SendMessage(method, value, options); }
-		public void BroadcastMessage(string method) { m_GameObject.BroadcastMessage(method); }
-		public void BroadcastMessage(string method, object value) { m_GameObject.BroadcastMessage(method, value); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -50,8 +35,6 @@ namespace UnityEngine
 			set { SetParent(value, true); }
 		}
 
-		public void SetParent(Transform p) { SetParent(p, true); }
-
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == m_Parent) return;
@@ -68,14 +51,6 @@ namespace UnityEngine
 		public int childCount { get { return m_Children.Count; } }
 		public Transform GetChild(int i) { return m_Children[i]; }
 		public IEnumerator GetEnumerator() { return new List<Transform>(m_Children).GetEnumerator(); }
-		public void DetachChildren() { foreach (Transform c in new List<Transform>(m_Children)) c.parent = null; }
-		public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this); }
-
-		public bool IsChildOf(Transform p)
-		{
-			for (Transform t = this; t != null; t = t.m_Parent) if (t == p) return true;
-			return false;
-		}
 
 		public Transform Find(string path)
 		{
@@ -92,14 +67,6 @@ namespace UnityEngine
 		}
 
 		public Transform FindChild(string path) { return Find(path); }
-
-		public Vector3 eulerAngles
-		{
-			get { return new Vector3(localEulerAngles.x, localEulerAngles.y, WorldAngle()); }
-			set { localEulerAngles = new Vector3(value.x, value.y, value.z - (m_Parent != null ? m_Parent.WorldAngle() : 0f)); }
-		}
-
-		float WorldAngle() { return localEulerAngles.z + (m_Parent != null ? m_Parent.WorldAngle() : 0f); }
 
 		public Vector3 lossyScale
 		{
@@ -131,8 +98,6 @@ namespace UnityEngine
 			return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
 		}
 
-		public Vector3 TransformDirection(Vector3 d) { return Rotate(d, WorldAngle()); }
-
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
 		static Vector3 Rotate(Vector3 v, float degrees)
@@ -143,9 +108,7 @@ namespace UnityEngine
 		}
 
 		public void Translate(Vector3 d) { localPosition = localPosition + Rotate(d, localEulerAngles.z); }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 e) { localEulerAngles = localEulerAngles + e; }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 	}
 
 	public class Behaviour : Component
@@ -162,13 +125,10 @@ namespace UnityEngine
 				Engine.EnabledChanged(this);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject.activeInHierarchy; } }
 	}
 
 	public class Coroutine : YieldInstruction
 	{
-		internal IEnumerator m_Routine;
 		internal string m_Name;
 		internal bool m_Done;
 		internal Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
@@ -179,31 +139,14 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool m_Awoken, m_Started;
-		public bool useGUILayout = true;
-
-		public static void print(object message) { Debug.Log(message); }
-
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			IEnumerator e = Engine.Call(this, methodName, value) as IEnumerator;
-			return e == null ? null : Engine.StartCoroutine(this, e, methodName);
-		}
-
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.m_Name == methodName); }
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.m_Routine == routine); }
-		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking() { return Engine.IsInvoking(this, null); }
 		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 	}
 }

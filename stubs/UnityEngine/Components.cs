@@ -8,11 +8,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 1f;
-		public bool orthographic = true;
-		public float depth;
-		public int cullingMask = -1;
-
-		public static Camera main { get { GameObject go = GameObject.FindWithTag("MainCamera"); return go != null ? go.GetComponent<Camera>() : null; } }
 
 		float UnitsPerPixel { get { return 2f * orthographicSize * transform.lossyScale.y / Screen.height; } }
 
@@ -57,7 +52,6 @@ namespace UnityEngine
 		public Collider collider;
 		public Vector3 point;
 		public float distance;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public static class Physics
@@ -76,16 +70,11 @@ namespace UnityEngine
 			}
 			return found;
 		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.MaxValue); }
 	}
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public Material material = new Material();
-		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public int sortingOrder;
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -93,7 +82,6 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		public Mesh sharedMesh;
-		public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
 	}
 
 	public class LineRenderer : Renderer
@@ -120,16 +108,12 @@ namespace UnityEngine
 		public bool loop;
 		public float volume = 1f;
 		public float pitch = 1f;
-		public bool mute;
 		bool m_Playing;
 		float m_Started;
 
 		public bool isPlaying { get { return m_Playing && (loop || clip == null || Time.realtimeSinceStartup - m_Started < clip.length); } }
 		public void Play() { m_Playing = clip != null; m_Started = Time.realtimeSinceStartup; }
 		public void Stop() { m_Playing = false; }
-		public void Pause() { m_Playing = false; }
-		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volume) { }
 	}
 
 	/// <summary>The legacy Animation component: remembers the clip it was asked to play.</summary>
@@ -137,9 +121,6 @@ namespace UnityEngine
 	{
 		public string playing;
 		public bool Play(string name) { playing = name; return true; }
-		public bool Play() { return true; }
-		public void Stop() { playing = null; }
-		public bool isPlaying { get { return playing != null; } }
 	}
 
 	public struct AnimatorStateInfo
@@ -158,7 +139,6 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) { m_Bools[name] = value; }
 		public bool GetBool(string name) { bool b; return m_Bools.TryGetValue(name, out b) && b; }
 		public void SetTrigger(string name) { triggers.Add(name); }
-		public void ResetTrigger(string name) { triggers.Remove(name); }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { length = stateLength, normalizedTime = 1f }; }
 	}
 }

@@ -35,8 +35,6 @@ namespace UnityEngine
 		internal static AsyncOperation PendingAsync;
 		internal static string GuiPressed, GuiPressedNow;
 
-		public static int FrameCount { get; private set; }
-
 		/// <summary>Runs an action at the start of the next frame (outside callers answering later).</summary>
 		public static void Later(Action a) { s_Later.Add(a); }
 
@@ -45,7 +43,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in s_Objects) { go.m_Destroyed = true; foreach (Component c in go.m_Components) c.m_Destroyed = true; }
 			s_Objects.Clear(); s_Behaviours.Clear(); s_Coroutines.Clear(); s_Invokes.Clear(); s_Destroys.Clear(); s_PendingAwake.Clear(); s_Later.Clear();
-			s_Defer = 0; BuildingTemplate = false; PendingScene = null; PendingAsync = null; QuitRequested = false; FrameCount = 0;
+			s_Defer = 0; BuildingTemplate = false; PendingScene = null; PendingAsync = null; QuitRequested = false;
 			GuiPressed = GuiPressedNow = null;
 			Time.Reset(); Input.Reset(); Resources.Reset(); PlayerPrefs.Reset(); Random.seed = 12345;
 			Application.loadedLevelName = ""; Application.loadedLevel = -1;
@@ -81,7 +79,6 @@ namespace UnityEngine
 		/// <summary>Runs one frame: Start, Update, coroutines, invokes, LateUpdate, OnGUI, end of frame.</summary>
 		public static void Step()
 		{
-			FrameCount++;
 			Time.Advance();
 			GuiPressedNow = GuiPressed;
 			GuiPressed = null;
@@ -350,7 +347,7 @@ namespace UnityEngine
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
 		{
-			Coroutine c = new Coroutine { m_Routine = routine, m_Name = name, m_Owner = owner };
+			Coroutine c = new Coroutine { m_Name = name, m_Owner = owner };
 			c.m_Stack.Push(routine);
 			if (!owner.m_GameObject.activeInHierarchy) { c.m_Done = true; return c; }
 			s_Coroutines.Add(c);

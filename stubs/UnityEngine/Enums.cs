@@ -14,7 +14,7 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
+		OSXEditor = 0, IPhonePlayer = 8, Android = 11
 	}
 
 	public enum SystemLanguage
@@ -33,7 +33,7 @@ namespace UnityEngine
 
 	public enum WrapMode
 	{
-		Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8
+		Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8
 	}
 
 	public sealed class ExecuteInEditMode : Attribute { }
@@ -60,10 +60,5 @@ namespace UnityEngine
 		public Type m_Type2;
 
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-		{
-			m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3;
-		}
 	}
 }

@@ -40,8 +40,6 @@ namespace UnityEngine
 			Engine.ScheduleDestroy(o, Time.time + t);
 		}
 
-		public static void DestroyImmediate(Object o) { if (!IsNull(o)) Engine.DestroyNow(o); }
-
 		public static void DontDestroyOnLoad(Object o)
 		{
 			GameObject go = o as GameObject;
@@ -50,15 +48,6 @@ namespace UnityEngine
 		}
 
 		public static Object Instantiate(Object original) { return Engine.Clone(original); }
-
-		public static Object Instantiate(Object original, Vector3 position, object rotation)
-		{
-			Object o = Engine.Clone(original);
-			GameObject go = o as GameObject;
-			if (o is Component) go = ((Component)o).gameObject;
-			if (go != null) go.transform.position = position;
-			return o;
-		}
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
 
@@ -76,8 +65,6 @@ namespace UnityEngine
 			foreach (Object o in Engine.FindObjects(typeof(T))) list.Add((T)o);
 			return list.ToArray();
 		}
-
-		public static Object[] FindObjectsOfType(Type type) { return new List<Object>(Engine.FindObjects(type)).ToArray(); }
 	}
 
 	public class ScriptableObject : Object
@@ -97,8 +84,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text ?? ""); } }
-		public TextAsset() { }
 		public TextAsset(string text) { this.text = text; }
 		public override string ToString() { return text; }
 	}
@@ -117,7 +102,6 @@ namespace UnityEngine
 		public Texture2D(int width, int height) { this.width = width; this.height = height; m_Pixels = new Color[width * height]; }
 
 		public void SetPixel(int x, int y, Color c) { if (m_Pixels != null && x >= 0 && y >= 0 && x < width && y < height) m_Pixels[y * width + x] = c; }
-		public Color GetPixel(int x, int y) { return m_Pixels != null && x >= 0 && y >= 0 && x < width && y < height ? m_Pixels[y * width + x] : new Color(0, 0, 0, 0); }
 		public void Apply() { }
 	}
 
@@ -139,10 +123,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		Dictionary<string, float> m_Floats = new Dictionary<string, float>();
-		public Color color = Color.white;
-		public Texture mainTexture;
 		public void SetFloat(string n, float f) { m_Floats[n] = f; }
-		public float GetFloat(string n) { float f; return m_Floats.TryGetValue(n, out f) ? f : 0f; }
 	}
 
 	public class AudioClip : Object

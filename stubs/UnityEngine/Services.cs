@@ -14,8 +14,6 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float fixedDeltaTime = 0.02f;
-		public static int frameCount { get { return Engine.FrameCount; } }
 
 		internal static void Reset() { timeScale = 1f; deltaTime = time = unscaledDeltaTime = realtimeSinceStartup = 0f; }
 
@@ -67,9 +65,7 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int b) { return s_Down[b]; }
 		public static bool GetMouseButtonUp(int b) { return s_Up[b]; }
 		public static bool GetKeyDown(KeyCode k) { return s_KeysDown.Contains(k); }
-		public static bool GetKey(KeyCode k) { return s_KeysHeld.Contains(k); }
 		public static bool GetKeyUp(KeyCode k) { return s_KeysUp.Contains(k); }
-		public static int touchCount { get { return s_Held[0] ? 1 : 0; } }
 	}
 
 	public static class Screen
@@ -86,11 +82,8 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; }
 		public static int loadedLevel { get; internal set; }
 		public static int targetFrameRate;
-		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
 
 		public static void LoadLevel(string name) { Engine.PendingScene = name; }
-		public static void LoadLevel(int index) { Engine.PendingScene = Engine.Scenes[index]; }
 
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
@@ -128,9 +121,6 @@ namespace UnityEngine
 		public static void Log(object message) { Engine.Log("[Log] " + message); }
 		public static void LogWarning(object message) { Engine.Log("[Warning] " + message); }
 		public static void LogError(object message) { Engine.Log("[Error] " + message); }
-		public static void LogException(Exception e) { Engine.LogException(e); }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
 	}
 
 	public static class Resources
@@ -196,8 +186,6 @@ namespace UnityEngine
 			}
 			return list.ToArray();
 		}
-
-		public static void UnloadUnusedAssets() { }
 	}
 
 	public static class PlayerPrefs
@@ -229,9 +217,7 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Set(key, "i:" + value); }
 		public static void SetFloat(string key, float value) { Set(key, "f:" + value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, "s:" + value); }
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int d) { string v = Get(key, 'i'); return v == null ? d : int.Parse(v); }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static float GetFloat(string key, float d) { string v = Get(key, 'f'); return v == null ? d : float.Parse(v, System.Globalization.CultureInfo.InvariantCulture); }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string d) { string v = Get(key, 's'); return v == null ? d : v; }
@@ -251,7 +237,6 @@ namespace UnityEngine
 		/// <summary>True in the frame after the host's `gui CAPTION` for that caption, or when the mouse is released inside R.</summary>
 		public static bool Button(Rect r, string text) { return text == Engine.GuiPressedNow || Input.GetMouseButtonUp(0) && r.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)); }
 		public static bool RepeatButton(Rect r, string text) { return text == Engine.GuiPressedNow; }
-		public static void Label(Rect r, string text) { }
 
 		/// <summary>The host presses a GUI button: it answers true in the next frame's OnGUI.</summary>
 		public static void Press(string caption) { Engine.GuiPressed = caption; }
@@ -261,7 +246,6 @@ namespace UnityEngine
 	{
 		internal List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
 		public void AddField(string key, string value) { m_Fields.Add(new KeyValuePair<string, string>(key, value)); }
-		public void AddField(string key, int value) { AddField(key, value.ToString()); }
 	}
 
 	/// <summary>A real HTTP request on a worker task; isDone turns true when it ends.</summary>
