@@ -294,7 +294,7 @@ public class GameMainTests
 		Saver.Instance.InitSave();
 		Assert.Equal(500, Saver.Instance.MyTotal_Gold);
 		Assert.Equal(5, Saver.Instance.UnlockedStageAmount);
-		Assert.Equal(5, PlayerPrefs.GetInt("LastLoseLevel"));
+		Assert.Equal(5, PlayerPrefs.GetInt("LastLoseLevel", 0));
 		TestGame.Run(app, "click GameOverDialog/Buttons/btn_replay\nwait 6");
 		Assert.Equal("Map Scene", Application.loadedLevelName);
 		Assert.False(app.Saw("[Exception]"));

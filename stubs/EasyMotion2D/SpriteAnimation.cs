@@ -128,7 +128,7 @@ namespace EasyMotion2D
 			}
 		}
 
-		// Moves the state on by delta, firing the events passed; Once/Default/Clamp stop at the end,
+		// Moves the state on by delta, firing the events passed; Once/Default stop at the end,
 		// ClampForever holds the end and keeps playing, Loop/PingPong wrap.
 		void Advance(SpriteAnimationState s, float delta)
 		{
