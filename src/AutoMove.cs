@@ -17,13 +17,13 @@ public class AutoMove : MonoBehaviour
 			return;
 		}
 	
-		obj_1.transform.localPosition += new Vector3(Time.deltaTime * moveTimePerScreen, 0, 0);
+		obj_1.transform.localPosition -= new Vector3(Time.deltaTime * moveTimePerScreen, 0, 0);
         if (obj_1.transform.localPosition.x <= left_pos.x)
         {
 			obj_1.transform.localPosition = right_pos;
         }
 		
-		obj_2.transform.localPosition += new Vector3(Time.deltaTime * moveTimePerScreen, 0, 0);
+		obj_2.transform.localPosition -= new Vector3(Time.deltaTime * moveTimePerScreen, 0, 0);
         if (obj_2.transform.localPosition.x <= left_pos.x)
         {
 			obj_2.transform.localPosition = right_pos;

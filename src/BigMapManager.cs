@@ -136,14 +136,16 @@ public class BigMapManager : MonoBehaviour {
 	/// </summary>
 	public void CheckButtonState()
 	{
-		// Hides only the button that points toward the end the panel has reached; both buttons are
-		// shown when the panel is between the ends.
+		// Hides only the button that points toward the end the panel has reached and shows the
+		// other; both buttons are shown when the panel is between the ends.
 		Vector3 curPos = mapPanel.transform.localPosition;
 		if (GetCurDirection(curPos) == 1) {
 			right_btn.gameObject.SetActive(false);
+			left_btn.gameObject.SetActive(true);
 		}
 		else if (GetCurDirection(curPos) == -1) {
 			left_btn.gameObject.SetActive(false);
+			right_btn.gameObject.SetActive(true);
 		}
 		else {
 			left_btn.gameObject.SetActive(true);

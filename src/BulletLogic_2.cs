@@ -21,6 +21,8 @@ public class BulletLogic_2 : BulletLogicBase
 	{
 		var targetPos = mBulletLogic.mTargetPoint;
 		var startPos = mBulletLogic.transform.localPosition;
+		if(targetPos.x==startPos.x)
+			return;
 		
 		var targetPointY = (targetPos.y-startPos.y)*(1300-startPos.x)/(targetPos.x-startPos.x);
 		
@@ -76,6 +78,7 @@ public class BulletLogic_2 : BulletLogicBase
 		{
 			if(!mItemList.Contains(a)&&a.mItemLogic.DistanceToPoint(mBulletLogic.transform.localPosition)<=GetSelector().mSelectRange)
 			{
+				mItemList.Add(a);
 				a.Attacked (GetAttack());
 			}
 		}

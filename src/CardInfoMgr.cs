@@ -40,6 +40,7 @@ public class CardInfoMgr : CardManger
 
         for (int i = 0; i < sprites.Length; i++)
         {
+            sprites[i].enabled = true;
             if (i + 1 <= level)
             {
                 sprites[i].spriteName = "icon_level_" + (i + 1);

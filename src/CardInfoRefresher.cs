@@ -100,8 +100,9 @@ public class CardInfoRefresher : CardManger
     {
         if (anim != null)
         {
-            anim.SetBool("isFront", true);
+            anim.SetBool("isFront", front);
         }
+        count = front ? 0 : 1;
     }
 
     private void OnEnable()

@@ -19,13 +19,13 @@ public class EnemyBulletLogic : MoveObject2D
         if(mLogic != null)
         {
             mLogic.OnStart();
-        }
-        AnimationGroup animGroup = (AnimationGroup)Resources.Load("AnimationGroup/EnemyBullet/EnemyBullet_" + mLogic.mBulletData.mID, typeof(AnimationGroup));
-        if(animGroup != null)
-        {
-            foreach(CAnimationGroup cAnim in animGroup.mAnimationGroup)
+            AnimationGroup animGroup = (AnimationGroup)Resources.Load("AnimationGroup/EnemyBullet/EnemyBullet_" + mLogic.mBulletData.mID, typeof(AnimationGroup));
+            if(animGroup != null)
             {
-                mAnimation.AddClip(cAnim.mAnimationClip, cAnim.mAnimationName);
+                foreach(CAnimationGroup cAnim in animGroup.mAnimationGroup)
+                {
+                    mAnimation.AddClip(cAnim.mAnimationClip, cAnim.mAnimationName);
+                }
             }
         }
     }

@@ -520,7 +520,7 @@ public class EnemyStatus_14_Diving : ESMovingToPoint{
     public override void Start()
     {
         base.Start();
-		mDivTime = Random.Range(1,2);
+		mDivTime = Random.Range(1f,2f);
 		mEnemyLogic.PlayAnimation("Hide");
         if (mLogic.mAttackObject != null)
         {

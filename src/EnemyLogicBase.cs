@@ -355,7 +355,7 @@ public class EnemyLogicBase
 		{
 			mMoveScale = 0;
 		}
-		mEnemyLogic.mAnimationCtr.mAnimation.timeScale = moveScale;
+		mEnemyLogic.mAnimationCtr.mAnimation.timeScale = mMoveScale;
 	}
 	
 	public virtual void AttackObject (AttackerObject attackTarget)

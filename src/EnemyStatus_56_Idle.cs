@@ -10,7 +10,10 @@ public class EnemyStatus_56_Idle : EnemyStatus
     {
         mLogic.RefreshTarget();
         TransformHelper.SetPositionY(mEnemyLogic.transform, Random.Range(450, 550));
-        mLogic.ChangeStatus("Move");
+        if (mLogic.mAttackObject != null)
+        {
+            mLogic.ChangeStatus("Move");
+        }
     }
 
     public override void Update()

@@ -1,7 +1,7 @@
 /*
  * Runs callbacks supplied by the caller when the player confirms or cancels. The callbacks sit in
  * static lists, so every instance shares one pending pair. Each choice runs its own list and then
- * empties both.
+ * empties both lists of the pair it ran, so a pair that a callback sets meanwhile is kept.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -15,10 +15,10 @@ public class EventConfirmDialog : MonoBehaviour
     private static List<EventCallBack> onSucceedDel = new List<EventCallBack>();
     private static List<EventCallBack> onFailedDel = new List<EventCallBack>();
 
-    private static void ClearDelegates()
+    private static void ClearDelegates(List<EventCallBack> succeedDel, List<EventCallBack> failedDel)
     {
-        onSucceedDel.Clear();
-        onFailedDel.Clear();
+        succeedDel.Clear();
+        failedDel.Clear();
     }
 
     /// <summary>
@@ -64,14 +64,16 @@ public class EventConfirmDialog : MonoBehaviour
 
     public void Confirm()
     {
-        Excute(onSucceedDel);
-        ClearDelegates();
+        List<EventCallBack> succeedDel = onSucceedDel, failedDel = onFailedDel;
+        Excute(succeedDel);
+        ClearDelegates(succeedDel, failedDel);
     }
 
     public void Cancel()
     {
-        Excute(onFailedDel);
-        ClearDelegates();
+        List<EventCallBack> succeedDel = onSucceedDel, failedDel = onFailedDel;
+        Excute(failedDel);
+        ClearDelegates(succeedDel, failedDel);
     }
 
  }

@@ -74,8 +74,8 @@ public class GameMainLogic
                     if (GameMainManager.Instance.mGameStatus == EGameStatus.Playing)
 					{
 						GameMainManager.Instance.CreateRandomGiftDuck();
-						this.mDuckTick = UnityEngine.Random.Range(40, 50);
 					}
+					this.mDuckTick = UnityEngine.Random.Range(40, 50);
 				}
 			}
 		}

@@ -90,7 +90,7 @@ public class GlobalModule : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.C))
+        if (Application.isEditor && Input.GetKeyDown(KeyCode.C))
         {
             PlayerPrefs.DeleteAll();
             PlayerPrefs.Save();

@@ -3,6 +3,7 @@ using UnityEngine;
 public class GoodsDescription
 {
 	private static OOFormArray mDescriptTable;
+	private static SystemLanguage mTableLanguage;
 	
 	private static string DescriptionTablePath = "TextAssets/Descriptions/goods_descriptions_";
 	private static void CheckDescriptTable()
@@ -13,6 +14,7 @@ public class GoodsDescription
 			if (table != null)
 			{
 				mDescriptTable = OOFormArray.GetForm(table.text);
+				mTableLanguage = GameSetting.SettingLanguage;
 			}
 			else
 			{
@@ -27,9 +29,10 @@ public class GoodsDescription
 	}
 	private static void ReadInitTable()
 	{
-		if (mDescriptTable == null)
+		if (mDescriptTable == null || mTableLanguage != GameSetting.InitLanguage)
 		{
 			mDescriptTable = OOFormArray.ReadFromResources(DescriptionTablePath + GameSetting.InitLanguage.ToString());
+			mTableLanguage = GameSetting.InitLanguage;
 		}				
 	}
 	

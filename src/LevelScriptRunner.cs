@@ -32,6 +32,7 @@ public class LevelScriptRunner {
 		mLevelArray = levelArray;
 		mCommandQueue = new Queue<LevelCommand>();
 		mTick = 0;
+		mNextTick = 0;
 		mStatus = ELevelRunnerStatus.Idle;
 		mStatusQueue.Clear();
 		FillCommandQueue();
@@ -116,7 +117,7 @@ public class LevelScriptRunner {
 	
 	private void FillCommandQueue () {
 		mFullTick = 0;
-		for (int i = 1; i <= mLevelArray.mRowCount; i ++) {
+		for (int i = 1; i < mLevelArray.mRowCount; i ++) {
 			mLevelArray.SetCurrentRow(i);
 			if (mLevelArray.GetString(0).StartsWith("//")) continue;
 			LevelCommand com = new LevelCommand();

@@ -57,8 +57,6 @@ public class LoadingManager : MonoBehaviour {
 	{
 		SetLastSceneName();
 		
-		LoadSceneDirectly(sceneName);
-		
 		switch(sceneName)
 		{
 			case "Store Scene":

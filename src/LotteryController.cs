@@ -5,7 +5,8 @@
  * LotteryRefresher animations. A spin is a run of single steps of the highlight around the items,
  * advanced in Update by the Accelerate, Playing, SpeedDown and End states. The step counts are set
  * so that the last step lands on the drawn index. isPlaying and isRefreshing lock both entry
- * points until their coroutines end, and the prize is granted only after the highlight stops.
+ * points until their coroutines end, and the prize is granted only after the highlight stops, or
+ * at once when the panel is closed first.
  */
 using UnityEngine;
 using System.Collections;
@@ -21,11 +22,15 @@ public class LotteryController : MonoBehaviour
 
     private LotteryRefresher refresher;
     /// <summary>
-    /// Set when a reroll or spin starts and cleared only at the end of its coroutine; while either
-    /// is true, both public entry points log a warning and return.
+    /// Set when a reroll or spin starts and cleared at the end of its coroutine or when the panel
+    /// closes; while either is true, both public entry points log a warning and return.
     /// </summary>
     private bool isRefreshing = false;
     private bool isPlaying = false;
+    /// <summary>
+    /// True from the draw until its prize is granted.
+    /// </summary>
+    private bool hasPrizeToReceive = false;
 
     private enum LotteryState { Accelerate, Playing, SpeedDown, End }
     private LotteryState curState = LotteryState.End;
@@ -115,7 +120,7 @@ public class LotteryController : MonoBehaviour
         isRefreshing = false;
     }
     
-    public void RefreshEnableStates() { refresher.RefreshEnableStates((CanLottery() > 0), (CanRefresh() > 0)); }
+    public void RefreshEnableStates() { refresher.RefreshEnableStates((hasFreeTimes() || CanLottery() > 0), (CanRefresh() > 0)); }
     private void ShowOrHideButtons(bool showLottery, bool showRefresh)
     {
         refresher.ShowOrHideButtons(showLottery, showRefresh);
@@ -172,7 +177,7 @@ public class LotteryController : MonoBehaviour
         // Before a new spin, the slot whose owned prize was replaced last time is redrawn with its
         // replacement, if that entry has an icon name.
         if (HasItemToReplace) {
-            int pos = ResultItem;
+            int pos = LotteryDataManager.Instance.CurLotteryItems.IndexOf(LotteryDataManager.Instance.Result_Object);
             StoreLotteryData data = LotteryDataManager.Instance.CurLotteryItems[pos];
             if (!string.IsNullOrEmpty(data.Replace_Object_Icon_Name)){
                 float replaceAnimTime = refresher.SetReplaceItem(pos, data);
@@ -202,6 +207,7 @@ public class LotteryController : MonoBehaviour
             Saver.Instance.SetTotalLotteryTimes(times);
             GameEventManager.BuyProp(EPropType.Lottery, EPropID.LotteryPay, (EPriceType)LotteryInfo.Price_Type, LotteryInfo.Price);
         }
+        hasPrizeToReceive = result != -1;
           
         if (result == -1)
         {
@@ -261,12 +267,25 @@ public class LotteryController : MonoBehaviour
     #region Update
 
     /// <summary>
-    /// Clears the highlight and the position fields when the object is disabled.
+    /// Clears the highlight and the position fields when the object is disabled, and ends a spin or
+    /// reroll that the closing cut short: the drawn prize is granted and the board, price and
+    /// buttons are shown as after a finished run.
     /// </summary>
     void OnDisable() { InitInfos(); }
 
     private void InitInfos()
     {
+        if (hasPrizeToReceive) { HasItemToReplace = LotteryDataManager.Instance.ReceiveLotteryedObject(); hasPrizeToReceive = false; }
+        if (isPlaying || isRefreshing)
+        {
+            FocusOnOff((currentPos + lastPos) % ItemCount, false);
+            refresher.RefreshItemInfos(LotteryDataManager.Instance.CurLotteryItems);
+            RefreshLotteryPrice();
+            ShowOrHideButtons(true, true);
+            curState = LotteryState.End;
+            isPlaying = false;
+            isRefreshing = false;
+        }
         currentPos = 0;
         lastPos = 0;
         if (ResultItem >= 0)
@@ -361,6 +380,7 @@ public class LotteryController : MonoBehaviour
         // True means the prize was already owned and its replacement was granted instead; the flag
         // makes the next spin show the replacement in that slot.
         HasItemToReplace = LotteryDataManager.Instance.ReceiveLotteryedObject();
+        hasPrizeToReceive = false;
 
         StoreButton god = Object.FindObjectOfType<StoreButton>();
         if (god != null) { god.CheckToChangeInfo(); }

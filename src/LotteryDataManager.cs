@@ -168,7 +168,7 @@ public class LotteryDataManager
     private StoreLotteryData GetLotteryObjectAndData(int totalTimes, List<StoreLotteryData> items, int specialItemIndex, int maxChangableTimes = 11)
     {
         int index = GetLotteryObject(totalTimes, items, specialItemIndex, maxChangableTimes);
-        if(index <= 0){ return null; }
+        if(index < 0){ return null; }
         return items[index];
     }
     private int GetLotteryObject(int totalTimes, List<StoreLotteryData> items, int specialItemIndex, int maxChangableTimes = 11)
@@ -196,11 +196,12 @@ public class LotteryDataManager
         float rand = UnityEngine.Random.value;//产生0-1之间的随机数
         float count2 = 0f;
         // Walks the running total of the chances. With chances 30, 50 and 20, the limits are 0.3,
-        // 0.8 and 1.0, so a roll of 0.65 picks index 1.
+        // 0.8 and 1.0, so a roll of 0.65 picks index 1; a roll of 1, or one that float rounding
+        // leaves above the total, picks the last item.
         for (int i = 0; i < items.Count; i++)
         {
             count2 += (float)field.GetValue(items[i])/100;
-            if (rand < count2) { return i; }
+            if (rand < count2 || i == items.Count - 1) { return i; }
         }
         Debug.LogWarning("Did not lottery any objects, there may be some unexpected errors."); return -1;
     }

@@ -268,6 +268,7 @@ public class LotteryResultDialog : MonoBehaviour
 
 	private void OnDisable()
 	{
+		if (!hasFoundComp || !hasInitAnimComp) return;
 		animController_1.Stop();
 		animController_2.Stop();
 		

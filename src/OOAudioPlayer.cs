@@ -245,8 +245,7 @@ public class OOAudioPlayer : MonoBehaviour
     public AudioSource PlayMusic(string musicName)
     {
         // Returns early when the name matches the last music started through this method.
-        // StopMusic does not reset mPlayingMusicName, so a later call with the same name also
-        // returns early.
+        // StopMusic resets mPlayingMusicName, so a later call with the same name plays again.
         if (mPlayingMusicName == musicName)
         {
             return BGMPlayer;
@@ -327,7 +326,7 @@ public class OOAudioPlayer : MonoBehaviour
                 src.loop = false;
             }
         }
-
+        mLoopSoundList.Clear();
     }
     /// <summary>
     /// 停止音乐
@@ -336,6 +335,7 @@ public class OOAudioPlayer : MonoBehaviour
     {
         BGMPlayer.clip = null;
         BGMPlayer.Stop();
+        mPlayingMusicName = string.Empty;
     }
 #endregion
 

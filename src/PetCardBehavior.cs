@@ -182,7 +182,7 @@ public class PetCardBehavior : CardBehaviorMgr
 
         Unlock(true);
 
-        GameEventManager.BuyProp(EPropType.Skin, CardID, (EPriceType)priceType, price);
+        GameEventManager.BuyProp(EPropType.Pet, CardID, (EPriceType)priceType, price);
     }
     private void Unlock(bool saveNow = true)
     {

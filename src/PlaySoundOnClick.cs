@@ -15,7 +15,7 @@ public class PlaySoundOnClick : MonoBehaviour {
 
 	public void Play(ESoundName type)
 	{
-        SoundPlayManager.PlaySound(ESoundName.ui_CommonButton, volume);
+        SoundPlayManager.PlaySound(type, volume);
 	}
 
 }

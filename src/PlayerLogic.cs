@@ -466,13 +466,13 @@ public class PlayerLogic : AttackerObject
     {
         if (mHP <= 0)
             return;
-        mHP = (int)Mathf.Min(mHP + percent * mPlayerData.mHP, mPlayerData.mHP);
+        mHP = (int)Mathf.Min(mHP + percent * mPlayerData.mHP, mMaxHP);
         UpdateUI();
     }
 
     public bool IsHPFull()
     {
-        return mHP == mPlayerData.mHP;
+        return mHP == mMaxHP;
     }
 
     public void PlayBulletStartEffect()

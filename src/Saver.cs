@@ -546,8 +546,7 @@ public class Saver
             return;
         }
 
-        string strSave = saveUtil.GetString("UnlockedObjectsAndShownInStore", string.Empty);
-        List<int> list = this.StringToList(strSave);
+        List<int> list = this.GetOpenedObjectsAndShownInStore();
         list.AddRange(targetList);
         if (this.shouldSortNewOpenedObjects)
         {
@@ -846,8 +845,11 @@ public class Saver
     public void SetLotteryTodayItems(List<SLottery.TodayItem> items)
     {
         SLottery slottery = this.GetLotterySave(1);
-        slottery.Today_Items = items;
-        this.SetLotterySave(slottery);
+        if (null != slottery)
+        {
+            slottery.Today_Items = items;
+            this.SetLotterySave(slottery);
+        }
     }
     // set lottery save new 
     public void SetLotterySave(SLottery newSave, bool saveNow = true)
@@ -919,7 +921,7 @@ public class Saver
 
             string str2 = temp1[1];
             var v2 = str2.Split(new char[] { ':' });
-            var temp3 = v2[1].Split(new char[] { ',' });
+            var temp3 = v2[1].Trim().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             if (temp3.Length > 0)
             {
                 List<SLottery.TodayItem> list = new List<SLottery.TodayItem>();
@@ -1041,8 +1043,8 @@ public class Saver
         if (SelectedPetDic.ContainsKey(petPos))
         {
             SelectedPetDic[petPos] = 0;
+            this.SetSelectedPet(petPos);
         }
-        this.SetSelectedPet(petPos);
     }
 
     private void SetSelectedPet(int petPos)
@@ -1093,8 +1095,8 @@ public class Saver
         if (SelectedWeaponDic.ContainsKey(weaponPos))
         {
             SelectedWeaponDic[weaponPos] = weaponID;
+            this.SaveSelectedWeapon(weaponPos);
         }
-        this.SaveSelectedWeapon(weaponPos);
     }
     /// <param name="weaponPos">传的是当前要卸载的武器的id, 而不是要卸载的那个pos上的那个武器的Id</param>
     public void UnloadWeapon(int weaponID, int weaponPos = -1)
@@ -1106,8 +1108,8 @@ public class Saver
         if (SelectedWeaponDic.ContainsKey(weaponPos))
         {
             SelectedWeaponDic[weaponPos] = 0;
+            this.SaveSelectedWeapon(weaponPos);
         }
-        this.SaveSelectedWeapon(weaponPos);
     }
     public void ExchangeWeapons(int fromPos, int toPos)
     {
@@ -1162,8 +1164,8 @@ public class Saver
         if (itemPos > 0)
         {
             SelectedItemDic[itemPos] = itemID;
+            this.SaveSelectedItem(itemPos);
         }
-        this.SaveSelectedItem(itemPos);
     }
     /// <param name="itemPos">传的是当前要卸载的道具的id, 而不是要卸载的那个pos上的那个道具的Id</param>
     public void UnloadItem(int itemID, int itemPos = -1)
@@ -1175,8 +1177,8 @@ public class Saver
         if (SelectedItemDic.ContainsKey(itemPos))
         {
             SelectedItemDic[itemPos] = 0;
+            this.SaveSelectedItem(itemPos);
         }
-        this.SaveSelectedItem(itemPos);
     }
     public void ExchangeItems(int fromPos, int toPos)
     {

@@ -42,7 +42,7 @@ public class ShipLogic_Normal : ShipLogicBase {
             if (mLifeTime <= 0)
             {
                 mState = 2;
-                mTargetPoint = new Vector3(0, AutoScale.mAutoWidth, 0);
+                mTargetPoint = new Vector3(0, AutoScale.mAutoHeight, 0);
 
 				GameMainManager.Instance.RemoveShip(this);
             }

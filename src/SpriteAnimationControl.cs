@@ -11,7 +11,7 @@ public class SpriteAnimationControl : MonoBehaviour
     public SpriteRenderer mRender;
     public string mPlayingAnimation = String.Empty;
     
-    public Stack<string> mQueue = new Stack<string>();
+    public Queue<string> mQueue = new Queue<string>();
     
     public bool   mIsPausing = false;
     public bool   mIsSendMessage = false;
@@ -55,7 +55,7 @@ public class SpriteAnimationControl : MonoBehaviour
         {
             if(mQueue.Count > 0)
             {
-                Play(mQueue.Pop());
+                Play(mQueue.Dequeue());
             }
         }
     }
@@ -174,7 +174,7 @@ public class SpriteAnimationControl : MonoBehaviour
     //如果当前动画在播放，就把这个动画丢进队列里等待。
     public virtual void PlayQueue(string animationName)
     {
-        mQueue.Push(animationName);
+        mQueue.Enqueue(animationName);
     }
     
     public void ClearQueue()

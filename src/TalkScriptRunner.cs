@@ -22,7 +22,7 @@ public class TalkScriptRunner
     private void FillCommandQueue()
     {
         mCommandQueue.Clear();
-        for (int i = 1; i <= mArray.mRowCount; ++i)
+        for (int i = 1; i < mArray.mRowCount; ++i)
         {
             mArray.SetCurrentRow(i);
             if (mArray.GetString(0).StartsWith("//") || mArray.GetString(0) == string.Empty)

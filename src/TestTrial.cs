@@ -22,7 +22,7 @@ public class TestTrial : MonoBehaviour
 		if( Input.GetMouseButton(0) )
 		{
 			Vector3 touch = AutoScale.GetTouch( mCamera, mCamera.transform );
-			transform.transform.localPosition = new Vector3( touch.x,touch.y, transform.transform.localPosition.x);
+			transform.transform.localPosition = new Vector3( touch.x,touch.y, transform.transform.localPosition.z);
 		}
 	}
 }

@@ -32,7 +32,7 @@ public class TipShower : MonoBehaviour
 	string getRandomTip()
 	{
 		string tem = Tips.TipList[Random.Range(0, Tips.TipList.Count)];
-		if(lastTip.Equals(tem))
+		if(lastTip.Equals(tem) && Tips.TipList.Exists(t => !t.Equals(tem)))
 		{
 			return getRandomTip();
 		}

@@ -6,6 +6,7 @@ public class Tips
 {
 	private static string tipsPath = "TextAssets/Tips/loading_tips_";
 	private static OOFormArray tipsArray = null;
+	private static SystemLanguage tipsLanguage;
 	
 	private static List<string> _tipList = new List<string>();
 	public static List<string> TipList{
@@ -34,7 +35,7 @@ public class Tips
 	
 	private static bool ReadTartgetTable()
 	{
-		if (tipsArray != null)
+		if (tipsArray != null && tipsLanguage == GameSetting.SettingLanguage)
 		{
 			return true;
 		}
@@ -43,6 +44,7 @@ public class Tips
 		if (table != null)
 		{
 			tipsArray = OOFormArray.GetForm(table.text);
+			tipsLanguage = GameSetting.SettingLanguage;
 			SetTipList();
 			return true;
 		}
@@ -52,9 +54,10 @@ public class Tips
 	
 	private static void ReadInitTable()
 	{
-		if (tipsArray == null)
+		if (tipsArray == null || tipsLanguage != GameSetting.InitLanguage)
 		{			
 			tipsArray = OOFormArray.ReadFromResources(tipsPath + GameSetting.InitLanguage.ToString());
+			tipsLanguage = GameSetting.InitLanguage;
 			
 			if (tipsArray != null)
 			{

@@ -206,6 +206,7 @@ class Tutorial_102:TutorialStep{
 	
 	
 	public override void StepEnd(){
+		GameMainManager.Instance .onUseItem -= OnUseItem;
 		if(mStep == 0){
 			mManager.HideAll();
 		}

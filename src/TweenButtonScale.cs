@@ -65,6 +65,8 @@ public class TweenButtonScale : MonoBehaviour {
                 TweenScale.Begin(animateTarget.gameObject, time, targetScale);
                 yield return new WaitForSeconds(time);
             }
+        } else if (hideWhenStart) {
+            TweenAlpha.Begin(animateTarget.gameObject, time, 1f);
         }
         if (collider) {
             collider.isTrigger = true;

@@ -338,6 +338,11 @@ public class GameMainTests
 		TestGame.Run(app, "wait 2");
 		Assert.True(far.mLogic.mHP < 11);
 		Assert.Equal(1f, far.mLogic.mMoveScale);
+		// A stop that ends while the enemy is still frozen leaves it frozen, its animation too.
+		m.AttackEnemy(far, new CAttack { mAttacker = m.Player, mEffectType = 2, mEffectTime = 2 });
+		m.AttackEnemy(far, new CAttack { mAttacker = m.Player, mEffectType = 3, mEffectTime = 0.5f });
+		TestGame.Run(app, "wait 1");
+		Assert.Equal(0f, far.mAnimationCtr.mAnimation.timeScale);
 		Assert.False(app.Saw("[Exception]"));
 	}
 

@@ -180,6 +180,36 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void AnOwnedPrizeIsSwappedAndClosingMidSpinStillGrantsTheDraw()
+	{
+		// Every prize that can be owned is owned, and the test's odds draw one of them every time.
+		HostApp app = Menu(() => { foreach (int id in new[] { 103, 106, 208, 302, 401 }) Saver.Instance.ReceivePresent(id, 1, true); });
+		StoreLotteryData[] board = LotteryDataManager.Instance.CurLotteryItems.ToArray();
+		StoreLotteryData owned = board.First(d => d.IsOnceItem != 0);
+		float[] odds = board.Select(d => d.Chance_0).ToArray();
+		Func<int[]> wealth = () => new[] { 0, Saver.Instance.MyTotal_Gold, Saver.Instance.MyTotal_Jewel };
+		try
+		{
+			foreach (StoreLotteryData d in board) d.Chance_0 = d == owned ? 100 : 0;
+			int[] expected = wealth();
+			expected[owned.Replace_ID] += owned.Replace_Amount;
+			TestGame.Run(app, "click Lottery_Button\nwait 0.5\nclick Content_Panel/Lottery_Button\nwait 12");
+			Assert.Equal(expected, wealth());
+
+			// Reopened, a paid spin first shows the swapped slot, then draws; closed then, its draw is granted at once.
+			expected[owned.Replace_ID] += owned.Replace_Amount;
+			expected[2] -= 5;
+			TestGame.Run(app, "click Content_Panel/Close_Button\nwait 1\nclick Lottery_Button\nwait 0.5\nclick Content_Panel/Lottery_Button\nwait 1.2\nclick Content_Panel/Close_Button\nwait 1");
+			Assert.Equal(expected, wealth());
+			TestGame.Run(app, "click Lottery_Button\nwait 0.5\nclick Content_Panel/Lottery_Button\nwait 12");
+			Assert.Equal(2, Saver.Instance.GetTotalLotteryTimes());
+			Assert.False(app.Saw("Lottery Machine is working"));
+			Assert.False(app.Saw("[Exception]"));
+		}
+		finally { for (int i = 0; i < board.Length; i++) board[i].Chance_0 = odds[i]; }
+	}
+
+	[Fact]
 	public void PaidSpinChargesItsPriceOrStopsWhenTooPoor()
 	{
 		HostApp app = Menu(() => Saver.Instance.SetLotteryRemainTimes(0));

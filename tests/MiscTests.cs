@@ -7,16 +7,16 @@ public class MiscTests
 	static T Get<T>(string path) where T : Component { return GameObject.Find(path).GetComponent<T>(); }
 
 	[Fact]
-	public void KeyCClearsPlayerPrefsSoTheNextStartResetsTheSave()
+	public void KeyCOnADeviceKeepsTheSave()
 	{
 		string dir = TestGame.Fresh();
 		HostApp first = TestGame.Start(dir, "wait 6\nkey Mouse1\nwait 1.5");
 		Assert.Equal("Main Menu", Application.loadedLevelName);
 		TestGame.Run(first, "key C");
-		Assert.True(first.Saw("Clear PlayerPrefabs"));
+		Assert.False(first.Saw("Clear PlayerPrefabs"));
 		HostApp second = TestGame.Start(dir, "wait 6");
-		Assert.True(second.Saw("[Scene] Story"));
-		Assert.False(Saver.Instance.HasPassedTutorial("TitleStory"));
+		Assert.False(second.Saw("[Scene] Story"));
+		Assert.True(Saver.Instance.HasPassedTutorial("TitleStory"));
 	}
 
 	[Fact]
@@ -86,18 +86,23 @@ public class MiscTests
 		Assert.Equal(speed, TestOffset.mSpeed);
 		TestGame.Run(app, "touch 740 420");
 		Vector3 trial = GameObject.Find("TestTrial").transform.localPosition;
-		Assert.Equal(new Vector2(100, 100), new Vector2(trial.x, trial.y));
+		Assert.Equal(new Vector3(100, 100, 0), trial);
 		TestGame.Run(app, "untouch\nwait 0.8");
 		Assert.Equal(0.35f, Get<UIScrollView>("TestScroolView").dragAmount.y);
 		Assert.Equal(486, mesh.triangles.Length);
 		Assert.NotEqual(v, mesh.vertices[11]);
 		Assert.Equal(38f, GameObject.Find("TestRight").transform.localPosition.x);
-		Assert.True(GameObject.Find("AutoMove/Obj_2").transform.localPosition.x > 6);
 		Assert.NotNull(GameObject.Find("AutoRipple/FX_Ripple(Clone)"));
 		Assert.Equal(0.01f, Get<UIWidget>("AutoFade").alpha, 3);
 		Assert.True(GameObject.Find("AutoProjectile").transform.localPosition.x > 80);
 		Assert.NotEqual(moving, GameObject.Find("RotateByEllipse/Moving").transform.position);
 		Assert.Equal(6, Get<LineRenderer>("FlashLighting/Child").positions.Length);
+		AutoMove auto = Get<AutoMove>("AutoMove");
+		auto.left_pos = new Vector3(-1, 0, 0);
+		auto.right_pos = new Vector3(3, 0, 0);
+		auto.obj_2.localPosition = Vector3.zero;
+		TestGame.Run(app, "wait 0.3");
+		Assert.InRange(auto.obj_2.localPosition.x, 2f, 3f);
 		((ITest)new CTest()).Log();
 		Assert.True(app.Saw("[Log] loggggg"));
 		Assert.False(app.Saw("[Exception]"));

@@ -77,6 +77,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static RuntimePlatform platform = RuntimePlatform.Android;
+		public static bool isEditor;
 		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "game-data");
 		public static string dataPath = AppContext.BaseDirectory;
 		public static string loadedLevelName { get; internal set; }
