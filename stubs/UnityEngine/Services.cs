@@ -193,7 +193,7 @@ namespace UnityEngine
 	{
 		static Dictionary<string, string> s_Values;
 
-		static string File_ { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
+		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
 
 		internal static void Reset() { s_Values = null; }
 
@@ -202,7 +202,7 @@ namespace UnityEngine
 			get
 			{
 				if (s_Values == null)
-					s_Values = File.Exists(File_) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(File_)) : new Dictionary<string, string>();
+					s_Values = File.Exists(FilePath) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) : new Dictionary<string, string>();
 				return s_Values;
 			}
 		}
@@ -229,7 +229,7 @@ namespace UnityEngine
 		public static void Save()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllText(File_, JsonSerializer.Serialize(Values));
+			File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
 		}
 	}
 
