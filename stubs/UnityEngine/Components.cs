@@ -109,10 +109,10 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		bool m_Playing;
-		float m_Started;
+		float m_StartTime;
 
-		public bool isPlaying { get { return m_Playing && (loop || clip == null || Time.realtimeSinceStartup - m_Started < clip.length); } }
-		public void Play() { m_Playing = clip != null; m_Started = Time.realtimeSinceStartup; }
+		public bool isPlaying { get { return m_Playing && (loop || clip == null || Time.realtimeSinceStartup - m_StartTime < clip.length); } }
+		public void Play() { m_Playing = clip != null; m_StartTime = Time.realtimeSinceStartup; }
 		public void Stop() { m_Playing = false; }
 	}
 
