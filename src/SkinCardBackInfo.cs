@@ -36,16 +36,16 @@ public class SkinCardBackInfo : CardBackInfoMgr
 	protected override void FindComponents()
 	{
 		base.FindComponents();
-		Transform transform = this.info_tran.FindChild("1 HP");
-		this.hp_tag = transform.FindChild("hp_tag").GetComponent<UILabel>();
-		this.hp_value_current = transform.FindChild("hp_value_current").GetComponent<UILabel>();
-		this.hp_value_next = transform.FindChild("hp_value_next").GetComponent<UILabel>();
-		Transform transform2 = this.info_tran.FindChild("2 Defense");
-		this.defense_tag = transform2.FindChild("defense_tag").GetComponent<UILabel>();
-		this.defense_value_current = transform2.FindChild("defense_value_current").GetComponent<UILabel>();
-		this.defense_value_next = transform2.FindChild("defense_value_next").GetComponent<UILabel>();
-		Transform transform3 = this.info_tran.FindChild("3 Description");
-		this.description_lab = transform3.FindChild("description_lab").GetComponent<UILabel>();
+		Transform hpTran = this.info_tran.FindChild("1 HP");
+		this.hp_tag = hpTran.FindChild("hp_tag").GetComponent<UILabel>();
+		this.hp_value_current = hpTran.FindChild("hp_value_current").GetComponent<UILabel>();
+		this.hp_value_next = hpTran.FindChild("hp_value_next").GetComponent<UILabel>();
+		Transform defenseTran = this.info_tran.FindChild("2 Defense");
+		this.defense_tag = defenseTran.FindChild("defense_tag").GetComponent<UILabel>();
+		this.defense_value_current = defenseTran.FindChild("defense_value_current").GetComponent<UILabel>();
+		this.defense_value_next = defenseTran.FindChild("defense_value_next").GetComponent<UILabel>();
+		Transform descriptionTran = this.info_tran.FindChild("3 Description");
+		this.description_lab = descriptionTran.FindChild("description_lab").GetComponent<UILabel>();
 	}
 
 	protected override void SetConstantInfos()

@@ -42,20 +42,20 @@ public class WeaponCardBackInfo : CardBackInfoMgr
 	protected override void FindComponents()
 	{
 		base.FindComponents();
-		Transform transform = this.card_tran.FindChild("Bullet");
-		this.bullet_amount = transform.FindChild("Bullet_Amount").GetComponent<UILabel>();
-		Transform transform2 = this.info_tran.FindChild("1 Attack");
-		this.attack_tag = transform2.FindChild("attack_tag").GetComponent<UILabel>();
-		this.attack_value_current = transform2.FindChild("attack_value_current").GetComponent<UILabel>();
-		this.attack_value_next = transform2.FindChild("attack_value_next").GetComponent<UILabel>();
-		Transform transform3 = this.info_tran.FindChild("2 Critical");
-		this.critical_tag = transform3.FindChild("critical_tag").GetComponent<UILabel>();
-		this.critical_value_current = transform3.FindChild("critical_value_current").GetComponent<UILabel>();
-		this.critical_value_next = transform3.FindChild("critical_value_next").GetComponent<UILabel>();
-		Transform transform4 = this.info_tran.FindChild("3 Wait_Time");
-		this.wait_time_tag = transform4.FindChild("wait_time_tag").GetComponent<UILabel>();
-		this.wait_time_current = transform4.FindChild("wait_time_current").GetComponent<UILabel>();
-		this.wait_time_next = transform4.FindChild("wait_time_next").GetComponent<UILabel>();
+		Transform bulletTran = this.card_tran.FindChild("Bullet");
+		this.bullet_amount = bulletTran.FindChild("Bullet_Amount").GetComponent<UILabel>();
+		Transform attackTran = this.info_tran.FindChild("1 Attack");
+		this.attack_tag = attackTran.FindChild("attack_tag").GetComponent<UILabel>();
+		this.attack_value_current = attackTran.FindChild("attack_value_current").GetComponent<UILabel>();
+		this.attack_value_next = attackTran.FindChild("attack_value_next").GetComponent<UILabel>();
+		Transform criticalTran = this.info_tran.FindChild("2 Critical");
+		this.critical_tag = criticalTran.FindChild("critical_tag").GetComponent<UILabel>();
+		this.critical_value_current = criticalTran.FindChild("critical_value_current").GetComponent<UILabel>();
+		this.critical_value_next = criticalTran.FindChild("critical_value_next").GetComponent<UILabel>();
+		Transform waitTimeTran = this.info_tran.FindChild("3 Wait_Time");
+		this.wait_time_tag = waitTimeTran.FindChild("wait_time_tag").GetComponent<UILabel>();
+		this.wait_time_current = waitTimeTran.FindChild("wait_time_current").GetComponent<UILabel>();
+		this.wait_time_next = waitTimeTran.FindChild("wait_time_next").GetComponent<UILabel>();
 	}
 
 	protected override void SetConstantInfos()
