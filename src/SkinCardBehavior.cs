@@ -125,11 +125,11 @@ public class SkinCardBehavior : CardBehaviorMgr
 		this.SaveSkin();
 		GameEventManager.UpgradeProp(EPropType.Skin, this.CardID, this.skinSave.Level, (EPriceType)upgrade_Price_Type, upgrade_Price);
 		this.infoRefresher.PlayUpgradeFx();
-		StoreSkin skin2 = this.GetSkin(0);
-		this.infoRefresher.RefreshLevel(skin2.Level, skin2.Upgrade_Price, skin2.Upgrade_Price_Type, this.UpgradedMaxLevel(), this.CanUpgrade() > 0);
-		this.infoRefresher.RefreshLevelInfos(skin2, this.GetSkin(skin2.Level + 1));
+		StoreSkin upgradedSkin = this.GetSkin(0);
+		this.infoRefresher.RefreshLevel(upgradedSkin.Level, upgradedSkin.Upgrade_Price, upgradedSkin.Upgrade_Price_Type, this.UpgradedMaxLevel(), this.CanUpgrade() > 0);
+		this.infoRefresher.RefreshLevelInfos(upgradedSkin, this.GetSkin(upgradedSkin.Level + 1));
 		this.SetNewState(false);
-		SkinEquipManager.Instance.RefreshSkinInfos(skin2);
+		SkinEquipManager.Instance.RefreshSkinInfos(upgradedSkin);
 	}
 
 	protected override int CanForceUnlock()

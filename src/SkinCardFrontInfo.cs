@@ -11,13 +11,13 @@ public class SkinCardFrontInfo : CardFrontInfoMgr
 		this.initor = param;
 		this.FindComponents();
 		this.SetConstantInfos();
-		bool startsActive = this.initor.IsUnlocked;
+		bool isUnlocked = this.initor.IsUnlocked;
 		this.toggle.startsActive = this.initor.HasEquipped;
-		this.SetEnableToEquip(startsActive);
+		this.SetEnableToEquip(isUnlocked);
 		this.SetEquipTip(this.toggle);
 		this.RefreshCardInfos();
-		this.SetUnlockState(startsActive);
-		if (!startsActive)
+		this.SetUnlockState(isUnlocked);
+		if (!isUnlocked)
 		{
 			this.SetCardSpriteLocked();
 		}

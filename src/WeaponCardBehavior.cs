@@ -167,9 +167,9 @@ public class WeaponCardBehavior : CardBehaviorMgr
 		this.SaveWeapon();
 		GameEventManager.UpgradeProp(EPropType.Weapon, this.CardID, this.weaponSave.Level, (EPriceType)upgrade_Price_Type, upgrade_Price);
 		this.infoRefresher.PlayUpgradeFx();
-		StoreWeapon weapon2 = this.GetWeapon(0);
-		this.infoRefresher.RefreshLevel(weapon2.Level, weapon2.Upgrade_Price, weapon2.Upgrade_Price_Type, this.UpgradedMaxLevel(), this.CanUpgrade() > 0);
-		this.infoRefresher.RefreshLevelInfos(weapon2, this.GetWeapon(weapon2.Level + 1));
+		StoreWeapon upgradedWeapon = this.GetWeapon(0);
+		this.infoRefresher.RefreshLevel(upgradedWeapon.Level, upgradedWeapon.Upgrade_Price, upgradedWeapon.Upgrade_Price_Type, this.UpgradedMaxLevel(), this.CanUpgrade() > 0);
+		this.infoRefresher.RefreshLevelInfos(upgradedWeapon, this.GetWeapon(upgradedWeapon.Level + 1));
 		this.SetNewState(false);
 	}
 

@@ -9,7 +9,7 @@ public class WeaponCardFrontInfo : CardFrontInfoMgr
 		this.initor = param;
 		this.FindComponents();
 		this.SetConstantInfos();
-		bool flag = this.initor.IsUnlocked;
+		bool isUnlocked = this.initor.IsUnlocked;
 		bool isPersistentWeapon = this.initor.IsPersistentWeapon;
 		if (isPersistentWeapon)
 		{
@@ -17,12 +17,12 @@ public class WeaponCardFrontInfo : CardFrontInfoMgr
 		}
 		else
 		{
-			this.SetEnableToEquip(flag);
+			this.SetEnableToEquip(isUnlocked);
 		}
 		this.SetEquipState(this.initor.HasEquipped);
 		this.RefreshCardInfos();
-		this.SetUnlockState(flag);
-		if (!flag)
+		this.SetUnlockState(isUnlocked);
+		if (!isUnlocked)
 		{
 			this.SetCardSpriteLocked();
 		}
