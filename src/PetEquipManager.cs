@@ -53,10 +53,9 @@ public class PetEquipManager : MonoBehaviour
 
         AnimationGroup[] groups = Resources.LoadAll<AnimationGroup>("AnimationGroup/Pet");
         foreach (var group in groups) {
-            var tmp = group;
-            var name = tmp.name.Split('_');
+            var name = group.name.Split('_');
             var id = int.Parse(name[1]);
-            foreach (var animation in tmp.mAnimationGroup) {
+            foreach (var animation in group.mAnimationGroup) {
                 if (animation.mAnimationName == IdleClipName) {
                     animComp.AddClip(animation.mAnimationClip,
                         makeAnimName(id, IdleClipName));

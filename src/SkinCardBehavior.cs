@@ -71,8 +71,7 @@ public class SkinCardBehavior : CardBehaviorMgr
 
 	private bool hasEquipped()
 	{
-		int num = Saver.Instance.GetSelectedSkinID();
-		return num == this.CardID;
+		return Saver.Instance.GetSelectedSkinID() == this.CardID;
 	}
 
 	private void Equip()

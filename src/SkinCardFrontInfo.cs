@@ -58,8 +58,7 @@ public class SkinCardFrontInfo : CardFrontInfoMgr
 
 	public void SetEquipTip(UIToggle uitoggle)
 	{
-		bool value = uitoggle.value;
-		this.SetEquipState(value);
+		this.SetEquipState(uitoggle.value);
 	}
 
 	public void RefreshLevel(int level, int price, int priceType, bool upgradeMax, bool canUpgrade)

@@ -87,8 +87,7 @@ public class WeaponCardBehavior : CardBehaviorMgr
 		int pos = Saver.Instance.GetSelectedWeaponPos(0);
 		if (pos <= 0)
 		{
-			bool flag = Saver.Instance.WeaponSlotIsUnlockedFull();
-			if (flag)
+			if (Saver.Instance.WeaponSlotIsUnlockedFull())
 			{
 				TipMessageManager.Instance.ShowSysTip(TipMessageManager.TipType.WeaponSlotFull, 0.8f);
 			}

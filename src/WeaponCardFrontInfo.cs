@@ -10,8 +10,7 @@ public class WeaponCardFrontInfo : CardFrontInfoMgr
 		this.FindComponents();
 		this.SetConstantInfos();
 		bool isUnlocked = this.initor.IsUnlocked;
-		bool isPersistentWeapon = this.initor.IsPersistentWeapon;
-		if (isPersistentWeapon)
+		if (this.initor.IsPersistentWeapon)
 		{
 			this.SetEnableToEquip(false);
 		}
