@@ -53,8 +53,8 @@ public class PetEquipManager : MonoBehaviour
 
         AnimationGroup[] groups = Resources.LoadAll<AnimationGroup>("AnimationGroup/Pet");
         foreach (var group in groups) {
-            var name = group.name.Split('_');
-            var id = int.Parse(name[1]);
+            var nameParts = group.name.Split('_');
+            var id = int.Parse(nameParts[1]);
             foreach (var animation in group.mAnimationGroup) {
                 if (animation.mAnimationName == IdleClipName) {
                     animComp.AddClip(animation.mAnimationClip,
