@@ -31,15 +31,15 @@ public class TipShower : MonoBehaviour
 	
 	string getRandomTip()
 	{
-		string tem = Tips.TipList[Random.Range(0, Tips.TipList.Count)];
-		if(lastTip.Equals(tem) && Tips.TipList.Exists(t => !t.Equals(tem)))
+		string tip = Tips.TipList[Random.Range(0, Tips.TipList.Count)];
+		if(lastTip.Equals(tip) && Tips.TipList.Exists(t => !t.Equals(tip)))
 		{
 			return getRandomTip();
 		}
 		else 
 		{
-			lastTip = tem;
-			return tem;
+			lastTip = tip;
+			return tip;
 		}
 	}
 }
