@@ -83,17 +83,17 @@ public class StoreTableManager
 	
 	public static LevelOneInfos GetWeaponLevelOneInfos(int id)
 	{
-		StoreWeapon temp = GetWeaponInfo(id, 1);
+		StoreWeapon weapon = GetWeaponInfo(id, 1);
 		return new LevelOneInfos()
 		{
-			ID = temp.ID,
-			Name = temp.Name,
-			Quality = temp.Quality,
-			MaxLevel = temp.MaxLevel,
-			Unlock_Stage = temp.Unlock_Stage,
-			Force_Unlock_Price = temp.Force_Unlock_Price,
-			Force_Unlock_Price_Type = temp.Force_Unlock_Price_Type,
-			Description = temp.Description
+			ID = weapon.ID,
+			Name = weapon.Name,
+			Quality = weapon.Quality,
+			MaxLevel = weapon.MaxLevel,
+			Unlock_Stage = weapon.Unlock_Stage,
+			Force_Unlock_Price = weapon.Force_Unlock_Price,
+			Force_Unlock_Price_Type = weapon.Force_Unlock_Price_Type,
+			Description = weapon.Description
 		};
 	}
 	#endregion
@@ -137,17 +137,17 @@ public class StoreTableManager
 	
 	public static LevelOneInfos GetItemLevelOneInfos(int id)
 	{
-		StoreItem temp = GetItemInfo(id, 1);
+		StoreItem item = GetItemInfo(id, 1);
 		return new LevelOneInfos()
 		{
-			ID = temp.ID,
-			Name = temp.Name, 
-			MaxLevel = temp.MaxLevel, 
-			Quality = temp.Quality, 
-			Unlock_Stage = temp.Unlock_Stage,
-			Force_Unlock_Price = temp.Force_Unlock_Price,
-			Force_Unlock_Price_Type = temp.Force_Unlock_Price_Type,
-			Description = temp.Description
+			ID = item.ID,
+			Name = item.Name, 
+			MaxLevel = item.MaxLevel, 
+			Quality = item.Quality, 
+			Unlock_Stage = item.Unlock_Stage,
+			Force_Unlock_Price = item.Force_Unlock_Price,
+			Force_Unlock_Price_Type = item.Force_Unlock_Price_Type,
+			Description = item.Description
 		};
 	}
 	#endregion
@@ -191,17 +191,17 @@ public class StoreTableManager
 	
 	public static LevelOneInfos GetSkinLevelOneInfos(int id)
 	{
-		StoreSkin temp = GetSkinInfo(id, 1);
+		StoreSkin skin = GetSkinInfo(id, 1);
 		return new LevelOneInfos()
 		{
-			ID = temp.ID,
-			Name = temp.Name,
-			MaxLevel = temp.MaxLevel,
-			Quality = temp.Quality,
-			Unlock_Stage = temp.Unlock_Stage,
-			Force_Unlock_Price = temp.Force_Unlock_Price,
-			Force_Unlock_Price_Type = temp.Force_Unlock_Price_Type,
-			Description = temp.Description
+			ID = skin.ID,
+			Name = skin.Name,
+			MaxLevel = skin.MaxLevel,
+			Quality = skin.Quality,
+			Unlock_Stage = skin.Unlock_Stage,
+			Force_Unlock_Price = skin.Force_Unlock_Price,
+			Force_Unlock_Price_Type = skin.Force_Unlock_Price_Type,
+			Description = skin.Description
 		};
 	}
 	#endregion
@@ -245,17 +245,17 @@ public class StoreTableManager
 	
 	public static LevelOneInfos GetPetLevelOneInfo(int id)
 	{
-		StorePet temp = GetPetInfo(id, 1);
+		StorePet pet = GetPetInfo(id, 1);
 		return new LevelOneInfos()
 		{
-			ID = temp.ID,
-			Name = temp.Name,
-			MaxLevel = temp.MaxLevel,
-			Quality = temp.Quality,
-			Unlock_Stage = temp.Unlock_Stage,
-			Force_Unlock_Price = temp.Force_Unlock_Price,
-			Force_Unlock_Price_Type = temp.Force_Unlock_Price_Type,
-			Description = temp.Description
+			ID = pet.ID,
+			Name = pet.Name,
+			MaxLevel = pet.MaxLevel,
+			Quality = pet.Quality,
+			Unlock_Stage = pet.Unlock_Stage,
+			Force_Unlock_Price = pet.Force_Unlock_Price,
+			Force_Unlock_Price_Type = pet.Force_Unlock_Price_Type,
+			Description = pet.Description
 		};
 	}
 	#endregion
