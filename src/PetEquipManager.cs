@@ -72,11 +72,11 @@ public class PetEquipManager : MonoBehaviour
     void CheckRenderQ()
     {
         if (render_q == null) {
-            var tmp_tran = petObj.transform.FindChild("New Game Object");
-            if (tmp_tran != null) {
-                render_q = tmp_tran.GetComponent<RenderQueueSetting>();
+            var renderTran = petObj.transform.FindChild("New Game Object");
+            if (renderTran != null) {
+                render_q = renderTran.GetComponent<RenderQueueSetting>();
                 if (render_q == null) {
-                    render_q = tmp_tran.gameObject.AddComponent<RenderQueueSetting>();
+                    render_q = renderTran.gameObject.AddComponent<RenderQueueSetting>();
                 }
             }
         }

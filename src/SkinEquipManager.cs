@@ -23,9 +23,9 @@ public class SkinEquipManager : MonoBehaviour
         {
             if(_instance == null)
             {
-                GameObject tmp = GameObject.Find("Player_Equipper");
-                if (tmp != null) {
-                    _instance = tmp.GetComponent<SkinEquipManager>();
+                GameObject equipperObj = GameObject.Find("Player_Equipper");
+                if (equipperObj != null) {
+                    _instance = equipperObj.GetComponent<SkinEquipManager>();
                 }
             }
             return _instance;
@@ -112,11 +112,11 @@ public class SkinEquipManager : MonoBehaviour
         spriteAnim = playerAnimObj.GetComponent<SpriteAnimation>();
         animControl = playerAnimObj.GetComponent<SpriteAnimationControl>();
 
-        var tmp_tran = playerAnimObj.transform.FindChild("New Game Object");
-        if (tmp_tran != null) {
-            render_q = tmp_tran.GetComponent<RenderQueueSetting>();
+        var renderTran = playerAnimObj.transform.FindChild("New Game Object");
+        if (renderTran != null) {
+            render_q = renderTran.GetComponent<RenderQueueSetting>();
             if (render_q == null) {
-                render_q = tmp_tran.gameObject.AddComponent<RenderQueueSetting>();
+                render_q = renderTran.gameObject.AddComponent<RenderQueueSetting>();
             }
             render_q.RenderQueue = RenderQueue;
         } else {
