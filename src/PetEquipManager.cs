@@ -53,10 +53,9 @@ public class PetEquipManager : MonoBehaviour
 
         AnimationGroup[] groups = Resources.LoadAll<AnimationGroup>("AnimationGroup/Pet");
         foreach (var group in groups) {
-            var tmp = group;
-            var name = tmp.name.Split('_');
-            var id = int.Parse(name[1]);
-            foreach (var animation in tmp.mAnimationGroup) {
+            var nameParts = group.name.Split('_');
+            var id = int.Parse(nameParts[1]);
+            foreach (var animation in group.mAnimationGroup) {
                 if (animation.mAnimationName == IdleClipName) {
                     animComp.AddClip(animation.mAnimationClip,
                         makeAnimName(id, IdleClipName));
@@ -73,11 +72,11 @@ public class PetEquipManager : MonoBehaviour
     void CheckRenderQ()
     {
         if (render_q == null) {
-            var tmp_tran = petObj.transform.FindChild("New Game Object");
-            if (tmp_tran != null) {
-                render_q = tmp_tran.GetComponent<RenderQueueSetting>();
+            var renderTran = petObj.transform.FindChild("New Game Object");
+            if (renderTran != null) {
+                render_q = renderTran.GetComponent<RenderQueueSetting>();
                 if (render_q == null) {
-                    render_q = tmp_tran.gameObject.AddComponent<RenderQueueSetting>();
+                    render_q = renderTran.gameObject.AddComponent<RenderQueueSetting>();
                 }
             }
         }

@@ -11,13 +11,13 @@ public class SkinCardFrontInfo : CardFrontInfoMgr
 		this.initor = param;
 		this.FindComponents();
 		this.SetConstantInfos();
-		bool startsActive = this.initor.IsUnlocked;
+		bool isUnlocked = this.initor.IsUnlocked;
 		this.toggle.startsActive = this.initor.HasEquipped;
-		this.SetEnableToEquip(startsActive);
+		this.SetEnableToEquip(isUnlocked);
 		this.SetEquipTip(this.toggle);
 		this.RefreshCardInfos();
-		this.SetUnlockState(startsActive);
-		if (!startsActive)
+		this.SetUnlockState(isUnlocked);
+		if (!isUnlocked)
 		{
 			this.SetCardSpriteLocked();
 		}
@@ -58,8 +58,7 @@ public class SkinCardFrontInfo : CardFrontInfoMgr
 
 	public void SetEquipTip(UIToggle uitoggle)
 	{
-		bool value = uitoggle.value;
-		this.SetEquipState(value);
+		this.SetEquipState(uitoggle.value);
 	}
 
 	public void RefreshLevel(int level, int price, int priceType, bool upgradeMax, bool canUpgrade)

@@ -9,20 +9,19 @@ public class WeaponCardFrontInfo : CardFrontInfoMgr
 		this.initor = param;
 		this.FindComponents();
 		this.SetConstantInfos();
-		bool flag = this.initor.IsUnlocked;
-		bool isPersistentWeapon = this.initor.IsPersistentWeapon;
-		if (isPersistentWeapon)
+		bool isUnlocked = this.initor.IsUnlocked;
+		if (this.initor.IsPersistentWeapon)
 		{
 			this.SetEnableToEquip(false);
 		}
 		else
 		{
-			this.SetEnableToEquip(flag);
+			this.SetEnableToEquip(isUnlocked);
 		}
 		this.SetEquipState(this.initor.HasEquipped);
 		this.RefreshCardInfos();
-		this.SetUnlockState(flag);
-		if (!flag)
+		this.SetUnlockState(isUnlocked);
+		if (!isUnlocked)
 		{
 			this.SetCardSpriteLocked();
 		}
