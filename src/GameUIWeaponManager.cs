@@ -63,10 +63,10 @@ public class GameUIWeaponManager : MonoBehaviour
 						Transform child = transform.GetChild(i);
 						WeaponIconInfo info = new WeaponIconInfo();
 						info.Pos_Tran = child;
-						info.WeaponWidget = (UIWidget)child.GetComponent<UIWidget>();
-						info.WeaponIcon = (UISprite)child.FindChild("weapon_icon").GetComponent<UISprite>();
-						info.BulletAmount = (UILabel)child.FindChild("bullet_amount").GetComponent<UILabel>();
-						info.SelectedBG = (UISprite)child.FindChild("selected_bg").GetComponent<UISprite>();
+						info.WeaponWidget = child.GetComponent<UIWidget>();
+						info.WeaponIcon = child.FindChild("weapon_icon").GetComponent<UISprite>();
+						info.BulletAmount = child.FindChild("bullet_amount").GetComponent<UILabel>();
+						info.SelectedBG = child.FindChild("selected_bg").GetComponent<UISprite>();
 					
 						//隐藏起来
 						info.WeaponWidget.alpha = 0;

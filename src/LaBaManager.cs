@@ -91,7 +91,7 @@ public class LaBaManager : MonoBehaviour
 			this.mScrollingPanelCount = 3;
 			int num = 0;
 			LaBaScrollPanel[] laBaScrollPanelArray = this.mScrollPanel;
-			for (int i = 0; i < (int)laBaScrollPanelArray.Length; i++)
+			for (int i = 0; i < laBaScrollPanelArray.Length; i++)
 			{
 				laBaScrollPanelArray[i].StartScroll(this.mRnd_Target[num++]);
 			}

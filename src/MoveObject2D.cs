@@ -90,8 +90,8 @@ public class MoveObject2D : MonoBehaviour {
         float dis = DistanceToPoint(pos);
         if (dis > speed)
         {
-            Vector2 vec2 = new Vector2((float) (pos.x - gameObject.transform.localPosition.x),
-                (float) (pos.y - gameObject.transform.localPosition.y));
+            Vector2 vec2 = new Vector2(pos.x - gameObject.transform.localPosition.x,
+                pos.y - gameObject.transform.localPosition.y);
             vec2.Normalize();
             vec2 = vec2 * speed;
             TransformHelper.AddPositionXY(gameObject.transform, vec2.x, vec2.y);
@@ -142,9 +142,7 @@ public class MoveObject2D : MonoBehaviour {
 
     public float DistanceToPoint(Vector3 pt )
     {
-        return
-            (float)
-                Vector2.Distance(new Vector2(pt.x, pt.y),
+        return Vector2.Distance(new Vector2(pt.x, pt.y),
                     new Vector2(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y));
     }
 

@@ -290,7 +290,7 @@ public class PlayerLogic : AttackerObject
     {
         int lookDir = 2;
 
-        float angle = DirectionTo(touchPoint, mAnimationCtr.transform.localPosition + new Vector3(0, ((int)TableManager.GetWeaponAnimation(mCurrentWeapon.mWeaponData.mID).mWeaponHeight), 0));
+        float angle = DirectionTo(touchPoint, mAnimationCtr.transform.localPosition + new Vector3(0, TableManager.GetWeaponAnimation(mCurrentWeapon.mWeaponData.mID).mWeaponHeight, 0));
         if (angle > 25)
         {
             lookDir = 1;

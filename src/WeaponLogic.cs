@@ -138,7 +138,7 @@ public class WeaponLogic
         if (mWeaponData.mReloadType == 1)
         {
             mBulletCount += mWeaponData.mReloadCount;
-            mBulletCount = (int)Mathf.Min(mBulletCount, mMaxBulletCount);
+            mBulletCount = Mathf.Min(mBulletCount, mMaxBulletCount);
         }
         else if (mWeaponData.mReloadType == 2)
         {
