@@ -112,8 +112,7 @@ public class GameUIBulletManager : MonoBehaviour {
     {
         type2_group_amount.text = current + "/" + total;
 
-        float temp = 1.0f * type2_bullets.Length * current / Mathf.Max(1, total);
-        int clipAmount = Mathf.CeilToInt(temp);
+        int clipAmount = Mathf.CeilToInt(1.0f * type2_bullets.Length * current / Mathf.Max(1, total));
         SetBulletAmount(this.type2_bullets, Mathf.Min(type2_bullets.Length, clipAmount));
     }
 

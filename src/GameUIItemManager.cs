@@ -352,8 +352,7 @@ public class GameUIItemManager : MonoBehaviour {
     }
 
     private bool CanBuyBomb() {
-        bool reached = Saver.Instance.MyTotal_Jewel >= bomb_jewel_price;
-        return reached;
+        return Saver.Instance.MyTotal_Jewel >= bomb_jewel_price;
     }
 
     private void CostToBuyBomb() {

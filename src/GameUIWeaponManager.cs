@@ -273,8 +273,7 @@ public class GameUIWeaponManager : MonoBehaviour
 										bool canChange = GameMainManager.Instance.mPlayerLogic.CanChangeWeapon();
 										bool hasEnoughBullets = true;
 
-										bool canShoot = canChange && hasEnoughBullets;
-										if(canShoot)
+										if(canChange && hasEnoughBullets)
 										{
 												GlobalVar.EquipWeapon(weaponID);
 												GameMainManager.Instance.OnChangeWeapon(weaponID);

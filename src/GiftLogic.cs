@@ -156,7 +156,7 @@ public class GiftLogic : MoveObject2D {
 		TweenScale.Begin (gameObject, 0.15f, new Vector3(1.0f, 1.0f , 1.0f));
 		yield return new WaitForSeconds (0.1f);
 
-		GameObject gift = GameMainManager.Instance.CreateEffectAnimation (transform.localPosition + new Vector3(0, 0, -30), "FX_GoldEnd", 1);
+		GameMainManager.Instance.CreateEffectAnimation (transform.localPosition + new Vector3(0, 0, -30), "FX_GoldEnd", 1);
 		
 		yield return new WaitForSeconds (0.15f);
 		

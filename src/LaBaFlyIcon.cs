@@ -80,19 +80,18 @@ public class LaBaFlyIcon : MonoBehaviour
 
 	private global::System.Collections.IEnumerator StartMoveToTarget()
 	{
-		LaBaFlyIcon flyIcon = this;
-		TweenPosition.Begin(flyIcon.gameObject, 0.8f, flyIcon.mTargetPoint);
+		TweenPosition.Begin(this.gameObject, 0.8f, this.mTargetPoint);
 		yield return new WaitForSeconds(0.8f);
-		if (GameMainManager.GetIDType(flyIcon.mGiftID) == 1)
+		if (GameMainManager.GetIDType(this.mGiftID) == 1)
 		{
-			GameUIWeaponManager.Instance.ShowWeapon(flyIcon.mSlotID);
+			GameUIWeaponManager.Instance.ShowWeapon(this.mSlotID);
 		}
-		else if (GameMainManager.GetIDType(flyIcon.mGiftID) == 2)
+		else if (GameMainManager.GetIDType(this.mGiftID) == 2)
 		{
-			GameUIItemManager.Instance.ShowItem(flyIcon.mSlotID);
+			GameUIItemManager.Instance.ShowItem(this.mSlotID);
 		}
-		GameMainManager.Instance.CreateEffectAnimation(GameMainManager.Instance.Game_Layer.transform.InverseTransformPoint(flyIcon.transform.position) + new global::UnityEngine.Vector3(0f, 0f, -5f), "SG_SG_Clip", 1);
-		UnityEngine.Object.Destroy(flyIcon.gameObject);
+		GameMainManager.Instance.CreateEffectAnimation(GameMainManager.Instance.Game_Layer.transform.InverseTransformPoint(this.transform.position) + new global::UnityEngine.Vector3(0f, 0f, -5f), "SG_SG_Clip", 1);
+		UnityEngine.Object.Destroy(this.gameObject);
 	}
 
 	public void MoveToTarget()

@@ -89,11 +89,9 @@ public class LaBaManager : MonoBehaviour
 		if (Input.GetMouseButtonDown(0) && base.transform.localPosition.y == 0f && this.mScrollingPanelCount == 0 && !this.mIsScroll)
 		{
 			this.mScrollingPanelCount = 3;
-			int num = 0;
-			LaBaScrollPanel[] laBaScrollPanelArray = this.mScrollPanel;
-			for (int i = 0; i < laBaScrollPanelArray.Length; i++)
+			for (int i = 0; i < this.mScrollPanel.Length; i++)
 			{
-				laBaScrollPanelArray[i].StartScroll(this.mRnd_Target[num++]);
+				this.mScrollPanel[i].StartScroll(this.mRnd_Target[i]);
 			}
 			this.PlayMove();
 			this.mIsScroll = true;
@@ -137,23 +135,22 @@ public class LaBaManager : MonoBehaviour
 
 	private IEnumerator StartMoveOut()
 	{
-		LaBaManager laBaManager = this;
 		yield return new WaitForSeconds(0.3f);
-		laBaManager.CreateFlyIcons(0, laBaManager.mLaBaGroup[0].mIDList[laBaManager.mRnd_Target[0]], 1);
+		this.CreateFlyIcons(0, this.mLaBaGroup[0].mIDList[this.mRnd_Target[0]], 1);
 		yield return new WaitForSeconds(0.1f);
-		laBaManager.CreateFlyIcons(1, laBaManager.mLaBaGroup[0].mIDList[laBaManager.mRnd_Target[1]], 2);
+		this.CreateFlyIcons(1, this.mLaBaGroup[0].mIDList[this.mRnd_Target[1]], 2);
 		yield return new WaitForSeconds(0.1f);
-		laBaManager.CreateFlyIcons(2, laBaManager.mLaBaGroup[1].mIDList[laBaManager.mRnd_Target[2]], 2);
+		this.CreateFlyIcons(2, this.mLaBaGroup[1].mIDList[this.mRnd_Target[2]], 2);
 		yield return new WaitForSeconds(0.1f);
-		laBaManager.FadeMask();
+		this.FadeMask();
 		yield return new WaitForSeconds(0.2f);
-		TweenPosition.Begin(laBaManager.gameObject, 0.2f, laBaManager.transform.localPosition + new Vector3(0f, 100f, 0f));
+		TweenPosition.Begin(this.gameObject, 0.2f, this.transform.localPosition + new Vector3(0f, 100f, 0f));
 		yield return new WaitForSeconds(0.2f);
-		TweenPosition.Begin(laBaManager.gameObject, 1f, new Vector3(0f, -960f, laBaManager.transform.localPosition.z));
-		laBaManager.MoveAllFlyIcons();
+		TweenPosition.Begin(this.gameObject, 1f, new Vector3(0f, -960f, this.transform.localPosition.z));
+		this.MoveAllFlyIcons();
 		yield return new WaitForSeconds(1f);
 		GameMainManager.Instance.StartGame();
-		UnityEngine.Object.Destroy(laBaManager.gameObject);
+		UnityEngine.Object.Destroy(this.gameObject);
 	}
 
 	private void MoveAllFlyIcons()

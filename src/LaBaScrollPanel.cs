@@ -51,9 +51,8 @@ public class LaBaScrollPanel : MonoBehaviour
 		for (int i = 0; i < this.Move_Items.Count; i++)
 		{
 			this.Move_Items[i].transform.FindChild("Icon").GetComponent<UISprite>().spriteName = this.GetIconName(this.mItemList[this.mTailID]);
-			int num = this.mTailID + 1;
-			this.mTailID = num;
-			if (num >= this.mItemList.Count)
+			this.mTailID++;
+			if (this.mTailID >= this.mItemList.Count)
 			{
 				this.mTailID = 0;
 			}
@@ -127,9 +126,8 @@ public class LaBaScrollPanel : MonoBehaviour
 						num = this.Move_Items.Count - 1;
 					}
 					TransformHelper.SetPositionY(this.Move_Items[i].transform, this.Move_Items[num].transform.localPosition.y + 120f);
-					int num1 = this.mTailID + 1;
-					this.mTailID = num1;
-					if (num1 >= this.mItemList.Count)
+					this.mTailID++;
+					if (this.mTailID >= this.mItemList.Count)
 					{
 						this.mTailID = 0;
 					}

@@ -49,7 +49,6 @@ public class LevelInfosTable
 	public static int GetIsSpecialLevel(int level)
 	{
 		ReadLevelInfoTable();
-		int n = array.GetInt("IsSpecialLevel", level);
-		return n;
+		return array.GetInt("IsSpecialLevel", level);
 	}
 }

@@ -251,7 +251,6 @@ public class PlayerLogic : AttackerObject
 
     public override void UpdateUI()
     {
-        float HPPercent = this.HPPercent;
         GameUIHpManager.Instance.SetHP(mHP, mMaxHP);
         GameMainManager.Instance.SetBloodPercent(HPPercent);
     }
@@ -389,9 +388,8 @@ public class PlayerLogic : AttackerObject
 
     public Vector3 GetShootFrom()
     {
-        Vector3 shootPoint = TableManager.GetWeaponAnimation(mCurrentWeapon.mWeaponData.mID).mEffectStartP[mLookDir - 1] +
+        return TableManager.GetWeaponAnimation(mCurrentWeapon.mWeaponData.mID).mEffectStartP[mLookDir - 1] +
             transform.localPosition + mAnimationCtr.transform.localPosition;
-        return shootPoint;
     }
 
     public void CreateBullet()
