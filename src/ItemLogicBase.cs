@@ -140,11 +140,11 @@ public class ItemLogicBase
 		if (this.mItemData.ReleaseType == EItemReleaseType.Throw)
 		{
 			this.mItemLogic.transform.localPosition = GameMainManager.Instance.Player.transform.localPosition + new UnityEngine.Vector3(40f, 40f, 0f);
-			float single = this.mItemLogic.mTouchPoint.x - this.mItemLogic.transform.localPosition.x;
-			float single1 = this.mItemLogic.mTouchPoint.y - this.mItemLogic.transform.localPosition.y;
-			float single2 = single / this.mHSpeed;
-			float single3 = (single1 + 0.5f * this.mGravity * single2 * single2) / single2;
-			this.mItemLogic.SetMotion(this.mHSpeed, single3, -this.mGravity);
+			float distanceX = this.mItemLogic.mTouchPoint.x - this.mItemLogic.transform.localPosition.x;
+			float distanceY = this.mItemLogic.mTouchPoint.y - this.mItemLogic.transform.localPosition.y;
+			float flyTime = distanceX / this.mHSpeed;
+			float vSpeed = (distanceY + 0.5f * this.mGravity * flyTime * flyTime) / flyTime;
+			this.mItemLogic.SetMotion(this.mHSpeed, vSpeed, -this.mGravity);
 			this.mStatus = EItemStatus.Flying;
 		}
 		else if (this.mItemData.ReleaseType != EItemReleaseType.Fall)
@@ -152,17 +152,17 @@ public class ItemLogicBase
 			if (this.mItemData.ReleaseType == EItemReleaseType.ThrowDown)
 			{
 				this.mItemLogic.transform.localPosition = GameMainManager.Instance.Player.transform.localPosition + new UnityEngine.Vector3(40f, 40f, 0f);
-				float single4 = this.mItemLogic.mTouchPoint.x - this.mItemLogic.transform.localPosition.x;
-				float single5 = this.mItemLogic.mTouchPoint.y - this.mItemLogic.transform.localPosition.y;
-				float single6 = single4 / this.mHSpeed;
-				float single7 = (single5 + 0.5f * this.mGravity * single6 * single6) / single6;
-				if (single7 > 1000f)
+				float distanceX = this.mItemLogic.mTouchPoint.x - this.mItemLogic.transform.localPosition.x;
+				float distanceY = this.mItemLogic.mTouchPoint.y - this.mItemLogic.transform.localPosition.y;
+				float flyTime = distanceX / this.mHSpeed;
+				float vSpeed = (distanceY + 0.5f * this.mGravity * flyTime * flyTime) / flyTime;
+				if (vSpeed > 1000f)
 				{
-					single5 = LevelDataCenter.Instance.mLandMidY - this.mItemLogic.transform.localPosition.y;
+					distanceY = LevelDataCenter.Instance.mLandMidY - this.mItemLogic.transform.localPosition.y;
 					this.mItemLogic.mTouchPoint.y = LevelDataCenter.Instance.mLandMidY;
-					single7 = (single5 + 0.5f * this.mGravity * single6 * single6) / single6;
+					vSpeed = (distanceY + 0.5f * this.mGravity * flyTime * flyTime) / flyTime;
 				}
-				this.mItemLogic.SetMotion(this.mHSpeed, single7, -this.mGravity);
+				this.mItemLogic.SetMotion(this.mHSpeed, vSpeed, -this.mGravity);
 				this.mStatus = EItemStatus.Flying;
 			}
 		}
