@@ -26,9 +26,9 @@ public class LaBaFlyIcon : MonoBehaviour
 			global::UnityEngine.Debug.LogWarning(string.Concat("No sprite : ", spriteName));
 			return null;
 		}
-		global::UnityEngine.Sprite sprite1 = global::UnityEngine.Sprite.Create(atlas.texture as global::UnityEngine.Texture2D, new global::UnityEngine.Rect((float)sprite.x, (float)(atlas.texture.height - sprite.y - sprite.height), (float)sprite.width, (float)sprite.height), new global::UnityEngine.Vector2(0.5f, 0.5f), 1f);
-		this.Spr_Icon.sprite = sprite1;
-		return sprite1;
+		global::UnityEngine.Sprite spr = global::UnityEngine.Sprite.Create(atlas.texture as global::UnityEngine.Texture2D, new global::UnityEngine.Rect((float)sprite.x, (float)(atlas.texture.height - sprite.y - sprite.height), (float)sprite.width, (float)sprite.height), new global::UnityEngine.Vector2(0.5f, 0.5f), 1f);
+		this.Spr_Icon.sprite = spr;
+		return spr;
 	}
 
 	public void Init(int itemID, int slotID)

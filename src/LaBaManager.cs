@@ -29,19 +29,19 @@ public class LaBaManager : MonoBehaviour
 
 	private void AddItemToGroup(OOFormArray array)
 	{
-		string str = string.Concat(this.mArea, "_5");
-		int num = 0;
-		if (array.GetFloat(new object[] { str }) != 0f)
+		string column = string.Concat(this.mArea, "_5");
+		int groupIndex = 0;
+		if (array.GetFloat(new object[] { column }) != 0f)
 		{
 			if (GameMainManager.GetIDType(array.GetInt(new object[] { "mItemID" })) == 1)
 			{
-				num = 0;
+				groupIndex = 0;
 			}
 			else
 			{
-				num = 1;
+				groupIndex = 1;
 			}
-			this.mLaBaGroup[num].AddItem(array.GetInt(new object[] { "mItemID" }), array.GetInt(new object[] { "mLevel" }), array.GetFloat(new object[] { str }));
+			this.mLaBaGroup[groupIndex].AddItem(array.GetInt(new object[] { "mItemID" }), array.GetInt(new object[] { "mLevel" }), array.GetFloat(new object[] { column }));
 		}
 	}
 
@@ -49,15 +49,15 @@ public class LaBaManager : MonoBehaviour
 	{
 		this.mLaBaGroup = new LaBaGroup[] { new LaBaGroup(), new LaBaGroup() };
 		this.mArea = area;
-		OOFormArray oOFormArray = OOFormArray.ReadFromResources("Tables/LaBaAward");
-		for (int i = 1; i < oOFormArray.mRowCount; i++)
+		OOFormArray array = OOFormArray.ReadFromResources("Tables/LaBaAward");
+		for (int i = 1; i < array.mRowCount; i++)
 		{
-			oOFormArray.SetCurrentRow(i);
-			if (oOFormArray.GetString(new object[] { 0 }).StartsWith("//"))
+			array.SetCurrentRow(i);
+			if (array.GetString(new object[] { 0 }).StartsWith("//"))
 			{
 				continue;
 			}
-			this.AddItemToGroup(oOFormArray);
+			this.AddItemToGroup(array);
 		}
 		this.mScrollPanel[0].Init(this.mLaBaGroup[0].mIDList, this);
 		this.mScrollPanel[1].Init(this.mLaBaGroup[0].mIDList, this);
@@ -102,20 +102,20 @@ public class LaBaManager : MonoBehaviour
 	{
 		for (int i = 0; i <= 1; i++)
 		{
-			int item = this.mLaBaGroup[0].mIDList[this.mRnd_Target[i]];
-			int item1 = this.mLaBaGroup[0].mLevelList[this.mRnd_Target[i]];
-			GameMainManager.Instance.mPlayerLogic.AddWeapon(item, item1);
-			GameMainManager.Instance.mPlayerLogic.AddWeaponAnimation(item);
-			GameUIWeaponManager.Instance.AddWeapon(1 + i, item, item1, false);
+			int weaponID = this.mLaBaGroup[0].mIDList[this.mRnd_Target[i]];
+			int weaponLevel = this.mLaBaGroup[0].mLevelList[this.mRnd_Target[i]];
+			GameMainManager.Instance.mPlayerLogic.AddWeapon(weaponID, weaponLevel);
+			GameMainManager.Instance.mPlayerLogic.AddWeaponAnimation(weaponID);
+			GameUIWeaponManager.Instance.AddWeapon(1 + i, weaponID, weaponLevel, false);
 		}
 		GameUIWeaponManager.Instance.DetermineAllItems();
 	}
 
 	private void AddItem()
 	{
-		int item = this.mLaBaGroup[1].mIDList[this.mRnd_Target[2]];
-		int item1 = this.mLaBaGroup[1].mLevelList[this.mRnd_Target[2]];
-		GameUIItemManager.Instance.AddItem(2, item, item1, false);
+		int itemID = this.mLaBaGroup[1].mIDList[this.mRnd_Target[2]];
+		int itemLevel = this.mLaBaGroup[1].mLevelList[this.mRnd_Target[2]];
+		GameUIItemManager.Instance.AddItem(2, itemID, itemLevel, false);
 		GameUIItemManager.Instance.DetermineAllItems();
 	}
 
@@ -155,23 +155,23 @@ public class LaBaManager : MonoBehaviour
 
 	private void MoveAllFlyIcons()
 	{
-		foreach (GameObject mFlyIcon in this.mFlyIcons)
+		foreach (GameObject flyIcon in this.mFlyIcons)
 		{
-			mFlyIcon.GetComponent<LaBaFlyIcon>().MoveToTarget();
+			flyIcon.GetComponent<LaBaFlyIcon>().MoveToTarget();
 		}
 	}
 
 	private void CreateFlyIcons(int idx, int itemID, int slotID)
 	{
 		Vector3 localPosition = new Vector3(this.transform.localPosition.x + (float)(idx * 130) - 160f, this.transform.localPosition.y - 40f, -1020f);
-		GameObject gameObject = ResourcesLoader.CreateObject("LaBa_FlyIcon");
-		gameObject.transform.parent = this.transform.parent;
-		gameObject.transform.localPosition = localPosition;
-		gameObject.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
-		gameObject.GetComponent<LaBaFlyIcon>().Init(itemID, slotID);
-		TweenScale.Begin(gameObject, 0.1f, global::UnityEngine.Vector3.one);
-		this.mFlyIcons.Add(gameObject);
-		GameMainManager.Instance.CreateEffectAnimation(GameMainManager.Instance.Game_Layer.transform.InverseTransformPoint(gameObject.transform.position) + new Vector3(0f, 0f, -5f), "FX_GoldEnd", 1);
+		GameObject flyIcon = ResourcesLoader.CreateObject("LaBa_FlyIcon");
+		flyIcon.transform.parent = this.transform.parent;
+		flyIcon.transform.localPosition = localPosition;
+		flyIcon.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
+		flyIcon.GetComponent<LaBaFlyIcon>().Init(itemID, slotID);
+		TweenScale.Begin(flyIcon, 0.1f, global::UnityEngine.Vector3.one);
+		this.mFlyIcons.Add(flyIcon);
+		GameMainManager.Instance.CreateEffectAnimation(GameMainManager.Instance.Game_Layer.transform.InverseTransformPoint(flyIcon.transform.position) + new Vector3(0f, 0f, -5f), "FX_GoldEnd", 1);
 	}
 
 	public void PlayTips()

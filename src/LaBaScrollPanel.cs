@@ -100,10 +100,10 @@ public class LaBaScrollPanel : MonoBehaviour
 				this.mStatus = LaBaScrollPanel.ELabaStatus.FindSlow;
 			}
 		}
-		float single = -this.mMoveSpeed * Time.deltaTime;
-		if (this.mStatus == LaBaScrollPanel.ELabaStatus.ClampTarget && this.mClampObject != null && this.mClampObject.transform.localPosition.y + single < 0f)
+		float moveY = -this.mMoveSpeed * Time.deltaTime;
+		if (this.mStatus == LaBaScrollPanel.ELabaStatus.ClampTarget && this.mClampObject != null && this.mClampObject.transform.localPosition.y + moveY < 0f)
 		{
-			single = -this.mClampObject.transform.localPosition.y;
+			moveY = -this.mClampObject.transform.localPosition.y;
 			this.mMoveSpeed = 0f;
 			this.mClampObject = null;
 			this.mStatus = LaBaScrollPanel.ELabaStatus.Idle;
@@ -117,15 +117,15 @@ public class LaBaScrollPanel : MonoBehaviour
 		{
 			for (int i = 0; i < this.Move_Items.Count; i++)
 			{
-				TransformHelper.AddPositionY(this.Move_Items[i].transform, single);
+				TransformHelper.AddPositionY(this.Move_Items[i].transform, moveY);
 				if (this.Move_Items[i].transform.localPosition.y < -160f)
 				{
-					int num = i - 1;
-					if (num < 0)
+					int prevIndex = i - 1;
+					if (prevIndex < 0)
 					{
-						num = this.Move_Items.Count - 1;
+						prevIndex = this.Move_Items.Count - 1;
 					}
-					TransformHelper.SetPositionY(this.Move_Items[i].transform, this.Move_Items[num].transform.localPosition.y + 120f);
+					TransformHelper.SetPositionY(this.Move_Items[i].transform, this.Move_Items[prevIndex].transform.localPosition.y + 120f);
 					this.mTailID++;
 					if (this.mTailID >= this.mItemList.Count)
 					{
