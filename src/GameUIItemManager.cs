@@ -50,7 +50,7 @@ public class GameUIItemManager : MonoBehaviour {
 	private UISprite iconSprite;
 	private int curItemPos;
 	private int curItemID;
-	private bool drugObj =false;
+	private bool isDragging =false;
 	private GameObject selectedObj;
 	private Vector3 clickPos;
 	private ItemLimitInfo tempInfo;
@@ -311,16 +311,16 @@ public class GameUIItemManager : MonoBehaviour {
 					iconSprite.spriteName = "icon_item_" + curItemID;
 					
 					iconSprite.transform.localPosition = AutoScale.GetTouch( mCamera, iconSprite.transform.parent);
-					drugObj = true;
+					isDragging = true;
 				}			
 			} 
 		}		
 		
-		if( Input.GetMouseButton(0) && drugObj){ 
+		if( Input.GetMouseButton(0) && isDragging){ 
 			iconSprite.transform.localPosition = AutoScale.GetTouch(mCamera, iconSprite.transform.parent);
 		}
 		
-		if( Input.GetMouseButtonUp(0) && drugObj)
+		if( Input.GetMouseButtonUp(0) && isDragging)
         {
 			selectedObj = AutoScale.GetTouchObject( mCamera );
 			if( selectedObj !=null && selectedObj.CompareTag(ItemPosTag) ){
@@ -334,7 +334,7 @@ public class GameUIItemManager : MonoBehaviour {
 				UseItem( Input.mousePosition, curItemPos);
 			}
 			
-			drugObj = false;
+			isDragging = false;
 			iconSprite.enabled = false;
         }
 		

@@ -137,9 +137,9 @@ public class GiftLogic : MoveObject2D {
 		TweenScale.Begin (gameObject, 0.15f, new Vector3(1.0f, 1.0f , 1.0f));
 		yield return new WaitForSeconds (0.1f);
 
-		GameObject gift = GameMainManager.Instance.CreateEffectAnimation (transform.localPosition, "SG_SG_Clip", 1);
+		GameObject effect = GameMainManager.Instance.CreateEffectAnimation (transform.localPosition, "SG_SG_Clip", 1);
 		if (mGiftID == 0) {
-			gift.transform.localScale = new Vector3(0.7f, 0.7f, 1);
+			effect.transform.localScale = new Vector3(0.7f, 0.7f, 1);
 		}
 
 		yield return new WaitForSeconds (0.15f);

@@ -4,7 +4,7 @@ using UnityEngine;
 public class ItemLogic_201 : ItemLogicBase
 {
 	private bool isEffect = false;
-	public DateTime t;
+	public DateTime mBomStartTime;
 	
 	public ItemLogic_201 ()
 	{
@@ -52,7 +52,7 @@ public class ItemLogic_201 : ItemLogicBase
 		}
 		else
 		{
-			t = DateTime.Now;
+			mBomStartTime = DateTime.Now;
 			mItemLogic.mAnimationCtr.Play ("Bom");
 		}
 		RemoveSelf ();

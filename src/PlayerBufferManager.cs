@@ -7,9 +7,9 @@ public class PlayerBufferManager
     public List<PlayerBuffer> mBufferList = new List<PlayerBuffer>();
 
     public PlayerLogic mLogic = null;
-    public PlayerBufferManager(PlayerLogic loigc)
+    public PlayerBufferManager(PlayerLogic logic)
     {
-        mLogic = loigc;
+        mLogic = logic;
     }
 
     public void UpdateBuffer()

@@ -62,10 +62,10 @@ public class PlayerLogic : AttackerObject
             {
                 if (enemy != null && mPlayerData.mReturnAttack > 0)
                 {
-                    float tmp = mPlayerData.mReturnAttack * realAttack;
-                    if (tmp < 1)
-                        tmp = 1;
-                    enemy.Attacked(Mathf.RoundToInt(tmp));
+                    float returnAttack = mPlayerData.mReturnAttack * realAttack;
+                    if (returnAttack < 1)
+                        returnAttack = 1;
+                    enemy.Attacked(Mathf.RoundToInt(returnAttack));
                 }
             }
             else if (attackType == EEnemyAttackType.RangeAttack)

@@ -31,13 +31,13 @@ class TutorialStep{
 	
 	
 	public float GetMinEnemyX(){
-		float mMinEnemyX = AutoScale.mAutoWidth;
+		float minEnemyX = AutoScale.mAutoWidth;
 		foreach(EnemyLogic logic  in GameMainManager.Instance.mEnemyList){
-			if(logic.transform.localPosition.x <mMinEnemyX){
-				mMinEnemyX = logic.transform.localPosition.x;
+			if(logic.transform.localPosition.x <minEnemyX){
+				minEnemyX = logic.transform.localPosition.x;
 			}
 		}
-		return mMinEnemyX;
+		return minEnemyX;
 	}
 	
 	public void EnableShoot(){
