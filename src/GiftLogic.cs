@@ -72,12 +72,12 @@ public class GiftLogic : MoveObject2D {
 			Spr_Icon.transform.localScale = new Vector3 (72.0f / Spr_Icon.sprite.rect.width, 72.0f / Spr_Icon.sprite.rect.height, 1.0f); 
 
 			Spr_BG.gameObject.SetActive ( true );
-		} else if(GameMainManager.GetIDType(mGiftID) == 1) {
+		} else if(GameMainManager.GetIDType(mGiftID) == GameMainManager.SALE_TYPE_WEAPON) {
 			Spr_Icon.sprite = GetSprite (Icon_Atlas, GameMainManager.GetIconName(mGiftID));
 			Spr_Icon.transform.localScale = new Vector3 (0.55f, 0.55f, 1.0f);
 
 			Spr_BG.gameObject.SetActive ( true );
-		} else if(GameMainManager.GetIDType(mGiftID) == 2)
+		} else if(GameMainManager.GetIDType(mGiftID) == GameMainManager.SALE_TYPE_ITEM)
 		{
 			Spr_Icon.sprite = GetSprite (Icon_Atlas, GameMainManager.GetIconName(mGiftID));
 			Spr_Icon.transform.localScale = new Vector3 (0.6f, 0.6f, 1.0f);

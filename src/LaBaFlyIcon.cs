@@ -49,13 +49,13 @@ public class LaBaFlyIcon : MonoBehaviour
 	public void InitIcon()
 	{
 		this.Spr_BG.sprite = this.GetSprite(this.Icon_Atlas, "icon_item_bg");
-		if (GameMainManager.GetIDType(this.mGiftID) == 1)
+		if (GameMainManager.GetIDType(this.mGiftID) == GameMainManager.SALE_TYPE_WEAPON)
 		{
 			this.Spr_Icon.sprite = this.GetSprite(this.Icon_Atlas, GameMainManager.GetIconName(this.mGiftID));
 			this.Spr_Icon.transform.localScale = new global::UnityEngine.Vector3(0.7f, 0.7f, 1f);
 			this.Spr_BG.gameObject.SetActive(true);
 		}
-		else if (GameMainManager.GetIDType(this.mGiftID) == 2)
+		else if (GameMainManager.GetIDType(this.mGiftID) == GameMainManager.SALE_TYPE_ITEM)
 		{
 			this.Spr_Icon.sprite = this.GetSprite(this.Icon_Atlas, GameMainManager.GetIconName(this.mGiftID));
 			this.Spr_Icon.transform.localScale = new global::UnityEngine.Vector3(0.75f, 0.75f, 1f);
@@ -82,11 +82,11 @@ public class LaBaFlyIcon : MonoBehaviour
 	{
 		TweenPosition.Begin(this.gameObject, 0.8f, this.mTargetPoint);
 		yield return new WaitForSeconds(0.8f);
-		if (GameMainManager.GetIDType(this.mGiftID) == 1)
+		if (GameMainManager.GetIDType(this.mGiftID) == GameMainManager.SALE_TYPE_WEAPON)
 		{
 			GameUIWeaponManager.Instance.ShowWeapon(this.mSlotID);
 		}
-		else if (GameMainManager.GetIDType(this.mGiftID) == 2)
+		else if (GameMainManager.GetIDType(this.mGiftID) == GameMainManager.SALE_TYPE_ITEM)
 		{
 			GameUIItemManager.Instance.ShowItem(this.mSlotID);
 		}

@@ -33,7 +33,7 @@ public class LaBaManager : MonoBehaviour
 		int groupIndex = 0;
 		if (array.GetFloat(new object[] { column }) != 0f)
 		{
-			if (GameMainManager.GetIDType(array.GetInt(new object[] { "mItemID" })) == 1)
+			if (GameMainManager.GetIDType(array.GetInt(new object[] { "mItemID" })) == GameMainManager.SALE_TYPE_WEAPON)
 			{
 				groupIndex = 0;
 			}

@@ -32,11 +32,11 @@ public class LaBaScrollPanel : MonoBehaviour
 
 	private string GetIconName(int id)
 	{
-		if (GameMainManager.GetIDType(id) == 1)
+		if (GameMainManager.GetIDType(id) == GameMainManager.SALE_TYPE_WEAPON)
 		{
 			return string.Concat("icon_weapon_", id);
 		}
-		if (GameMainManager.GetIDType(id) == 2)
+		if (GameMainManager.GetIDType(id) == GameMainManager.SALE_TYPE_ITEM)
 		{
 			return string.Concat("icon_item_", id);
 		}

@@ -53,10 +53,10 @@ public class LevelDataCenter {
 	}
 	
 	private bool IsItemFull (int id) {
-		if (GameMainManager.GetIDType(id) == 1) {
+		if (GameMainManager.GetIDType(id) == GameMainManager.SALE_TYPE_WEAPON) {
 			return GameUIWeaponManager.Instance.IsBulletFull(id);
 		}
-		if (GameMainManager.GetIDType(id) == 2) {
+		if (GameMainManager.GetIDType(id) == GameMainManager.SALE_TYPE_ITEM) {
 			return GameUIItemManager.Instance.IsItemFull(id);
 		}
 		if (id == 51 && GameMainManager.Instance.mPlayerLogic.IsHPFull()) {

@@ -49,11 +49,11 @@ public class StealIconLogic : MonoBehaviour {
 			Spr_Icon.sprite = GetSprite (Icon_Atlas, "icon_star_light");
 			Spr_Icon.transform.localScale = new Vector3 (72.0f / Spr_Icon.sprite.rect.width, 72.0f / Spr_Icon.sprite.rect.height, 1.0f); 
 			
-		} else if(GameMainManager.GetIDType(mID) == 1) {
+		} else if(GameMainManager.GetIDType(mID) == GameMainManager.SALE_TYPE_WEAPON) {
 			Spr_Icon.sprite = GetSprite (Icon_Atlas, "icon_weapon_"+mID);
 			Spr_Icon.transform.localScale = new Vector3 (0.55f, 0.55f, 1.0f);
 			
-		} else if(GameMainManager.GetIDType(mID) == 2)
+		} else if(GameMainManager.GetIDType(mID) == GameMainManager.SALE_TYPE_ITEM)
 		{
 			Spr_Icon.sprite = GetSprite (Icon_Atlas, "icon_item_"+mID);
 			Spr_Icon.transform.localScale = new Vector3 (0.6f, 0.6f, 1.0f);
