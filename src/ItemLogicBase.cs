@@ -34,7 +34,7 @@ public class ItemLogicBase
 			this.mAttackInfo = new CAttack();
 			this.mAttackInfo.mAttacker = this.mItemLogic.gameObject;
 			this.mAttackInfo.mAttackerType = EAttackerType.Item;
-			this.mAttackInfo.mAttackAlgorithm = 2;
+			this.mAttackInfo.mAttackAlgorithm = EAttackAlgorithm.Fixed;
 			this.mAttackInfo.mAttack = this.mItemData.mAttack;
 			this.mAttackInfo.mCanBoom = this.mItemData.CanBoom;
 			this.mAttackInfo.mEffectType = this.mItemData.mSpeicalEffect;
@@ -51,7 +51,7 @@ public class ItemLogicBase
 		{
 			this.mSelector = new CSelector();
 			this.mSelector.mIsSort = true;
-			this.mSelector.mDistanceType = 3;
+			this.mSelector.mDistanceType = GameMainManager.Distance_Middle;
 			this.mSelector.mSelectRange = this.mItemData.mTargetArg;
 			this.mSelector.mEnemyPositionMask = TableManager.GetMask(string.Concat("Item_", this.mItemData.mID));
 		}

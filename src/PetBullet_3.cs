@@ -40,7 +40,7 @@ public class PetBullet_3 : PetBulletBase  {
 	
 	public void EffectAttack()
 	{
-		var enemys = GameMainManager.Instance.GetRangeEnemys(mBulletLogic.transform.localPosition,mBulletLogic.mPetData.mAttackRange,3,3,false);
+		var enemys = GameMainManager.Instance.GetRangeEnemys(mBulletLogic.transform.localPosition,mBulletLogic.mPetData.mAttackRange,(int)ESceneSide.Both,(int)ECrossRangeSide.Both,false);
 		
 		foreach(var a in enemys)
 		{
