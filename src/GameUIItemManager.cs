@@ -164,7 +164,7 @@ public class GameUIItemManager : MonoBehaviour {
 		info.TotalCdTime = table.CdTime;
 		info.CurrentCdTime = 0;  //cd clear
 		
-		if( table.Limit_Type ==1 ){
+		if( table.Limit_Type ==(int)ItemLimit.CD ){
 			info.TotalAmount = table.Max_Taken;
 		}else {
 			info.TotalAmount = Saver.Instance.GetItemSave( id ).Amount;
@@ -521,7 +521,7 @@ public class GameUIItemManager : MonoBehaviour {
 						IconInfoDic[pos].PriceIcon.alpha = 0.01f;
 					}
 				}else{
-                    if (ItemLimitInfoDic[pos].LimitType == 1) {
+                    if (ItemLimitInfoDic[pos].LimitType == (int)ItemLimit.CD) {
                         IconInfoDic[pos].ItemAmount.text = "";
                     } else {
 					    IconInfoDic[pos].ItemAmount.text = "" + ItemLimitInfoDic[pos].CurrentAmount;
