@@ -61,13 +61,13 @@ public class GiftLogic : MoveObject2D {
 	public void InitIcon()
 	{
 		Spr_BG.sprite = GetSprite (Icon_Atlas, "icon_item_bg");
-		if (mGiftID == 0) {
+		if (mGiftID == (int)EGiftID.Gold) {
 			Spr_Icon.sprite = GetSprite(Icon_Atlas, "icon_gold");
 			Spr_Icon.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
 
 			Spr_BG.gameObject.SetActive ( false );
 
-		} else if (mGiftID == 51) {
+		} else if (mGiftID == (int)EGiftID.HP) {
 			Spr_Icon.sprite = GetSprite (Icon_Atlas, "Icon_HPBottle");
 			Spr_Icon.transform.localScale = new Vector3 (72.0f / Spr_Icon.sprite.rect.width, 72.0f / Spr_Icon.sprite.rect.height, 1.0f); 
 
@@ -112,7 +112,7 @@ public class GiftLogic : MoveObject2D {
 		mIsInit = true;
 		RefreshTarget ();
 
-		if (mGiftID == 0) {
+		if (mGiftID == (int)EGiftID.Gold) {
 			mStartY = transform.localPosition.y;
 			if(mStartY > LevelDataCenter.Instance.mLandMaxY)
 			{
@@ -138,7 +138,7 @@ public class GiftLogic : MoveObject2D {
 		yield return new WaitForSeconds (0.1f);
 
 		GameObject effect = GameMainManager.Instance.CreateEffectAnimation (transform.localPosition, "SG_SG_Clip", 1);
-		if (mGiftID == 0) {
+		if (mGiftID == (int)EGiftID.Gold) {
 			effect.transform.localScale = new Vector3(0.7f, 0.7f, 1);
 		}
 
@@ -173,7 +173,7 @@ public class GiftLogic : MoveObject2D {
 	void Update ()
 	{
 		Init ();
-		if (mGiftID == 0 && mHitCount <= 1) {
+		if (mGiftID == (int)EGiftID.Gold && mHitCount <= 1) {
 			MoveUpdate(1f);
 			if (mVSpeed < 0)
 			{
@@ -211,11 +211,11 @@ public class GiftLogic : MoveObject2D {
 		} else if (mGiftID > 200 && mGiftID < 300) {
 			mTargetPoint = transform.parent.InverseTransformPoint( GameUIItemManager.Instance.GetItemIconPos(mGiftID)) 
 										+ new Vector3(2, -5, 0);
-		} else if (mGiftID == 0) {
+		} else if (mGiftID == (int)EGiftID.Gold) {
 			mTargetPoint = transform.parent.InverseTransformPoint( GameObject.Find("gold_icon").transform.position);
-		} else if (mGiftID == 1)
+		} else if (mGiftID == (int)EGiftID.Gem)
 		{
-		} else if (mGiftID == 51)
+		} else if (mGiftID == (int)EGiftID.HP)
 		{
 			mTargetPoint = GameMainManager.Instance.Player.transform.localPosition + new Vector3(-80, 100, 0.0f);
 		}
@@ -234,11 +234,11 @@ public class GiftLogic : MoveObject2D {
 			GameUIWeaponManager.Instance.AddBullet( mGiftID, mCount);
 		} else if (mGiftID > 200 && mGiftID < 300) {
 			GameUIItemManager.Instance.AddItemAmount( mGiftID, mCount);
-		} else if (mGiftID == 0) {
+		} else if (mGiftID == (int)EGiftID.Gold) {
 			GameUIGoldManager.Instance.AddGold( mCount );
-		} else if (mGiftID == 1)
+		} else if (mGiftID == (int)EGiftID.Gem)
 		{
-		} else if (mGiftID == 51)
+		} else if (mGiftID == (int)EGiftID.HP)
 		{
 			GameMainManager.Instance.mPlayerLogic.AddHP( 0.1f );
 		}

@@ -59,7 +59,7 @@ public class LevelDataCenter {
 		if (GameMainManager.GetIDType(id) == GameMainManager.SALE_TYPE_ITEM) {
 			return GameUIItemManager.Instance.IsItemFull(id);
 		}
-		if (id == 51 && GameMainManager.Instance.mPlayerLogic.IsHPFull()) {
+		if (id == (int)EGiftID.HP && GameMainManager.Instance.mPlayerLogic.IsHPFull()) {
 			return true;
 		}
 		return false;
@@ -67,12 +67,12 @@ public class LevelDataCenter {
 	
 	public GiftData GetRandomNormalGift() {
 		GiftData data = new GiftData();
-		data.mGiftID = 0; data.mGiftCount = 1;
-		if (data.mGiftID == 0 && !IsItemFull(51) && GameMainManager.Instance.mPlayerLogic.HPPercent <= 0.2f) {
-			data.mGiftID = 51;
+		data.mGiftID = (int)EGiftID.Gold; data.mGiftCount = 1;
+		if (data.mGiftID == (int)EGiftID.Gold && !IsItemFull((int)EGiftID.HP) && GameMainManager.Instance.mPlayerLogic.HPPercent <= 0.2f) {
+			data.mGiftID = (int)EGiftID.HP;
 		}
 		// 根据当前的大关卡数，级数越高，金币数越多
-		if (data.mGiftID == 0) {
+		if (data.mGiftID == (int)EGiftID.Gold) {
 			int area = GlobalVar.GetCurAreaNum();
 			data.mGiftCount = area * 2;
 		}
