@@ -14,7 +14,7 @@ public class LevelScriptRunner {
 			return mTick / mFullTick;
 		}
 	}
-	public Stack<ELevelRunnerStatus> mStatusQueue = new Stack<ELevelRunnerStatus>();
+	public Stack<ELevelRunnerStatus> mStatusStack = new Stack<ELevelRunnerStatus>();
 	private ELevelRunnerStatus _status; public ELevelRunnerStatus mStatus {
 		get {
 			return _status;
@@ -34,7 +34,7 @@ public class LevelScriptRunner {
 		mTick = 0;
 		mNextTick = 0;
 		mStatus = ELevelRunnerStatus.Idle;
-		mStatusQueue.Clear();
+		mStatusStack.Clear();
 		FillCommandQueue();
 	}
 	
@@ -46,12 +46,12 @@ public class LevelScriptRunner {
 	}
 	
 	public void PauseGame () {
-		mStatusQueue.Push(mStatus);
+		mStatusStack.Push(mStatus);
 		mStatus = ELevelRunnerStatus.Pause;
 	}
 	
 	public void ResumeGame () {
-		mStatus = mStatusQueue.Pop();
+		mStatus = mStatusStack.Pop();
 		if (mStatus == ELevelRunnerStatus.End || mStatus == ELevelRunnerStatus.PauseWaitNext) {
 			GameMainManager.Instance.CheckAllEnemyDie();
 		}
@@ -60,7 +60,7 @@ public class LevelScriptRunner {
 	public void PauseTime (float pauseTime) {
 		mPauseTime = pauseTime;
 		if (mStatus == ELevelRunnerStatus.PauseWaitTime) return;
-		mStatusQueue.Push(mStatus);
+		mStatusStack.Push(mStatus);
 		mStatus = ELevelRunnerStatus.PauseWaitTime;
 	}
 	
@@ -80,7 +80,7 @@ public class LevelScriptRunner {
 		} else if (mStatus == ELevelRunnerStatus.PauseWaitTime) {
 			mPauseTime -= Time.deltaTime;
 			if (mPauseTime <= 0) {
-				mStatus = mStatusQueue.Pop();
+				mStatus = mStatusStack.Pop();
 				if (mStatus == ELevelRunnerStatus.PauseWaitNext) {
 					GameMainManager.Instance.CheckAllEnemyDie();
 				}
