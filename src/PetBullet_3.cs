@@ -42,9 +42,9 @@ public class PetBullet_3 : PetBulletBase  {
 	{
 		var enemys = GameMainManager.Instance.GetRangeEnemys(mBulletLogic.transform.localPosition,mBulletLogic.mPetData.mAttackRange,(int)ESceneSide.Both,(int)ECrossRangeSide.Both,false);
 		
-		foreach(var a in enemys)
+		foreach(var enemy in enemys)
 		{
-			a.Attacked(mBulletLogic.mPetData.mAttack);
+			enemy.Attacked(mBulletLogic.mPetData.mAttack);
 		}
 		
 		BulletEffectLogic.CreateBulletEffectLogic(111,mBulletLogic.transform.localPosition);
