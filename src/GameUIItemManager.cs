@@ -50,7 +50,7 @@ public class GameUIItemManager : MonoBehaviour {
 	private UISprite iconSprite;
 	private int curItemPos;
 	private int curItemID;
-	private bool drugObj =false;
+	private bool isDragging =false;
 	private GameObject selectedObj;
 	private Vector3 clickPos;
 	private ItemLimitInfo tempInfo;
@@ -164,7 +164,7 @@ public class GameUIItemManager : MonoBehaviour {
 		info.TotalCdTime = table.CdTime;
 		info.CurrentCdTime = 0;  //cd clear
 		
-		if( table.Limit_Type ==1 ){
+		if( table.Limit_Type ==(int)ItemLimit.CD ){
 			info.TotalAmount = table.Max_Taken;
 		}else {
 			info.TotalAmount = Saver.Instance.GetItemSave( id ).Amount;
@@ -311,16 +311,16 @@ public class GameUIItemManager : MonoBehaviour {
 					iconSprite.spriteName = "icon_item_" + curItemID;
 					
 					iconSprite.transform.localPosition = AutoScale.GetTouch( mCamera, iconSprite.transform.parent);
-					drugObj = true;
+					isDragging = true;
 				}			
 			} 
 		}		
 		
-		if( Input.GetMouseButton(0) && drugObj){ 
+		if( Input.GetMouseButton(0) && isDragging){ 
 			iconSprite.transform.localPosition = AutoScale.GetTouch(mCamera, iconSprite.transform.parent);
 		}
 		
-		if( Input.GetMouseButtonUp(0) && drugObj)
+		if( Input.GetMouseButtonUp(0) && isDragging)
         {
 			selectedObj = AutoScale.GetTouchObject( mCamera );
 			if( selectedObj !=null && selectedObj.CompareTag(ItemPosTag) ){
@@ -334,7 +334,7 @@ public class GameUIItemManager : MonoBehaviour {
 				UseItem( Input.mousePosition, curItemPos);
 			}
 			
-			drugObj = false;
+			isDragging = false;
 			iconSprite.enabled = false;
         }
 		
@@ -352,8 +352,7 @@ public class GameUIItemManager : MonoBehaviour {
     }
 
     private bool CanBuyBomb() {
-        bool reached = Saver.Instance.MyTotal_Jewel >= bomb_jewel_price;
-        return reached;
+        return Saver.Instance.MyTotal_Jewel >= bomb_jewel_price;
     }
 
     private void CostToBuyBomb() {
@@ -522,7 +521,7 @@ public class GameUIItemManager : MonoBehaviour {
 						IconInfoDic[pos].PriceIcon.alpha = 0.01f;
 					}
 				}else{
-                    if (ItemLimitInfoDic[pos].LimitType == 1) {
+                    if (ItemLimitInfoDic[pos].LimitType == (int)ItemLimit.CD) {
                         IconInfoDic[pos].ItemAmount.text = "";
                     } else {
 					    IconInfoDic[pos].ItemAmount.text = "" + ItemLimitInfoDic[pos].CurrentAmount;

@@ -26,9 +26,9 @@ public class LaBaFlyIcon : MonoBehaviour
 			global::UnityEngine.Debug.LogWarning(string.Concat("No sprite : ", spriteName));
 			return null;
 		}
-		global::UnityEngine.Sprite sprite1 = global::UnityEngine.Sprite.Create(atlas.texture as global::UnityEngine.Texture2D, new global::UnityEngine.Rect((float)sprite.x, (float)(atlas.texture.height - sprite.y - sprite.height), (float)sprite.width, (float)sprite.height), new global::UnityEngine.Vector2(0.5f, 0.5f), 1f);
-		this.Spr_Icon.sprite = sprite1;
-		return sprite1;
+		global::UnityEngine.Sprite spr = global::UnityEngine.Sprite.Create(atlas.texture as global::UnityEngine.Texture2D, new global::UnityEngine.Rect((float)sprite.x, (float)(atlas.texture.height - sprite.y - sprite.height), (float)sprite.width, (float)sprite.height), new global::UnityEngine.Vector2(0.5f, 0.5f), 1f);
+		this.Spr_Icon.sprite = spr;
+		return spr;
 	}
 
 	public void Init(int itemID, int slotID)
@@ -49,13 +49,13 @@ public class LaBaFlyIcon : MonoBehaviour
 	public void InitIcon()
 	{
 		this.Spr_BG.sprite = this.GetSprite(this.Icon_Atlas, "icon_item_bg");
-		if (GameMainManager.GetIDType(this.mGiftID) == 1)
+		if (GameMainManager.GetIDType(this.mGiftID) == GameMainManager.SALE_TYPE_WEAPON)
 		{
 			this.Spr_Icon.sprite = this.GetSprite(this.Icon_Atlas, GameMainManager.GetIconName(this.mGiftID));
 			this.Spr_Icon.transform.localScale = new global::UnityEngine.Vector3(0.7f, 0.7f, 1f);
 			this.Spr_BG.gameObject.SetActive(true);
 		}
-		else if (GameMainManager.GetIDType(this.mGiftID) == 2)
+		else if (GameMainManager.GetIDType(this.mGiftID) == GameMainManager.SALE_TYPE_ITEM)
 		{
 			this.Spr_Icon.sprite = this.GetSprite(this.Icon_Atlas, GameMainManager.GetIconName(this.mGiftID));
 			this.Spr_Icon.transform.localScale = new global::UnityEngine.Vector3(0.75f, 0.75f, 1f);
@@ -80,19 +80,18 @@ public class LaBaFlyIcon : MonoBehaviour
 
 	private global::System.Collections.IEnumerator StartMoveToTarget()
 	{
-		LaBaFlyIcon flyIcon = this;
-		TweenPosition.Begin(flyIcon.gameObject, 0.8f, flyIcon.mTargetPoint);
+		TweenPosition.Begin(this.gameObject, 0.8f, this.mTargetPoint);
 		yield return new WaitForSeconds(0.8f);
-		if (GameMainManager.GetIDType(flyIcon.mGiftID) == 1)
+		if (GameMainManager.GetIDType(this.mGiftID) == GameMainManager.SALE_TYPE_WEAPON)
 		{
-			GameUIWeaponManager.Instance.ShowWeapon(flyIcon.mSlotID);
+			GameUIWeaponManager.Instance.ShowWeapon(this.mSlotID);
 		}
-		else if (GameMainManager.GetIDType(flyIcon.mGiftID) == 2)
+		else if (GameMainManager.GetIDType(this.mGiftID) == GameMainManager.SALE_TYPE_ITEM)
 		{
-			GameUIItemManager.Instance.ShowItem(flyIcon.mSlotID);
+			GameUIItemManager.Instance.ShowItem(this.mSlotID);
 		}
-		GameMainManager.Instance.CreateEffectAnimation(GameMainManager.Instance.Game_Layer.transform.InverseTransformPoint(flyIcon.transform.position) + new global::UnityEngine.Vector3(0f, 0f, -5f), "SG_SG_Clip", 1);
-		UnityEngine.Object.Destroy(flyIcon.gameObject);
+		GameMainManager.Instance.CreateEffectAnimation(GameMainManager.Instance.Game_Layer.transform.InverseTransformPoint(this.transform.position) + new global::UnityEngine.Vector3(0f, 0f, -5f), "SG_SG_Clip", 1);
+		UnityEngine.Object.Destroy(this.gameObject);
 	}
 
 	public void MoveToTarget()

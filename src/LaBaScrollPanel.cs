@@ -32,11 +32,11 @@ public class LaBaScrollPanel : MonoBehaviour
 
 	private string GetIconName(int id)
 	{
-		if (GameMainManager.GetIDType(id) == 1)
+		if (GameMainManager.GetIDType(id) == GameMainManager.SALE_TYPE_WEAPON)
 		{
 			return string.Concat("icon_weapon_", id);
 		}
-		if (GameMainManager.GetIDType(id) == 2)
+		if (GameMainManager.GetIDType(id) == GameMainManager.SALE_TYPE_ITEM)
 		{
 			return string.Concat("icon_item_", id);
 		}
@@ -51,9 +51,8 @@ public class LaBaScrollPanel : MonoBehaviour
 		for (int i = 0; i < this.Move_Items.Count; i++)
 		{
 			this.Move_Items[i].transform.FindChild("Icon").GetComponent<UISprite>().spriteName = this.GetIconName(this.mItemList[this.mTailID]);
-			int num = this.mTailID + 1;
-			this.mTailID = num;
-			if (num >= this.mItemList.Count)
+			this.mTailID++;
+			if (this.mTailID >= this.mItemList.Count)
 			{
 				this.mTailID = 0;
 			}
@@ -101,10 +100,10 @@ public class LaBaScrollPanel : MonoBehaviour
 				this.mStatus = LaBaScrollPanel.ELabaStatus.FindSlow;
 			}
 		}
-		float single = -this.mMoveSpeed * Time.deltaTime;
-		if (this.mStatus == LaBaScrollPanel.ELabaStatus.ClampTarget && this.mClampObject != null && this.mClampObject.transform.localPosition.y + single < 0f)
+		float moveY = -this.mMoveSpeed * Time.deltaTime;
+		if (this.mStatus == LaBaScrollPanel.ELabaStatus.ClampTarget && this.mClampObject != null && this.mClampObject.transform.localPosition.y + moveY < 0f)
 		{
-			single = -this.mClampObject.transform.localPosition.y;
+			moveY = -this.mClampObject.transform.localPosition.y;
 			this.mMoveSpeed = 0f;
 			this.mClampObject = null;
 			this.mStatus = LaBaScrollPanel.ELabaStatus.Idle;
@@ -118,18 +117,17 @@ public class LaBaScrollPanel : MonoBehaviour
 		{
 			for (int i = 0; i < this.Move_Items.Count; i++)
 			{
-				TransformHelper.AddPositionY(this.Move_Items[i].transform, single);
+				TransformHelper.AddPositionY(this.Move_Items[i].transform, moveY);
 				if (this.Move_Items[i].transform.localPosition.y < -160f)
 				{
-					int num = i - 1;
-					if (num < 0)
+					int prevIndex = i - 1;
+					if (prevIndex < 0)
 					{
-						num = this.Move_Items.Count - 1;
+						prevIndex = this.Move_Items.Count - 1;
 					}
-					TransformHelper.SetPositionY(this.Move_Items[i].transform, this.Move_Items[num].transform.localPosition.y + 120f);
-					int num1 = this.mTailID + 1;
-					this.mTailID = num1;
-					if (num1 >= this.mItemList.Count)
+					TransformHelper.SetPositionY(this.Move_Items[i].transform, this.Move_Items[prevIndex].transform.localPosition.y + 120f);
+					this.mTailID++;
+					if (this.mTailID >= this.mItemList.Count)
 					{
 						this.mTailID = 0;
 					}

@@ -62,10 +62,10 @@ public class PlayerLogic : AttackerObject
             {
                 if (enemy != null && mPlayerData.mReturnAttack > 0)
                 {
-                    float tmp = mPlayerData.mReturnAttack * realAttack;
-                    if (tmp < 1)
-                        tmp = 1;
-                    enemy.Attacked(Mathf.RoundToInt(tmp));
+                    float returnAttack = mPlayerData.mReturnAttack * realAttack;
+                    if (returnAttack < 1)
+                        returnAttack = 1;
+                    enemy.Attacked(Mathf.RoundToInt(returnAttack));
                 }
             }
             else if (attackType == EEnemyAttackType.RangeAttack)
@@ -251,7 +251,6 @@ public class PlayerLogic : AttackerObject
 
     public override void UpdateUI()
     {
-        float HPPercent = this.HPPercent;
         GameUIHpManager.Instance.SetHP(mHP, mMaxHP);
         GameMainManager.Instance.SetBloodPercent(HPPercent);
     }
@@ -290,7 +289,7 @@ public class PlayerLogic : AttackerObject
     {
         int lookDir = 2;
 
-        float angle = DirectionTo(touchPoint, mAnimationCtr.transform.localPosition + new Vector3(0, ((int)TableManager.GetWeaponAnimation(mCurrentWeapon.mWeaponData.mID).mWeaponHeight), 0));
+        float angle = DirectionTo(touchPoint, mAnimationCtr.transform.localPosition + new Vector3(0, TableManager.GetWeaponAnimation(mCurrentWeapon.mWeaponData.mID).mWeaponHeight, 0));
         if (angle > 25)
         {
             lookDir = 1;
@@ -389,9 +388,8 @@ public class PlayerLogic : AttackerObject
 
     public Vector3 GetShootFrom()
     {
-        Vector3 shootPoint = TableManager.GetWeaponAnimation(mCurrentWeapon.mWeaponData.mID).mEffectStartP[mLookDir - 1] +
+        return TableManager.GetWeaponAnimation(mCurrentWeapon.mWeaponData.mID).mEffectStartP[mLookDir - 1] +
             transform.localPosition + mAnimationCtr.transform.localPosition;
-        return shootPoint;
     }
 
     public void CreateBullet()
