@@ -57,7 +57,7 @@ public class EnemyAnimationControl : SpriteAnimationControl
         {
             return;
         }
-        if(EnemyLogicBase.IsDebugID(enemyID))
+        if(EnemyLogicBase.HasHitReaction(enemyID))
         {
             mHitDelay = 0;
         }
@@ -79,7 +79,7 @@ public class EnemyAnimationControl : SpriteAnimationControl
             {
                 AddClip(anim.mAnimationGroup[i].mAnimationClip, anim.mAnimationGroup[i].mAnimationName + enemyID);
             }
-            if(EnemyLogicBase.IsDebugID(enemyID))
+            if(EnemyLogicBase.HasHitReaction(enemyID))
             {
                 if(anim.mAnimationGroup[i].mAnimationName == "FHited" || anim.mAnimationGroup[i].mAnimationName == "HitedMove")
                 {

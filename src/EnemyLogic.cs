@@ -326,7 +326,7 @@ public class EnemyLogic_1_new : EnemyLogicBase {
 			mStateName != "Attacking" && 
 			mStateName != "Following" &&
 			mStateName != "Stand" &&
-			IsDebugID(mEnemyID) &&
+			HasHitReaction(mEnemyID) &&
 			mMoveScale > 0){
 			if(mHitDelay<=0){
 				MoveName = "HitedMove";

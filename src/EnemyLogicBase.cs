@@ -28,7 +28,7 @@ public class EnemyLogicBase
 
 	public string MoveName = "Move";
 
-	public static List<int> mLDebugIDS = new List<int>
+	public static List<int> mHitReactionIDs = new List<int>
 	{
 		1,2,3,4,5,6,7,8,9,10,11,12,13,15,16,17,18,19,20,21,22,23,24,25
 	};
@@ -399,7 +399,7 @@ public class EnemyLogicBase
 
     public void Hited ()
     {
-        if (IsDebugID(mEnemyID))
+        if (HasHitReaction(mEnemyID))
         {
             mHitDelay = mEnemyLogic.mAnimationCtr.mHitDelay;
         }
@@ -452,9 +452,9 @@ public class EnemyLogicBase
 		return false;
 	}
 	
-	public static bool IsDebugID (int enemyID)
+	public static bool HasHitReaction (int enemyID)
 	{
-		if (mLDebugIDS.Contains (enemyID))
+		if (mHitReactionIDs.Contains (enemyID))
 		{
 			return true;
 		}

@@ -28,7 +28,7 @@ public class EnemyLogicFactory
             {
                 baseId = 1;
             }
-            if (baseId == 1 && EnemyLogicBase.IsDebugID(enemyID))
+            if (baseId == 1 && EnemyLogicBase.HasHitReaction(enemyID))
             {
                 t = System.Type.GetType("EnemyLogic_1_new");
             }
