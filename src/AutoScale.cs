@@ -77,8 +77,7 @@ public class AutoScale : MonoBehaviour {
 	{
 
 		Vector3 v3 = viewCamera.ScreenToWorldPoint(Input.mousePosition);	
-		Vector3 vv3 = trans.InverseTransformPoint(v3);
-		return vv3;
+		return trans.InverseTransformPoint(v3);
 				
 	}
 

@@ -38,14 +38,12 @@ public class EnemyBulletLogicBase
     
     public static EnemyBulletLogicBase GetLogic(EnemyBulletLogic logic, CAttack attack)
     {
-        EnemyBulletLogicBase result = new EnemyBulletLogicBase()
+        return new EnemyBulletLogicBase()
         {
             mAttack = attack, 
             mBulletLogic = logic, 
             mBulletData = TableManager.GetEnemyBulletData(attack.mEffectType)
         };
-
-        return result;
     }
 
     public void StartInitMotion()

@@ -470,8 +470,7 @@ public class GameMainManager : MonoBehaviour
 	
 	public GameObject CreateDuckGift(Vector3 pos)
 	{
-		GameObject gift =  CreateGift(pos,LevelDataCenter.Instance.GetRandomNormalGift());
-		return gift;
+		return CreateGift(pos,LevelDataCenter.Instance.GetRandomNormalGift());
 	}
 
 	public GameObject CreateRandomGiftDuck()
@@ -509,20 +508,17 @@ public class GameMainManager : MonoBehaviour
 
 	public GameObject CreateIceBlock(int iceType = 1)
 	{
-		GameObject iceBlock = ResourcesLoader.CreateObject("IceBlock_" + iceType);
-		return iceBlock;
+		return ResourcesLoader.CreateObject("IceBlock_" + iceType);
 	}
 
 	public GameObject CreateFireEffect()
 	{
-		GameObject fireEffect = ResourcesLoader.CreateObject("Animation_BurningDebuff");
-		return fireEffect;
+		return ResourcesLoader.CreateObject("Animation_BurningDebuff");
 	}
 
 	public GameObject CreateLightEffect()
 	{
-		GameObject lightEffect = ResourcesLoader.CreateObject("Animation_LightDebuff");
-		return lightEffect;
+		return ResourcesLoader.CreateObject("Animation_LightDebuff");
 	}
 
 	public GameObject CreateEffectAnimation(Vector3 pos,string fName,int type = 1)
@@ -1400,8 +1396,6 @@ public class GameMainManager : MonoBehaviour
 	}
 
 	public static string GetIconName(int id) {
-			string iconName = string.Empty;
-			
 			if(GetIDType(id) == SALE_TYPE_WEAPON) {
 				return "icon_weapon_" + id;
 			}
@@ -1418,6 +1412,6 @@ public class GameMainManager : MonoBehaviour
 				return "icon_pet_" + id;
 			}
 			
-			return iconName;
+			return string.Empty;
 		}
 }
