@@ -656,7 +656,7 @@ public class EnemyLogic_15 : EnemyLogic_5{
     public override void Start()
     {
         InitStatus();
-		TransformHelper.SetPositionY(mEnemyLogic.transform, (int)Random.Range(300, 500));
+		TransformHelper.SetPositionY(mEnemyLogic.transform, Random.Range(300, 500));
         ChangeStatus("Idle");
     }
 
