@@ -51,7 +51,7 @@ public class BulletLogicBase
 		{
 			mSelector = new CSelector();
 			mSelector.mIsSort=true;
-			mSelector.mDistanceType=3;
+			mSelector.mDistanceType=GameMainManager.Distance_Middle;
 			mSelector.mSelectRange = mBulletLogic.mWeaponData.mHurtRange;
 			mSelector.mEnemyPositionMask = TableManager.GetMask("Weapon_"+mWeaponData.mID);
 		}

@@ -599,7 +599,7 @@ public class GameMainManager : MonoBehaviour
 	
 	#region 寻找目标
 	
-	public EnemyLogic[] GetRangeEnemys(Vector3 targetPoint,float hurtDistance,int enemyGroup=3,int distanceType=3,bool isSort=false)
+	public EnemyLogic[] GetRangeEnemys(Vector3 targetPoint,float hurtDistance,int enemyGroup=3,int distanceType=Distance_Middle,bool isSort=false)
 	{
 		CSelector selector = new CSelector();
 		selector.mTargetPoint = targetPoint;
@@ -684,7 +684,7 @@ public class GameMainManager : MonoBehaviour
 			case 1:
 			HurtEnemyAlgorithm_1(enemyList,attackInfo.mAttack,selector.mSelectRange);
 				break;
-			case 2:
+			case EAttackAlgorithm.Fixed:
 			HurtEnemyAlgorithm_2(enemyList,attackInfo.mAttack);
 				break;
 			}
