@@ -299,12 +299,12 @@ public class GameMainManager : MonoBehaviour
 		List<GameObject> cacheCollection = new List<GameObject>();
 
 		for(int i = 0 ; i < count ; i ++) {
-			GameObject bulletObj = GameObjectPool.Instance.CreateObject(name);
-			bulletObj.transform.parent = Game_Layer;
+			GameObject prefabObj = GameObjectPool.Instance.CreateObject(name);
+			prefabObj.transform.parent = Game_Layer;
 			
-			bulletObj.transform.localPosition = new Vector3(9999,9999,0);
-			bulletObj.transform.localScale = Vector3.one;
-			cacheCollection.Add(bulletObj);
+			prefabObj.transform.localPosition = new Vector3(9999,9999,0);
+			prefabObj.transform.localScale = Vector3.one;
+			cacheCollection.Add(prefabObj);
 		}
 
 		foreach(GameObject obj in cacheCollection) {
@@ -445,22 +445,22 @@ public class GameMainManager : MonoBehaviour
 	}
 
 	public GameObject CreateFlyGold(Vector3 pos,int count) {
-		GameObject gift = GameObjectPool.Instance.CreateObject("FlyGold");
-		gift.transform.parent = Game_Layer.parent.parent;
-		gift.transform.localScale = new Vector3(1.1f,1.1f,1);
-		gift.transform.localPosition = new Vector3(pos.x,pos.y, -600);
-		gift.GetComponent<FlyCoinLogic>().Init(count);
-		return gift;
+		GameObject flyGold = GameObjectPool.Instance.CreateObject("FlyGold");
+		flyGold.transform.parent = Game_Layer.parent.parent;
+		flyGold.transform.localScale = new Vector3(1.1f,1.1f,1);
+		flyGold.transform.localPosition = new Vector3(pos.x,pos.y, -600);
+		flyGold.GetComponent<FlyCoinLogic>().Init(count);
+		return flyGold;
 	}
 
 	public GameObject CreateStealIcon(int id) {
 		Debug.Log("CreateStealIcon:" + id);
-		GameObject gift = ResourcesLoader.CreateObject("StealIcon");
-		gift.transform.parent = Game_Layer;
-		gift.transform.localScale = new Vector3(1.1f,1.1f,1);
-		gift.transform.localPosition = Player.transform.localPosition + new Vector3(-50,100);
-		gift.GetComponent<StealIconLogic>().Init(id);
-		return gift;
+		GameObject stealIcon = ResourcesLoader.CreateObject("StealIcon");
+		stealIcon.transform.parent = Game_Layer;
+		stealIcon.transform.localScale = new Vector3(1.1f,1.1f,1);
+		stealIcon.transform.localPosition = Player.transform.localPosition + new Vector3(-50,100);
+		stealIcon.GetComponent<StealIconLogic>().Init(id);
+		return stealIcon;
 	}
 
 	public GameObject CreateShipGift(Vector3 pos)
@@ -523,12 +523,12 @@ public class GameMainManager : MonoBehaviour
 
 	public GameObject CreateEffectAnimation(Vector3 pos,string fName,int type = 1)
 	{
-		GameObject gift = GameObjectPool.Instance.CreateObject("SpriteAnimation");
-		gift.transform.parent = Game_Layer;
-		gift.transform.localScale = Vector3.one;
-		gift.transform.localPosition = pos;
-		gift.GetComponent<EffectAnimationLogic>().Init("Animation/" + fName,type);
-		return gift;
+		GameObject effect = GameObjectPool.Instance.CreateObject("SpriteAnimation");
+		effect.transform.parent = Game_Layer;
+		effect.transform.localScale = Vector3.one;
+		effect.transform.localPosition = pos;
+		effect.GetComponent<EffectAnimationLogic>().Init("Animation/" + fName,type);
+		return effect;
 	}
 							
 
@@ -590,9 +590,9 @@ public class GameMainManager : MonoBehaviour
 	
 	#region 对象树创建相关
 	
-	public void CreateThrowObject(CAttack enemyLogic,AttackerObject attackTarget)
+	public void CreateThrowObject(CAttack attack,AttackerObject attackTarget)
 	{
-		CreateEnemyBullet(enemyLogic,attackTarget);
+		CreateEnemyBullet(attack,attackTarget);
 	}
 	
 	#endregion
@@ -718,13 +718,13 @@ public class GameMainManager : MonoBehaviour
 	public void HurtEnemyAlgorithm_1(EnemyLogic[] enemyList,int attack,float hurtDistance)
 	{
 		//按照公式分摊伤害。
-		for(int i=0,ahRemainHP = attack; i < enemyList.Length && ahRemainHP > 0; i++)
+		for(int i=0,remainHP = attack; i < enemyList.Length && remainHP > 0; i++)
 		{
 			int destoryHP = (int)(attack*(1-(enemyList[i].mTmpDistance*enemyList[i].mTmpDistance)/(hurtDistance*hurtDistance)));
 			
-			if( destoryHP > ahRemainHP )
+			if( destoryHP > remainHP )
 			{
-				destoryHP = ahRemainHP;
+				destoryHP = remainHP;
 			}
 
 			if(mGameMode == EGameMode.Pvp)
@@ -734,7 +734,7 @@ public class GameMainManager : MonoBehaviour
 
 			int realHurt = enemyList[i].Attacked(destoryHP);
 
-			ahRemainHP -= realHurt; 
+			remainHP -= realHurt; 
 		}
 	}
 	
@@ -947,12 +947,12 @@ public class GameMainManager : MonoBehaviour
 		StartCoroutine(StartUseSkill(LevelDataCenter.Instance.mSkinID,itemID));
 	}
 
-	IEnumerator StartUseSkill(int skillID,int itemID) {
+	IEnumerator StartUseSkill(int skinID,int itemID) {
 
 		GameObject obj = CreateEffectAnimation(new Vector3(AutoScale.mAutoWidth/2,AutoScale.mAutoHeight/2,-1000),"Effect_Skill",1);
 		obj.transform.localScale = new Vector3(1.2f,1.2f,1);
 		yield return new WaitForSeconds(1.0f);
-		int level = Saver.Instance.GetSkinSave(skillID).Level;
+		int level = Saver.Instance.GetSkinSave(skinID).Level;
 		UseItem(new Vector3(AutoScale.mAutoWidth/2,AutoScale.mAutoHeight/2,0)
 		        ,itemID,level);
 	}
@@ -1026,10 +1026,10 @@ public class GameMainManager : MonoBehaviour
 			}
 		}
 	}
-	void ScaleEndScreen(Vector3 vc3) {
+	void ScaleEndScreen(Vector3 focusPos) {
 		TweenScale.Begin (Game_Layer.parent.gameObject,0.15f,new Vector3 (1.3f,1.3f,1));
-		float newPosX = AutoScale.mAutoWidth/2 - vc3.x * 1.3f;
-		float newPosY = AutoScale.mAutoHeight/2 - vc3.y * 1.3f;
+		float newPosX = AutoScale.mAutoWidth/2 - focusPos.x * 1.3f;
+		float newPosY = AutoScale.mAutoHeight/2 - focusPos.y * 1.3f;
 
 		float posX = Mathf.Clamp(transform.localPosition.x + newPosX,-AutoScale.mAutoWidth*0.3f,0);
 		float posY = Mathf.Clamp(transform.localPosition.y + newPosY,-AutoScale.mAutoHeight*0.3f,0);
