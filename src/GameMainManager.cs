@@ -1073,7 +1073,7 @@ public class GameMainManager : MonoBehaviour
 		StartCoroutine(StartSlowGame());
 	}
 	
-	private int mItemCount = 0;
+	private int mGiftCount = 0;
 	
 	public int mEnemyDieCount = 0;
 	public UILabel Label_Kill;
@@ -1107,14 +1107,14 @@ public class GameMainManager : MonoBehaviour
 	
 	public void EventAddGift()
 	{
-		mItemCount ++;
+		mGiftCount ++;
 	}
 	
 	public void EventRemoveGift()
 	{
-		mItemCount --;
+		mGiftCount --;
 		
-		if(mItemCount <= 0)
+		if(mGiftCount <= 0)
 		{
 			CheckGameEnd();
 		}
@@ -1124,7 +1124,7 @@ public class GameMainManager : MonoBehaviour
 	{
 		if(mGameStatus != EGameStatus.Playing ||
 		   !mIsAllEnemyDies || 
-		   mItemCount > 0)
+		   mGiftCount > 0)
 		   return;
 
 		LevelClear();
