@@ -13,9 +13,9 @@ public class EnemyBufferManager {
 	/// </summary>
 	public List<EnemyBuffer> mBufferList=new List<EnemyBuffer>();
 	
-	public EnemyBufferManager(EnemyLogicBase loigc)
+	public EnemyBufferManager(EnemyLogicBase logic)
 	{
-		mLogic = loigc;
+		mLogic = logic;
 	}
 	
 	public void UpdateBuffer()
@@ -58,24 +58,24 @@ public class EnemyBufferManager {
 	
 	public EnemyBuffer[] GetBufferList(EEnemyBufferType type)
 	{
-		var dic = new List<EnemyBuffer>();
+		var buffers = new List<EnemyBuffer>();
 		
 		foreach(var a in mBufferList)
 		{	
 			if(a.mBufferType == type)
 			{
-				dic.Add(a);
+				buffers.Add(a);
 			}
 		}
 		
-		return dic.ToArray();
+		return buffers.ToArray();
 	}
 	
 	public void RemoveBuffer(EEnemyBufferType type,bool isEnd=true)
 	{
-		var dic = GetBufferList(type);
+		var buffers = GetBufferList(type);
 		
-		foreach(var a in dic)
+		foreach(var a in buffers)
 		{
 			mBufferList.Remove(a);
 			if(isEnd)
