@@ -76,8 +76,8 @@ public class AutoScale : MonoBehaviour {
 	public static Vector3 GetTouch(Camera viewCamera, Transform trans)
 	{
 
-		Vector3 v3 = viewCamera.ScreenToWorldPoint(Input.mousePosition);	
-		return trans.InverseTransformPoint(v3);
+		Vector3 worldPoint = viewCamera.ScreenToWorldPoint(Input.mousePosition);	
+		return trans.InverseTransformPoint(worldPoint);
 				
 	}
 

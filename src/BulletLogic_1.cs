@@ -16,13 +16,13 @@ public class BulletLogic_1 : BulletLogicBase {
 		
 		var enemys = GameMainManager.Instance.SelectEnemy (GetSelector());
 		
-		var mEnemyLength = enemys.Length;
+		var enemyCount = enemys.Length;
 		var isCritical=false;
 		
 		if( Random.value <  mWeaponData.mCritical)
 		{
 			isCritical=true;
-			if(mEnemyLength>0)
+			if(enemyCount>0)
 			{
 				GameMainManager.Instance.CreateEffectAnimation (enemys[0].transform.localPosition+new Vector3(Random.Range(-100,-50),
 				                                                                                               TableManager.GetEnemyAnimation(enemys[0].mEnemyID).mHeight-30,-150),"Effect_BaoJi",1);
@@ -31,7 +31,7 @@ public class BulletLogic_1 : BulletLogicBase {
 		}
 		else 
 		{
-			if(mEnemyLength>0)
+			if(enemyCount>0)
 			{
 				GameMainManager.Instance.AttackShakeScreen (1);
 			}

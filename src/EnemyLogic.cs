@@ -718,10 +718,10 @@ public class EnemyStatus_15_Moving : EnemyStatus{
 		foreach(ItemLogicBase logic in items){
 			if(logic.mItemData.ReleaseType == EItemReleaseType.Throw || logic.mItemData.ReleaseType == EItemReleaseType.ThrowDown){
 				if(logic.mStatus == EItemStatus.Flying){
-					float tmp = mEnemyLogic.DistanceToPoint(logic.mItemLogic.transform.localPosition);
-					if(tmp<distance){
+					float itemDistance = mEnemyLogic.DistanceToPoint(logic.mItemLogic.transform.localPosition);
+					if(itemDistance<distance){
 						mTargetItem = logic;
-						distance = tmp;
+						distance = itemDistance;
 					}
 				}
 			}

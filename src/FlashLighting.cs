@@ -59,14 +59,14 @@ public class FlashLighting : MonoBehaviour {
 		
 		for(int i=0;i<=mSEG;i++)
 		{
-			Vector3 vec3 = new Vector3(Random.Range(-mOffRange/2,mOffRange/2),Random.Range(-mOffRange/2,mOffRange/2),0);
+			Vector3 offset = new Vector3(Random.Range(-mOffRange/2,mOffRange/2),Random.Range(-mOffRange/2,mOffRange/2),0);
 			
 			if(i!=0&&i!=mSEG)
 			{
-				vec3 = new Vector3(Random.Range(-mOffRange,mOffRange),Random.Range(-mOffRange,mOffRange),0);
+				offset = new Vector3(Random.Range(-mOffRange,mOffRange),Random.Range(-mOffRange,mOffRange),0);
 			}
 			
-			var finalPos = Vector3.Lerp(Vector3.zero,targetPoint,(float)i/(float)mSEG)+vec3;
+			var finalPos = Vector3.Lerp(Vector3.zero,targetPoint,(float)i/(float)mSEG)+offset;
 			finalPos.z=0;
 			
 			mLineRender.SetPosition(i,finalPos);
