@@ -3,7 +3,7 @@ using System.Collections;
 
 public class DuckLogic_Normal : DuckLogicBase {
 
-	private float mLiftTime;
+	private float mLifeTime;
 	private float mTipTime;
 	private bool mHasTip;
 	private bool mHasGift = true;
@@ -12,7 +12,7 @@ public class DuckLogic_Normal : DuckLogicBase {
 	{
 		GameMainManager.Instance.mLogic.mDuckCount ++;
 
-		mLiftTime = 15;
+		mLifeTime = 15;
 		mTipTime = 6;
 
 		GameMainManager.Instance.EventAddGift ();
@@ -48,9 +48,9 @@ public class DuckLogic_Normal : DuckLogicBase {
 		}
 
 		if (mHasGift) {
-			if (mLiftTime > 0) {
-				mLiftTime -= Time.deltaTime;
-				if (mLiftTime <= 0) {
+			if (mLifeTime > 0) {
+				mLifeTime -= Time.deltaTime;
+				if (mLifeTime <= 0) {
 					DestroySelf ();
 				}
 			}
