@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class EnemyLogic_61 : EnemyLogic_5
 {
-    float mCanTick = 5.0f;
+    float mSpecialAttackTick = 5.0f;
 
 	public EnemyLogic_61()
 	{
@@ -17,12 +17,12 @@ public class EnemyLogic_61 : EnemyLogic_5
     {
         base.Update();
 
-        if (mStateName == "Moving" && ((EnemyStatus_5_Moving)mCurrentState).mMoveTime <= 0 && mCanTick > 0)
+        if (mStateName == "Moving" && ((EnemyStatus_5_Moving)mCurrentState).mMoveTime <= 0 && mSpecialAttackTick > 0)
         {
-            mCanTick -= Time.deltaTime;
-            if (mCanTick <= 0)
+            mSpecialAttackTick -= Time.deltaTime;
+            if (mSpecialAttackTick <= 0)
             {
-                mCanTick = 5;
+                mSpecialAttackTick = 5;
                 SpecialAttack();
             }
         }
