@@ -326,7 +326,7 @@ public class EnemyLogic_1_new : EnemyLogicBase {
 			mStateName != "Attacking" && 
 			mStateName != "Following" &&
 			mStateName != "Stand" &&
-			IsDebugID(mEnemyID) &&
+			HasHitReaction(mEnemyID) &&
 			mMoveScale > 0){
 			if(mHitDelay<=0){
 				MoveName = "HitedMove";
@@ -656,7 +656,7 @@ public class EnemyLogic_15 : EnemyLogic_5{
     public override void Start()
     {
         InitStatus();
-		TransformHelper.SetPositionY(mEnemyLogic.transform, (int)Random.Range(300, 500));
+		TransformHelper.SetPositionY(mEnemyLogic.transform, Random.Range(300, 500));
         ChangeStatus("Idle");
     }
 
@@ -718,10 +718,10 @@ public class EnemyStatus_15_Moving : EnemyStatus{
 		foreach(ItemLogicBase logic in items){
 			if(logic.mItemData.ReleaseType == EItemReleaseType.Throw || logic.mItemData.ReleaseType == EItemReleaseType.ThrowDown){
 				if(logic.mStatus == EItemStatus.Flying){
-					float tmp = mEnemyLogic.DistanceToPoint(logic.mItemLogic.transform.localPosition);
-					if(tmp<distance){
+					float itemDistance = mEnemyLogic.DistanceToPoint(logic.mItemLogic.transform.localPosition);
+					if(itemDistance<distance){
 						mTargetItem = logic;
-						distance = tmp;
+						distance = itemDistance;
 					}
 				}
 			}
