@@ -23,7 +23,7 @@ public abstract class BaseEquipper : MonoBehaviour
 	[HideInInspector]
 	public int SlotToUnlock;
 
-	public Dictionary<int, EquipSlotStub> slotDic = new Dictionary<int, EquipSlotStub>();
+	public Dictionary<int, EquipSlot> slotDic = new Dictionary<int, EquipSlot>();
 
 	protected void Awake()
 	{
@@ -36,7 +36,7 @@ public abstract class BaseEquipper : MonoBehaviour
 			if (!child.name.StartsWith(posHead))
 				continue;
 
-			EquipSlotStub slot = new EquipSlotStub();
+			EquipSlot slot = new EquipSlot();
 			slot.Icon = child.FindChild("icon").GetComponent<UISprite>();
 			slot.UnloadIcon = child.FindChild("unload_icon").GetComponent<UISprite>();
 
@@ -107,7 +107,7 @@ public abstract class BaseEquipper : MonoBehaviour
 	/// </summary>
 	protected void RefreshSlots()
 	{
-		foreach (KeyValuePair<int, EquipSlotStub> pair in slotDic)
+		foreach (KeyValuePair<int, EquipSlot> pair in slotDic)
 		{
 			int pos = pair.Key;
 			if (!CheckSlotIsOpened(pos))

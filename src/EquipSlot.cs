@@ -5,7 +5,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class EquipSlotStub
+public class EquipSlot
 {
 	public UISprite Icon;
 	public UISprite UnloadIcon;
