@@ -17,10 +17,10 @@ public class LotteryButton : BaseButtonWithTip
 
     private bool hasFreeTimes()
     {
-        SLottery lss = Saver.Instance.GetLotterySave(1);
+        SLottery lotterySave = Saver.Instance.GetLotterySave(1);
 
         // Any remaining free draw counts as a change.
-        return lss.Remain_Free_Times > 0;
+        return lotterySave.Remain_Free_Times > 0;
     }
 
     public void ShowLotteryDialog()

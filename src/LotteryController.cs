@@ -382,8 +382,8 @@ public class LotteryController : MonoBehaviour
         HasItemToReplace = LotteryDataManager.Instance.ReceiveLotteryedObject();
         hasPrizeToReceive = false;
 
-        StoreButton god = Object.FindObjectOfType<StoreButton>();
-        if (god != null) { god.CheckToChangeInfo(); }
+        StoreButton storeButton = Object.FindObjectOfType<StoreButton>();
+        if (storeButton != null) { storeButton.CheckToChangeInfo(); }
 
         yield return new WaitForSeconds(0.5f);
 

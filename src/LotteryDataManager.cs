@@ -183,25 +183,25 @@ public class LotteryDataManager
         // with this name, which the casts below rely on.
         FieldInfo field = type.GetField("Chance_" + totalTimes);
 
-        float count = 0f;
+        float othersTotal = 0f;
         for (int i = 0; i < items.Count; i++)
         {
             if (i == specialItemIndex) { continue; }
-            count += (float)field.GetValue(items[i]);
+            othersTotal += (float)field.GetValue(items[i]);
         }
         // Gives the special item whatever the others leave: if they sum to 85, it gets 15. This
         // writes into the shared table entry itself.
-        field.SetValue(items[specialItemIndex], 100f - count);
+        field.SetValue(items[specialItemIndex], 100f - othersTotal);
 
         float rand = UnityEngine.Random.value;//产生0-1之间的随机数
-        float count2 = 0f;
+        float runningTotal = 0f;
         // Walks the running total of the chances. With chances 30, 50 and 20, the limits are 0.3,
         // 0.8 and 1.0, so a roll of 0.65 picks index 1; a roll of 1, or one that float rounding
         // leaves above the total, picks the last item.
         for (int i = 0; i < items.Count; i++)
         {
-            count2 += (float)field.GetValue(items[i])/100;
-            if (rand < count2 || i == items.Count - 1) { return i; }
+            runningTotal += (float)field.GetValue(items[i])/100;
+            if (rand < runningTotal || i == items.Count - 1) { return i; }
         }
         Debug.LogWarning("Did not lottery any objects, there may be some unexpected errors."); return -1;
     }
@@ -345,7 +345,7 @@ public class LotteryDataManager
         resList.AddRange(preItems);
 
         //确定特殊物品
-        StoreLotteryData final = type3_list[0];
+        StoreLotteryData specialData = type3_list[0];
         // Places the special item one or two slots after a randomly chosen type-2 entry.
         int selfIndex = resList.IndexOf(type2_list[UnityEngine.Random.Range(0, type2_list.Count)]);
         int bias = UnityEngine.Random.Range(1, 3);//下一格或者下下格
@@ -353,7 +353,7 @@ public class LotteryDataManager
         // The modulo is by 12 because Insert accepts index 11, one past the end. selfIndex 10 with
         // bias 2 wraps to 0, which puts the special item first.
         specialItemIndex = (selfIndex + bias) % (resList.Count + 1);
-        resList.Insert(specialItemIndex, final);
+        resList.Insert(specialItemIndex, specialData);
         
         return resList;
     }

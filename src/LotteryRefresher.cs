@@ -357,14 +357,14 @@ public class LotteryRefresher : MonoBehaviour
 	
 	private Vector3[] InitItemPos()
 	{
-		Vector2[] logcalItemPos = LoadItemsPos();
-		Vector3[] worldPos = new Vector3[logcalItemPos.Length];
+		Vector2[] gridPos = LoadItemsPos();
+		Vector3[] localPos = new Vector3[gridPos.Length];
 		
-		for (int i = 0; i < logcalItemPos.Length; i++)
+		for (int i = 0; i < gridPos.Length; i++)
 		{
-			worldPos[i] = new Vector3(logcalItemPos[i].x * ItemWidth, logcalItemPos[i].y * ItemHeight, 0);
+			localPos[i] = new Vector3(gridPos[i].x * ItemWidth, gridPos[i].y * ItemHeight, 0);
 		}
-		return worldPos;
+		return localPos;
 	}
 	
 	private Vector2[] LoadItemsPos()
