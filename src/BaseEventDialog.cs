@@ -83,10 +83,10 @@ public class BaseEventDialog : MonoBehaviour
             }
             else if (Application.loadedLevelName == "Map Scene")
             {
-                StoreButton dialog = UnityEngine.Object.FindObjectOfType<StoreButton>();
-                if (dialog != null)
+                StoreButton storeButton = UnityEngine.Object.FindObjectOfType<StoreButton>();
+                if (storeButton != null)
                 {
-                    dialog.CheckToChangeInfo();
+                    storeButton.CheckToChangeInfo();
                 }
             }
         }

@@ -262,7 +262,7 @@ public class BigMapManager : MonoBehaviour {
 		//Load Map Parts
 		string commonPre = "GUI/Prefabs/Map/";
 		
-		GameObject tmpLoadObj;
+		GameObject areaStagePrefab;
 		
 		//Read mapinfo
 		Vector3 area_scale = BigMapInfoTable.GetVector3Info(BigMapInfoTable.Vector3Type.Sprite_Scale);
@@ -283,10 +283,10 @@ public class BigMapManager : MonoBehaviour {
 			area.transform.localPosition = new Vector3(area1_Pos.x + (i - 1) * area_width, area1_Pos.y, area1_Pos.z);
 			
 			//Add AreaSprite
-			tmpLoadObj = Resources.Load<GameObject>(commonPre + "area_stage");	
+			areaStagePrefab = Resources.Load<GameObject>(commonPre + "area_stage");	
 			// The same area_stage prefab is instantiated twice per area, once for the area picture
 			// and once for its name; the two differ only in sprite name and position.
-			GameObject areaSprite = GameObject.Instantiate(tmpLoadObj) as GameObject;
+			GameObject areaSprite = GameObject.Instantiate(areaStagePrefab) as GameObject;
 			areaSprite.name = "area_stage";
 			areaSprite.transform.parent = area.transform;
 			areaSprite.transform.localPosition = BigMapInfoTable.GetVector3Info(BigMapInfoTable.Vector3Type.Area_Sprite_Pos);
@@ -298,7 +298,7 @@ public class BigMapManager : MonoBehaviour {
 			areaSprite.transform.localScale = area_scale;
 			
 			//Add AreaName
-			GameObject areaName = GameObject.Instantiate(tmpLoadObj) as GameObject;
+			GameObject areaName = GameObject.Instantiate(areaStagePrefab) as GameObject;
 			areaName.name = "area_name";
 			areaName.transform.parent = area.transform;
 			areaName.transform.localPosition = BigMapInfoTable.GetVector3Info(BigMapInfoTable.Vector3Type.Area_Name_Pos);

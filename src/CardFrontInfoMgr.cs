@@ -124,16 +124,16 @@ public class CardFrontInfoMgr : CardInfoMgr
 	{
 		price_text.text = string.Empty + price;
 		
-		string tmp_price_type = "icon_gold";
+		string price_icon_name = "icon_gold";
 		if (price_type == 1)
 		{
-			tmp_price_type = "icon_gold";
+			price_icon_name = "icon_gold";
 		}
 		else if (price_type == 2)
 		{
-			tmp_price_type = "icon_jewel";
+			price_icon_name = "icon_jewel";
 		}
-		price_icon.spriteName = tmp_price_type;
+		price_icon.spriteName = price_icon_name;
 	}
 	
 	public void SetUnlockState(bool isUnlocked)

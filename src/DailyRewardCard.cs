@@ -58,13 +58,13 @@ public class DailyRewardCard : MonoBehaviour
 		reward_amount.text = "x" + RewardInfo.RewardAmount;
 		reward_day.enabled = true;
 
-		int n = DailyRewardManager.CountDayOfWeek(RewardSave.LoginDays);
-		if(n > RewardID)
+		int dayOfWeek = DailyRewardManager.CountDayOfWeek(RewardSave.LoginDays);
+		if(dayOfWeek > RewardID)
 		{
 			isOpened  = true;
 			hasReceivedReward = true;
 		}
-		else if(n == RewardID)
+		else if(dayOfWeek == RewardID)
 		{
 			isOpened = true;
 			hasReceivedReward = RewardSave.HasReceivedReward;

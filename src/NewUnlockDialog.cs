@@ -23,12 +23,12 @@ public class NewUnlockDialog : MonoBehaviour {
 
     void SetInfos()
     {
-        int temp_id = 0;
+        int unlockedId = 0;
 
         List<int> ids = LevelDataCenter.Instance.mUnlockList;
         if (ids != null && ids.Count>0)
         {
-            temp_id = ids[0];
+            unlockedId = ids[0];
         }
         else
         {
@@ -36,9 +36,9 @@ public class NewUnlockDialog : MonoBehaviour {
         }
 
         DefensePirateTool.ChangeAvatar(mAnimation.gameObject, "Icon", 
-            mIconAtlas, GameMainManager.GetIconName(temp_id));
+            mIconAtlas, GameMainManager.GetIconName(unlockedId));
         DefensePirateTool.ChangeAvatar(mAnimation.gameObject, "Name",
-            mNameAtlas, temp_id.ToString());
+            mNameAtlas, unlockedId.ToString());
     }
 
     private string getObjectDescription(int objId)
