@@ -24,8 +24,7 @@ public class BigMapInfoTable {
 	private static string  GetValueString(string key)  // get info by key 
 	{
 		ReadBigMapTable ();
-		string str =  array.GetString ("Value", key);
-		return  str;
+		return array.GetString ("Value", key);
 		
 	}
 	

@@ -43,9 +43,7 @@ public class NewUnlockDialog : MonoBehaviour {
 
     private string getObjectDescription(int objId)
     {
-        string desc = "There is a new object unlocked, ID: " + objId;
-
-        return desc;
+        return "There is a new object unlocked, ID: " + objId;
     }
 
     public void ShowWinDialog()

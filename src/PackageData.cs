@@ -55,8 +55,7 @@ public class PackageData
         {
             return 0;
         }
-        int code = (bytes[start] + (bytes[start + 1] << 8) + (bytes[start + 2] << 16) + (bytes[start + 3] << 24));
-        return code;
+        return bytes[start] + (bytes[start + 1] << 8) + (bytes[start + 2] << 16) + (bytes[start + 3] << 24);
     }
 
     public string GetString()
