@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using System.Security.Cryptography;
-using OOLitJson;
+using LitJson;
 using EasyMotion2D;
 
 public class DefensePirateTool{

@@ -1,9 +1,10 @@
 /*
  * Data classes that mirror the armature JSON as a tree. A file holds armatures, and each armature
  * holds bones, skins and animations; an animation holds timelines, and a timeline holds frames.
- * GetUniDragonFile parses the text with OOLitJson's JsonMapper, which matches JSON keys to these
+ * GetUniDragonFile parses the text with LitJson's JsonMapper, which matches JSON keys to these
  * field names, so renaming a field breaks loading.
  */
+using LitJson;
 using UnityEngine;
 using System.Collections.Generic;
 

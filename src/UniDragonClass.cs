@@ -3,7 +3,7 @@
  * the first display's pX. The chained indexing needs at least one armature, skin, slot and
  * display, or it throws.
  */
-using OOLitJson;
+using LitJson;
 using UnityEngine;
 
 public class UniDragonClass : MonoBehaviour 

@@ -1,7 +1,7 @@
 /*
  * Every frame, sets the local rotation to mRotation degrees about z, dropping any x or y rotation.
  */
-using OOLitJson;
+using LitJson;
 using UnityEngine;
 
 public class UniDragonComponent : MonoBehaviour 

@@ -1,4 +1,4 @@
-namespace OOLitJson
+namespace LitJson
 {
 	public delegate void ExporterFunc<T>(T obj, JsonWriter writer);
 }

@@ -1,4 +1,4 @@
-namespace OOLitJson
+namespace LitJson
 {
 	using System;
 	using System.Reflection;

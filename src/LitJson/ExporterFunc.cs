@@ -1,4 +1,4 @@
-namespace OOLitJson
+namespace LitJson
 {
 	internal delegate void ExporterFunc(object obj, JsonWriter writer);
 }

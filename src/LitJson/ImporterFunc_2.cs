@@ -1,4 +1,4 @@
-namespace OOLitJson
+namespace LitJson
 {
 	public delegate TValue ImporterFunc<TJson, TValue>(TJson input);
 }

@@ -1,4 +1,4 @@
-namespace OOLitJson
+namespace LitJson
 {
 	public delegate IJsonWrapper WrapperFactory();
 }

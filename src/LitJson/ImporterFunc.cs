@@ -1,4 +1,4 @@
-namespace OOLitJson
+namespace LitJson
 {
 	internal delegate object ImporterFunc(object input);
 }
