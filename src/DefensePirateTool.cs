@@ -41,13 +41,12 @@ public class DefensePirateTool{
 		var tarRend = changeTarget.GetComponent<EasyMotion2D.SpriteRenderer>();
 		if(tarRend && group)
 		{
-			AvatarGroup v = (AvatarGroup) group;
-			for(int i=0; i<v.mNameList.Count; ++i)
+			for(int i=0; i<group.mNameList.Count; ++i)
 			{
-				EasyMotion2D.SpriteTransform sprite = tarRend.GetSpriteTransform(v.mNameList[i]);
+				EasyMotion2D.SpriteTransform sprite = tarRend.GetSpriteTransform(group.mNameList[i]);
 				if(sprite != null)
 				{
-					sprite.overrideSprite = v.mSpriteList[i];
+					sprite.overrideSprite = group.mSpriteList[i];
 				}
 			}
 		}

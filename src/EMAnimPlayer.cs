@@ -9,7 +9,7 @@ public class EMAnimPlayer : MonoBehaviour
 
 	void Start () 
 	{
-		anim = (EasyMotion2D.SpriteAnimation)GetComponent<EasyMotion2D.SpriteAnimation>();
+		anim = GetComponent<EasyMotion2D.SpriteAnimation>();
 		string res_path = "AnimationGroup/Enemy2/Enemy_";
 
 		foreach(int id in EnemyIds)
