@@ -380,8 +380,7 @@ public class OOAudioPlayer : MonoBehaviour
         {
             return mAcheDic[path];
         }
-        AudioClip clip = Resources.Load<AudioClip>(mSoundPath + path);
-        return clip;
+        return Resources.Load<AudioClip>(mSoundPath + path);
     }
 
 

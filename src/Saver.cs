@@ -1560,8 +1560,7 @@ public class Saver
     //================================================
     private string GetBoughtBenefitPackageSave()
     {
-        string temp = saveUtil.GetString("BoughtBenefitPackage", string.Empty);
-        return temp;
+        return saveUtil.GetString("BoughtBenefitPackage", string.Empty);
     }
     public bool IfBoughtBenefitPackage(int type)
     {

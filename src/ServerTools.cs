@@ -79,16 +79,14 @@ class ServerTools
 
     public static int GetInt32(byte[] bytes, int start)
     {
-        int code = (bytes[start] + (bytes[start + 1] << 8) + (bytes[start + 2] << 16) + (bytes[start + 3] << 24));
-        return code;
+        return (bytes[start] + (bytes[start + 1] << 8) + (bytes[start + 2] << 16) + (bytes[start + 3] << 24));
     }
 
     public static string GetString(byte[] bytes, int start)
     {
         ushort length = ServerTools.GetUShort(bytes, start);
         // The text starts 2 bytes after start, just past its length prefix.
-        string msg = System.Text.Encoding.UTF8.GetString(bytes, start + 2, length);
-        return msg;
+        return System.Text.Encoding.UTF8.GetString(bytes, start + 2, length);
     }
 
 }

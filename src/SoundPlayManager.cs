@@ -29,7 +29,7 @@ public class SoundPlayManager {
 	}
 	
 	public static void PlayGameBGM () {
-		AudioSource s = OOAudioPlayer.Instance.PlayMusic((string)DefensePirateTool.Choose("bg/bg2"));		
+		OOAudioPlayer.Instance.PlayMusic((string)DefensePirateTool.Choose("bg/bg2"));		
 	}
 	
 	public static void PlayShopBGM () {
