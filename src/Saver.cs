@@ -901,8 +901,8 @@ public class Saver
     {
         if (!string.IsNullOrEmpty(saveStr))
         {
-            var temp1 = saveStr.Trim().Split(new char[] { ';' });
-            if (temp1.Length < 3)
+            var parts = saveStr.Trim().Split(new char[] { ';' });
+            if (parts.Length < 3)
             {
                 Debug.LogWarning("Can not get the lottery save infos!, May be the save was not initialized.");
                 return null;
@@ -911,32 +911,32 @@ public class Saver
 
             /// ------------------ Remain Times ------------------
 
-            string str1 = temp1[0];
-            var temp2 = str1.Split(new char[] { ':' });
-            int value1 = 0;
-            int.TryParse(temp2[1], out value1);
-            save.Remain_Free_Times = value1;
+            string timesPart = parts[0];
+            var timesPair = timesPart.Split(new char[] { ':' });
+            int remainTimes = 0;
+            int.TryParse(timesPair[1], out remainTimes);
+            save.Remain_Free_Times = remainTimes;
 
             /// ------------------ Today Items ------------------
 
-            string str2 = temp1[1];
-            var v2 = str2.Split(new char[] { ':' });
-            var temp3 = v2[1].Trim().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-            if (temp3.Length > 0)
+            string itemsPart = parts[1];
+            var itemsPair = itemsPart.Split(new char[] { ':' });
+            var itemCodes = itemsPair[1].Trim().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            if (itemCodes.Length > 0)
             {
                 List<SLottery.TodayItem> list = new List<SLottery.TodayItem>();
-                foreach (var temp in temp3)
+                foreach (var code in itemCodes)
                 {
-                    string str1_1 = temp.Substring(0, 1);
-                    int v1_1 = 0;
-                    int.TryParse(str1_1, out v1_1);
-                    string str2_1 = temp.Substring(1, temp.Length - 1);
-                    int v2_1 = 0;
-                    int.TryParse(str2_1, out v2_1);
+                    string typeStr = code.Substring(0, 1);
+                    int type = 0;
+                    int.TryParse(typeStr, out type);
+                    string numStr = code.Substring(1, code.Length - 1);
+                    int num = 0;
+                    int.TryParse(numStr, out num);
                     SLottery.TodayItem item = new SLottery.TodayItem
                     {
-                        Type = v1_1,
-                        Num = v2_1, 
+                        Type = type,
+                        Num = num, 
                     };
                     list.Add(item);
                 }
@@ -945,11 +945,11 @@ public class Saver
 
             /// ------------------ special item index ------------------
 
-            string str6 = temp1[2];
-            var v5 = str6.Split(new char[] { ':' });
-            int value2 = -1;
-            int.TryParse(v5[1], out value2);
-            save.SpecialItemIndex = value2;
+            string indexPart = parts[2];
+            var indexPair = indexPart.Split(new char[] { ':' });
+            int specialIndex = -1;
+            int.TryParse(indexPair[1], out specialIndex);
+            save.SpecialItemIndex = specialIndex;
 
             return save;
         }
