@@ -527,9 +527,9 @@ public class Saver
         string strSave = saveUtil.GetString("UnlockedObjectsAndShownInStore", string.Empty);
         if (strSave.Equals(string.Empty))
         {
-            List<int> temp = this.GetShownOpenedObjectList();
-            this.saveUtil.SetString("UnlockedObjectsAndShownInStore", this.ListToString(temp));
-            return temp;
+            List<int> shownList = this.GetShownOpenedObjectList();
+            this.saveUtil.SetString("UnlockedObjectsAndShownInStore", this.ListToString(shownList));
+            return shownList;
         }
         return StringToList(strSave);
     }
@@ -568,13 +568,13 @@ public class Saver
         List<int> list = new List<int>();
         if (!string.IsNullOrEmpty(str))
         {
-            string[] temp = str.Split(new char[] { ',' });
-            for (int i = 0; i < temp.Length; i++)
+            string[] items = str.Split(new char[] { ',' });
+            for (int i = 0; i < items.Length; i++)
             {
-                int tempVal = 0;
-                if (int.TryParse(temp[i], out tempVal))
+                int value = 0;
+                if (int.TryParse(items[i], out value))
                 {
-                    list.Add(tempVal);
+                    list.Add(value);
                 }
             }
         }
@@ -1431,14 +1431,14 @@ public class Saver
     /// </summary>
     public DateTime GetLastSaveTime()
     {
-        string temp = saveUtil.GetString("LastSaveTime", string.Empty);
-        if (temp.Equals(string.Empty))
+        string savedTime = saveUtil.GetString("LastSaveTime", string.Empty);
+        if (savedTime.Equals(string.Empty))
         {
             return DateTime.Now;
         }
         else
         {
-            return DateTime.Parse(temp);
+            return DateTime.Parse(savedTime);
         }
     }
     /// <summary>
@@ -1454,12 +1454,12 @@ public class Saver
     //================================================
     private string GetBoughtNewPlayerPackageSave()
     {
-        string temp = saveUtil.GetString("BoughtNewPlayerPackage", string.Empty);
-        if (string.IsNullOrEmpty(temp))
+        string saveStr = saveUtil.GetString("BoughtNewPlayerPackage", string.Empty);
+        if (string.IsNullOrEmpty(saveStr))
         {
             saveUtil.SetString("BoughtNewPlayerPackage", string.Empty);
         }
-        return temp;
+        return saveStr;
     }
     public bool IfBoughtNewPlayerPackage(int type)
     {
@@ -1531,14 +1531,14 @@ public class Saver
     /// </summary>
     public DateTime GetFirstLoginTimeOfToday()
     {
-        string temp = saveUtil.GetString("FirstLoginTimeOfToday", string.Empty);
-        if (string.IsNullOrEmpty(temp))
+        string savedTime = saveUtil.GetString("FirstLoginTimeOfToday", string.Empty);
+        if (string.IsNullOrEmpty(savedTime))
         {
             return DateTime.Now;
         }
         else
         {
-            return DateTime.Parse(temp);
+            return DateTime.Parse(savedTime);
         }
     }
     /// <summary>
@@ -1610,13 +1610,13 @@ public class Saver
 
     private string GetRecDialogStringInMap()
     {
-        string strTemp = saveUtil.GetString("RecDialogInMapToday", "NULL");
-        if (strTemp.Equals("NULL"))
+        string shownDialogs = saveUtil.GetString("RecDialogInMapToday", "NULL");
+        if (shownDialogs.Equals("NULL"))
         {
-            strTemp = string.Empty;
-            this.saveUtil.SetString("RecDialogInMapToday", strTemp);
+            shownDialogs = string.Empty;
+            this.saveUtil.SetString("RecDialogInMapToday", shownDialogs);
         }
-        return strTemp;
+        return shownDialogs;
     }
 
     public void ResetRecDialogInMap()
@@ -1626,9 +1626,9 @@ public class Saver
 
     public bool HasShownDialogToday(int num)
     {
-        string strTemp = GetRecDialogStringInMap();
+        string shownDialogs = GetRecDialogStringInMap();
 
-        return strTemp.Contains(num + ",");
+        return shownDialogs.Contains(num + ",");
     }
 
     public int GetNextRecDialogInMap()
@@ -1655,13 +1655,13 @@ public class Saver
 
     public void AddRecDialogInMap(int num, bool saveNow = true)
     {
-        string strTemp = GetRecDialogStringInMap();
+        string shownDialogs = GetRecDialogStringInMap();
         if (this.HasShownDialogToday(num))
         {
             return;
         }
 
-        SetRecDialogInMap(strTemp + num + ",", saveNow);
+        SetRecDialogInMap(shownDialogs + num + ",", saveNow);
     }
 
     private void SetRecDialogInMap(string str, bool saveNow = true)
