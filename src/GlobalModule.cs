@@ -168,12 +168,12 @@ public class GlobalModule : MonoBehaviour
 
     string CheckNextMapTutorial()
     {
-        string b_Talk = CheckMapTalk();
+        string tutorial = CheckMapTalk();
         if (!Saver.Instance.HasPassedTutorial("Tutorial_106"))
         {
-            b_Talk = "Tutorial_106";
+            tutorial = "Tutorial_106";
         }
-        return b_Talk;
+        return tutorial;
     }
 
     string CheckNextStoreTutorial()
@@ -258,11 +258,11 @@ public class GlobalModule : MonoBehaviour
 
 	private string CheckMapTalk()
     {
-        string k_Talky = "Talk_Unlock_" + Saver.Instance.UnlockedStageAmount;
-        if (Resources.Load("Talk/" + k_Talky) != null 
-            && !Saver.Instance.HasPassedTutorial(k_Talky))
+        string talkName = "Talk_Unlock_" + Saver.Instance.UnlockedStageAmount;
+        if (Resources.Load("Talk/" + talkName) != null 
+            && !Saver.Instance.HasPassedTutorial(talkName))
         {
-            return k_Talky;
+            return talkName;
         }
         return string.Empty;
     }
