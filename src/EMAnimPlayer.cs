@@ -29,22 +29,22 @@ public class EMAnimPlayer : MonoBehaviour
 
 	void PlayRandomAnim()
 	{
-		int index = getRandomNum(EnemyIds, ref lastId);
+		int enemyId = getRandomNum(EnemyIds, ref lastId);
 		string state = "HitedMove";
-		anim.Play("Enemy_" + index + "_" + state);
+		anim.Play("Enemy_" + enemyId + "_" + state);
 	}
 
 	int getRandomNum(int[] array, ref int last)
 	{
-		int tem = array[Random.Range(0, array.Length)];
-		if(last == tem)
+		int id = array[Random.Range(0, array.Length)];
+		if(last == id)
 		{
 			return getRandomNum(array, ref last);
 		}
 		else
 		{
-			last = tem;
-			return tem;
+			last = id;
+			return id;
 		}
 	}
 
