@@ -18,14 +18,14 @@ public class TestTCP : MonoBehaviour
 	public string mHost = "203.0.113.10";
 	int count = 0;
 	/// <summary>
-	/// Receive buffer reused on every read; only the first num bytes of each read are valid.
+	/// Receive buffer reused on every read; only the bytes the last read received are valid.
 	/// </summary>
 	byte[] mByts = new byte[10240];
 	
 	/// <summary>
 	/// Reset on each connect and send, so Update can log how long a reply took.
 	/// </summary>
-	DateTime ttt = DateTime.Now;
+	DateTime mRequestTime = DateTime.Now;
 	
 	/// <summary>
 	/// Keeps every opened socket referenced, although only the last one, mSocket, is ever read.
@@ -48,16 +48,16 @@ public class TestTCP : MonoBehaviour
 		// A zero timeout makes Poll return at once, so Update never waits for data.
 		if( mSocket != null && mSocket.Poll(0, SelectMode.SelectRead) )
 		{
-			int num = mSocket.Receive( mByts, SocketFlags.None );
+			int received = mSocket.Receive( mByts, SocketFlags.None );
 			
-			Debug.Log(num);
+			Debug.Log(received);
 			// A read of 0 bytes means the peer closed, so reading stops; the empty result is still
 			// logged below.
-			if( num == 0 )
+			if( received == 0 )
 				mSocket = null;
 			
-			Debug.Log((DateTime.Now - ttt).TotalSeconds);
-			PrintByte( mByts, num );
+			Debug.Log((DateTime.Now - mRequestTime).TotalSeconds);
+			PrintByte( mByts, received );
 		}
 	}
 	
@@ -82,7 +82,7 @@ public class TestTCP : MonoBehaviour
 		// connections and leaves mSocket on the last one.
 		if( GUI.RepeatButton(new Rect(0, 0, 100, 100), "Connect: " + count ) )
 		{
-			ttt = DateTime.Now;
+			mRequestTime = DateTime.Now;
 			for( int i = 0; i < 5; i++ )
 			{
 				count++;
@@ -93,7 +93,7 @@ public class TestTCP : MonoBehaviour
 		}
 		if( GUI.Button( new Rect(100, 100, 100, 100), "Send" ) && mSocket != null )
 		{
-			ttt = DateTime.Now;
+			mRequestTime = DateTime.Now;
 			mSocket.Send( ServerTools.GetBytes((ushort)2, "abcdef" ) );
 		}
 	}
