@@ -44,12 +44,12 @@ public class Config
 		
 		if (!string.IsNullOrEmpty (cfgStr)) 
 		{
-			string[] weaponsIds = cfgStr.Split (',');
-			if (weaponsIds != null && weaponsIds.Length > 0) 
+			string[] idStrings = cfgStr.Split (',');
+			if (idStrings != null && idStrings.Length > 0) 
 			{
-				foreach (string aWeaponId in weaponsIds)
+				foreach (string idString in idStrings)
 				{
-					int id = DefensePirateTool.StringToInt(aWeaponId, 0);
+					int id = DefensePirateTool.StringToInt(idString, 0);
 					if (id > 0)
 					{
 						IdList.Add(id);
