@@ -16,13 +16,13 @@ public class SoundPlayManager {
 	/// <param name="soundName">效果音的名字</param>
 	public static void PlaySound (ESoundName soundName, float volume = 1) {
 		string name = soundName.ToString();
-		string[] sps = name.Split('_');
+		string[] parts = name.Split('_');
 		string path = string.Empty;
-		for (int i = 0; i < sps.Length; i ++) {
-			if (i == sps.Length - 1) {
-				path += sps[i];
+		for (int i = 0; i < parts.Length; i ++) {
+			if (i == parts.Length - 1) {
+				path += parts[i];
 			} else {
-				path = path + sps[i] + "/";
+				path = path + parts[i] + "/";
 			}
 		}
 		OOAudioPlayer.Instance.PlaySound(path, volume * OOAudioPlayer.Instance.SoundVolume);
