@@ -1219,7 +1219,7 @@ public class Saver
 
     public int GetWeaponSlotCount()
     {
-        return this.saveUtil.GetInt("WeaponSlotCount", 1);
+        return this.saveUtil.GetInt("WeaponSlotCount", DefaultUnlockedWeaponSlots);
     }
 
     public void UnlockNewWeaponSlot()
@@ -1252,7 +1252,7 @@ public class Saver
 
     public int GetItemSlotCount()
     {
-        return this.saveUtil.GetInt("ItemSlotCount", 1);
+        return this.saveUtil.GetInt("ItemSlotCount", DefaultUnlockedItemSlots);
     }
     public void UnlockNewItemSlot()
     {
