@@ -1378,7 +1378,7 @@ public class Saver
                     if (null != WeaponEquipManager.Instance)
                     {
                         int nextWeaponSlotPos = Instance.GetNextWeaponSlotPosToUnlock();
-                        WeaponEquipManager.Instance.UnlockSlotByPackageAction(1, nextWeaponSlotPos);
+                        WeaponEquipManager.Instance.UnlockSlotByPackageAction((int)SlotType.Weapon, nextWeaponSlotPos);
                     }
                     else
                     {
@@ -1394,7 +1394,7 @@ public class Saver
                     {
                         /// the next slot pos index to unlock after the current unlocked slots
                         int nextItemSlotPos = Instance.GetNextItemSlotPosToUnlock();
-                        ItemEquipManager.Instance.UnlockSlotByPackageAction(2, nextItemSlotPos);
+                        ItemEquipManager.Instance.UnlockSlotByPackageAction((int)SlotType.Item, nextItemSlotPos);
                     }
                     else
                     {
