@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using OOLitJson;
+using LitJson;
 
 
 /// <summary>
@@ -527,9 +527,9 @@ public class Saver
         string strSave = saveUtil.GetString("UnlockedObjectsAndShownInStore", string.Empty);
         if (strSave.Equals(string.Empty))
         {
-            List<int> temp = this.GetShownOpenedObjectList();
-            this.saveUtil.SetString("UnlockedObjectsAndShownInStore", this.ListToString(temp));
-            return temp;
+            List<int> shownList = this.GetShownOpenedObjectList();
+            this.saveUtil.SetString("UnlockedObjectsAndShownInStore", this.ListToString(shownList));
+            return shownList;
         }
         return StringToList(strSave);
     }
@@ -568,13 +568,13 @@ public class Saver
         List<int> list = new List<int>();
         if (!string.IsNullOrEmpty(str))
         {
-            string[] temp = str.Split(new char[] { ',' });
-            for (int i = 0; i < temp.Length; i++)
+            string[] items = str.Split(new char[] { ',' });
+            for (int i = 0; i < items.Length; i++)
             {
-                int tempVal = 0;
-                if (int.TryParse(temp[i], out tempVal))
+                int value = 0;
+                if (int.TryParse(items[i], out value))
                 {
-                    list.Add(tempVal);
+                    list.Add(value);
                 }
             }
         }
@@ -901,8 +901,8 @@ public class Saver
     {
         if (!string.IsNullOrEmpty(saveStr))
         {
-            var temp1 = saveStr.Trim().Split(new char[] { ';' });
-            if (temp1.Length < 3)
+            var parts = saveStr.Trim().Split(new char[] { ';' });
+            if (parts.Length < 3)
             {
                 Debug.LogWarning("Can not get the lottery save infos!, May be the save was not initialized.");
                 return null;
@@ -911,32 +911,32 @@ public class Saver
 
             /// ------------------ Remain Times ------------------
 
-            string str1 = temp1[0];
-            var temp2 = str1.Split(new char[] { ':' });
-            int value1 = 0;
-            int.TryParse(temp2[1], out value1);
-            save.Remain_Free_Times = value1;
+            string timesPart = parts[0];
+            var timesPair = timesPart.Split(new char[] { ':' });
+            int remainTimes = 0;
+            int.TryParse(timesPair[1], out remainTimes);
+            save.Remain_Free_Times = remainTimes;
 
             /// ------------------ Today Items ------------------
 
-            string str2 = temp1[1];
-            var v2 = str2.Split(new char[] { ':' });
-            var temp3 = v2[1].Trim().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-            if (temp3.Length > 0)
+            string itemsPart = parts[1];
+            var itemsPair = itemsPart.Split(new char[] { ':' });
+            var itemCodes = itemsPair[1].Trim().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            if (itemCodes.Length > 0)
             {
                 List<SLottery.TodayItem> list = new List<SLottery.TodayItem>();
-                foreach (var temp in temp3)
+                foreach (var code in itemCodes)
                 {
-                    string str1_1 = temp.Substring(0, 1);
-                    int v1_1 = 0;
-                    int.TryParse(str1_1, out v1_1);
-                    string str2_1 = temp.Substring(1, temp.Length - 1);
-                    int v2_1 = 0;
-                    int.TryParse(str2_1, out v2_1);
+                    string typeStr = code.Substring(0, 1);
+                    int type = 0;
+                    int.TryParse(typeStr, out type);
+                    string numStr = code.Substring(1, code.Length - 1);
+                    int num = 0;
+                    int.TryParse(numStr, out num);
                     SLottery.TodayItem item = new SLottery.TodayItem
                     {
-                        Type = v1_1,
-                        Num = v2_1, 
+                        Type = type,
+                        Num = num, 
                     };
                     list.Add(item);
                 }
@@ -945,11 +945,11 @@ public class Saver
 
             /// ------------------ special item index ------------------
 
-            string str6 = temp1[2];
-            var v5 = str6.Split(new char[] { ':' });
-            int value2 = -1;
-            int.TryParse(v5[1], out value2);
-            save.SpecialItemIndex = value2;
+            string indexPart = parts[2];
+            var indexPair = indexPart.Split(new char[] { ':' });
+            int specialIndex = -1;
+            int.TryParse(indexPair[1], out specialIndex);
+            save.SpecialItemIndex = specialIndex;
 
             return save;
         }
@@ -1219,7 +1219,7 @@ public class Saver
 
     public int GetWeaponSlotCount()
     {
-        return this.saveUtil.GetInt("WeaponSlotCount", 1);
+        return this.saveUtil.GetInt("WeaponSlotCount", DefaultUnlockedWeaponSlots);
     }
 
     public void UnlockNewWeaponSlot()
@@ -1252,7 +1252,7 @@ public class Saver
 
     public int GetItemSlotCount()
     {
-        return this.saveUtil.GetInt("ItemSlotCount", 1);
+        return this.saveUtil.GetInt("ItemSlotCount", DefaultUnlockedItemSlots);
     }
     public void UnlockNewItemSlot()
     {
@@ -1378,7 +1378,7 @@ public class Saver
                     if (null != WeaponEquipManager.Instance)
                     {
                         int nextWeaponSlotPos = Instance.GetNextWeaponSlotPosToUnlock();
-                        WeaponEquipManager.Instance.UnlockSlotByPackageAction(1, nextWeaponSlotPos);
+                        WeaponEquipManager.Instance.UnlockSlotByPackageAction((int)SlotType.Weapon, nextWeaponSlotPos);
                     }
                     else
                     {
@@ -1394,7 +1394,7 @@ public class Saver
                     {
                         /// the next slot pos index to unlock after the current unlocked slots
                         int nextItemSlotPos = Instance.GetNextItemSlotPosToUnlock();
-                        ItemEquipManager.Instance.UnlockSlotByPackageAction(2, nextItemSlotPos);
+                        ItemEquipManager.Instance.UnlockSlotByPackageAction((int)SlotType.Item, nextItemSlotPos);
                     }
                     else
                     {
@@ -1431,14 +1431,14 @@ public class Saver
     /// </summary>
     public DateTime GetLastSaveTime()
     {
-        string temp = saveUtil.GetString("LastSaveTime", string.Empty);
-        if (temp.Equals(string.Empty))
+        string savedTime = saveUtil.GetString("LastSaveTime", string.Empty);
+        if (savedTime.Equals(string.Empty))
         {
             return DateTime.Now;
         }
         else
         {
-            return DateTime.Parse(temp);
+            return DateTime.Parse(savedTime);
         }
     }
     /// <summary>
@@ -1454,12 +1454,12 @@ public class Saver
     //================================================
     private string GetBoughtNewPlayerPackageSave()
     {
-        string temp = saveUtil.GetString("BoughtNewPlayerPackage", string.Empty);
-        if (string.IsNullOrEmpty(temp))
+        string saveStr = saveUtil.GetString("BoughtNewPlayerPackage", string.Empty);
+        if (string.IsNullOrEmpty(saveStr))
         {
             saveUtil.SetString("BoughtNewPlayerPackage", string.Empty);
         }
-        return temp;
+        return saveStr;
     }
     public bool IfBoughtNewPlayerPackage(int type)
     {
@@ -1531,14 +1531,14 @@ public class Saver
     /// </summary>
     public DateTime GetFirstLoginTimeOfToday()
     {
-        string temp = saveUtil.GetString("FirstLoginTimeOfToday", string.Empty);
-        if (string.IsNullOrEmpty(temp))
+        string savedTime = saveUtil.GetString("FirstLoginTimeOfToday", string.Empty);
+        if (string.IsNullOrEmpty(savedTime))
         {
             return DateTime.Now;
         }
         else
         {
-            return DateTime.Parse(temp);
+            return DateTime.Parse(savedTime);
         }
     }
     /// <summary>
@@ -1560,8 +1560,7 @@ public class Saver
     //================================================
     private string GetBoughtBenefitPackageSave()
     {
-        string temp = saveUtil.GetString("BoughtBenefitPackage", string.Empty);
-        return temp;
+        return saveUtil.GetString("BoughtBenefitPackage", string.Empty);
     }
     public bool IfBoughtBenefitPackage(int type)
     {
@@ -1611,13 +1610,13 @@ public class Saver
 
     private string GetRecDialogStringInMap()
     {
-        string strTemp = saveUtil.GetString("RecDialogInMapToday", "NULL");
-        if (strTemp.Equals("NULL"))
+        string shownDialogs = saveUtil.GetString("RecDialogInMapToday", "NULL");
+        if (shownDialogs.Equals("NULL"))
         {
-            strTemp = string.Empty;
-            this.saveUtil.SetString("RecDialogInMapToday", strTemp);
+            shownDialogs = string.Empty;
+            this.saveUtil.SetString("RecDialogInMapToday", shownDialogs);
         }
-        return strTemp;
+        return shownDialogs;
     }
 
     public void ResetRecDialogInMap()
@@ -1627,9 +1626,9 @@ public class Saver
 
     public bool HasShownDialogToday(int num)
     {
-        string strTemp = GetRecDialogStringInMap();
+        string shownDialogs = GetRecDialogStringInMap();
 
-        return strTemp.Contains(num + ",");
+        return shownDialogs.Contains(num + ",");
     }
 
     public int GetNextRecDialogInMap()
@@ -1656,13 +1655,13 @@ public class Saver
 
     public void AddRecDialogInMap(int num, bool saveNow = true)
     {
-        string strTemp = GetRecDialogStringInMap();
+        string shownDialogs = GetRecDialogStringInMap();
         if (this.HasShownDialogToday(num))
         {
             return;
         }
 
-        SetRecDialogInMap(strTemp + num + ",", saveNow);
+        SetRecDialogInMap(shownDialogs + num + ",", saveNow);
     }
 
     private void SetRecDialogInMap(string str, bool saveNow = true)
