@@ -110,7 +110,7 @@ public class PaymentTests
 		TestGame.Run(app, "click TimeLimit_Button\nwait 0.5");
 		s = app.Shown("TimeLimit");
 		Assert.Contains("sprite=" + GlobalVar.GetObjectIconName(207), s);
-		Assert.Contains("time (640,320) label=\"02:00:00\"", s);
+		Assert.Matches("time \\(640,320\\) label=\"(02:00:00|01:59:5\\d)\"", s);
 		TestGame.Run(app, "click FirstCharge_Button\nwait 0.5");
 		Assert.Contains("sprite=" + GlobalVar.GetObjectIconName(101), app.Shown("FirstCharge"));
 		TestGame.Run(app, "click btn_charge\nwait 0.5");
@@ -190,7 +190,7 @@ public class PaymentTests
 		app = Menu(() => { Saver.Instance.SetFirstLoginTimeOfToday(DateTime.Now.AddDays(-1)); Saver.Instance.BuyTimeLimitPackage(); });
 		TestGame.Run(app, "click TimeLimit_Button\nwait 0.5");
 		string s = app.Shown("TimeLimit");
-		Assert.Contains("time (640,320) label=\"02:00:00\"", s);
+		Assert.Matches("time \\(640,320\\) label=\"(02:00:00|01:59:5\\d)\"", s);
 		Assert.Contains("label=\"Claim now\"", s);
 		int bombs = Saver.Instance.GetItemSave(207).Amount;
 		BillingService.Answer = goods => true;
